@@ -1,0 +1,235 @@
+using CalmeTor.Data.Entidades;
+using CalmeTor.Data.Enumeradores;
+using CalmeTor.Fachada;
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Input;
+
+namespace CalmeTor.WPF.Cadastros
+{
+    public partial class CadastroSacola : Window
+    {
+        /// <summary>
+        /// True only in the Update state, so Salvar calls AtualizarSacola; in every other state it
+        /// calls InserirSacola.
+        /// </summary>
+        bool _isUpdate;
+        IList<Sacola> _sacolas;
+        /// <summary>
+        /// This one instance is reused and refilled by MontarDados on every save.
+        /// </summary>
+        Sacola _sacola;
+        public Sacola SacolaSelecionada { get; set; }
+
+        public CadastroSacola()
+        {
+            InitializeComponent();
+            _sacola = new Sacola();
+        }
+        /// <summary>
+        /// While inserting or updating, the grid is disabled, so its SelectionChanged handler does
+        /// not overwrite the fields being edited. The Delete state clears the fields and then falls
+        /// through to Browser.
+        /// </summary>
+        private void EstadoTela(State estado)
+        {
+            switch (estado)
+            {
+                case State.Browser:
+                    EstadoCrud(estado);
+                    dgSacolas.IsEnabled = true;
+                    txtCodigo.IsReadOnly = true;
+                    txtDescricao.IsReadOnly = true;
+                    txtSigla.IsReadOnly = true;
+                    txtSiglaUsa.IsReadOnly = true;
+                    cbxAtivo.IsEnabled = false;
+
+                    // Restores the saved or previous row by its id through SelectedValuePath. If
+                    // nothing is selected, the first row is chosen.
+                    if (SacolaSelecionada != null)
+                        dgSacolas.SelectedValue = SacolaSelecionada.SacolaId;
+                    else
+                        dgSacolas.SelectedIndex = 0;
+                    dgSacolas.Focus();
+                    _isUpdate = false;
+                    break;
+                case State.Insert:
+                    EstadoCrud(estado);
+                    dgSacolas.IsEnabled = false;
+                    txtCodigo.IsReadOnly = true;
+                    txtDescricao.IsReadOnly = false;
+                    txtSigla.IsReadOnly = false;
+                    txtSiglaUsa.IsReadOnly = false;
+                    cbxAtivo.IsEnabled = true;
+                    txtCodigo.Text = "";
+                    txtDescricao.Text = "";
+                    txtSigla.Text = "";
+                    txtSiglaUsa.Text = "";
+                    txtDescricao.Focus();
+                    _isUpdate = false;
+                    break;
+                case State.Update:
+                    EstadoCrud(estado);
+                    dgSacolas.IsEnabled = false;
+                    txtCodigo.IsReadOnly = true;
+                    txtDescricao.IsReadOnly = false;
+                    txtSigla.IsReadOnly = false;
+                    txtSiglaUsa.IsReadOnly = false;
+                    cbxAtivo.IsEnabled = true;
+                    txtDescricao.Focus();
+                    _isUpdate = true;
+                    break;
+                case State.Delete:
+                    txtCodigo.Text = "";
+                    txtDescricao.Text = "";
+                    txtSigla.Text = "";
+                    txtSiglaUsa.Text = "";
+                    EstadoTela(State.Browser);
+                    _isUpdate = false;
+                    break;
+                default:
+                    break;
+            }
+        }
+        /// <summary>
+        /// Outside Browser, only Salvar and Cancelar are visible, so an edit must be saved or
+        /// cancelled before starting another, deleting or closing.
+        /// </summary>
+        private void EstadoCrud(State estado)
+        {
+            var b = !estado.Equals(State.Browser);
+            btnNovo.Visibility = b ? Visibility.Collapsed : Visibility.Visible;
+            btnAlterar.Visibility = b ? Visibility.Collapsed : Visibility.Visible;
+            btnFechar.Visibility = b ? Visibility.Collapsed : Visibility.Visible;
+            btnExcluir.Visibility = b ? Visibility.Collapsed : Visibility.Visible;
+            btnSalvar.Visibility = b ? Visibility.Visible : Visibility.Collapsed;
+            btnCancelar.Visibility = b ? Visibility.Visible : Visibility.Collapsed;
+        }
+        private void btnNovo_Click(object sender, RoutedEventArgs e)
+        {
+            EstadoTela(State.Insert);
+        }
+        private void btnAlterar_Click(object sender, RoutedEventArgs e)
+        {
+            EstadoTela(State.Update);
+        }
+        private void btnSalvar_Click(object sender, RoutedEventArgs e)
+        {
+            if (ValidarDados())
+            {
+                MontarDados();
+                if (_isUpdate)
+                    SacolaSelecionada = Fachada.Fachada.AtualizarSacola(_sacola);
+                else
+                    SacolaSelecionada = Fachada.Fachada.InserirSacola(_sacola);
+                // The list is reloaded while the grid is still disabled, so the reset selection is
+                // ignored. The Browser state then selects the saved row by id.
+                ListarSacolas();
+                EstadoTela(State.Browser);
+            }
+        }
+        private void btnCancelar_Click(object sender, RoutedEventArgs e)
+        {
+            EstadoTela(State.Browser);
+        }
+        private void btnExcluir_Click(object sender, RoutedEventArgs e)
+        {
+            if (SacolaSelecionada == null)
+            {
+                MessageBox.Show("Selecione uma sacola", "Sacola");
+                return;
+            }
+            if (MessageBox.Show("Deseja excluir essa sacola?", "Sacola", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes) == MessageBoxResult.Yes)
+            {
+                Fachada.Fachada.ExcluirSacola(SacolaSelecionada);
+                ListarSacolas();
+                EstadoTela(State.Delete);
+            }
+        }
+        private void ListarSacolas()
+        {
+            _sacolas = Fachada.Fachada.ObterTodasSacolas();
+            dgSacolas.ItemsSource = _sacolas;
+            // On load this fires SelectionChanged with the grid enabled and fills the fields.
+            // After a save, the grid is disabled here and the selection is ignored.
+            dgSacolas.SelectedIndex = 0;
+        }
+        private void btnFechar_Click(object sender, RoutedEventArgs e)
+        {
+            Close();
+        }
+        /// <summary>
+        /// Does nothing when no row is selected, so the fields keep their previous text.
+        /// </summary>
+        private void CarregarDados()
+        {
+            if (SacolaSelecionada != null)
+            {
+                txtCodigo.Text = SacolaSelecionada.SacolaId.ToString();
+                txtDescricao.Text = SacolaSelecionada.Nome;
+                txtSigla.Text = SacolaSelecionada.Sigla;
+                txtSiglaUsa.Text = SacolaSelecionada.DescricaoEtiquetaUsa;
+                cbxAtivo.IsChecked = SacolaSelecionada.Ativo;
+            }
+        }
+        /// <summary>
+        /// On insert the id is sent as 0. An update also carries over the selected row's
+        /// Embalagens, so the update goes out with that collection.
+        /// </summary>
+        private void MontarDados()
+        {
+            _sacola.SacolaId = 0;
+            if (_isUpdate && SacolaSelecionada != null)
+            {
+                _sacola.SacolaId = SacolaSelecionada.SacolaId;
+                _sacola.Embalagens = SacolaSelecionada.Embalagens;
+            }
+            _sacola.Nome = txtDescricao.Text;
+            _sacola.DescricaoEtiquetaUsa = txtSiglaUsa.Text;
+            _sacola.Sigla = txtSigla.Text;
+            _sacola.Ativo = cbxAtivo.IsChecked.Value;
+        }
+        private void Alterar()
+        {
+            if (SacolaSelecionada == null)
+            {
+                MessageBox.Show("Selecinone uma sacola", "Sacola");
+                return;
+            }
+            else
+                EstadoTela(State.Update);
+        }
+        private void dgSacolas_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            // Ignored while the grid is disabled, which is during Insert and Update.
+            if (dgSacolas.IsEnabled)
+            {
+                SacolaSelecionada = (dgSacolas.SelectedItem as Sacola);
+                CarregarDados();
+            }
+        }
+        private void dgSacolas_MouseDoubleClick(object sender, MouseButtonEventArgs e)
+        {
+            Alterar();
+        }
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            ListarSacolas();
+            EstadoTela(State.Browser);
+        }
+        /// <summary>
+        /// Only Descrição is required; Sigla and Etiqueta USA may be empty. The empty field gets
+        /// focus and no message is shown.
+        /// </summary>
+        private bool ValidarDados()
+        {
+            if (string.IsNullOrEmpty(txtDescricao.Text))
+            {
+                txtDescricao.Focus();
+                return false;
+            }
+            return true;
+        }
+    }
+}
