@@ -101,7 +101,7 @@ namespace CalmeTor.Repositories
             {
                 strRetorno += TratarRecursaoExcecao(exception.InnerException);
             }
-            strRetorno += exception.Message + Environment.NewLine;
+            strRetorno += exception.Message + System.Environment.NewLine;
             return strRetorno;
         }
 
