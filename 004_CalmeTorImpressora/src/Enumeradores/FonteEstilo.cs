@@ -1,0 +1,8 @@
+namespace CalmeTor.Impressora.Enumeradores
+{
+    public enum FonteEstilo
+    {
+        Normal,
+        Negrito
+    }
+}

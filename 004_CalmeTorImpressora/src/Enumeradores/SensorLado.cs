@@ -1,0 +1,7 @@
+namespace CalmeTor.Impressora.Enumeradores
+{
+    public enum SensorLado
+    {
+        SensorTras = 1
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Argox PPLB printer library (B_... functions): only the functions this program
+// calls. Each call writes its name and arguments to impressora.txt (see ImpressoraArquivo) and
+// returns 0, success.
+namespace CalmeTor.Impressora.Argox
+{
+    public static class Pplb
+    {
+        public static int B_Set_DebugDialog(int ativo) { return ImpressoraArquivo.Escrever("B_Set_DebugDialog", ativo); }
+
+        /// <summary>0: no USB printer is reported.</summary>
+        public static int B_GetUSBBufferLen() { return ImpressoraArquivo.Escrever("B_GetUSBBufferLen"); }
+
+        public static int B_EnumUSB(byte[] buffer) { return ImpressoraArquivo.Escrever("B_EnumUSB", buffer); }
+
+        public static int B_GetUSBDeviceInfo(int dispositivo, byte[] nomeUsb, out int nomeUsbLen, byte[] nomeImpressora, out int nomeImpressoraLen)
+        {
+            nomeUsbLen = 0;
+            nomeImpressoraLen = 0;
+            return ImpressoraArquivo.Escrever("B_GetUSBDeviceInfo", dispositivo, nomeUsb, nomeImpressora);
+        }
+
+        public static int B_CreatePrn(int porta, string nome) { return ImpressoraArquivo.Escrever("B_CreatePrn", porta, nome); }
+    }
+}
