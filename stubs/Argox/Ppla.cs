@@ -47,9 +47,9 @@ namespace CalmeTor.Impressora.Argox
 
         public static int A_Del_Graphic_All() { return ImpressoraArquivo.Escrever("A_Del_Graphic_All"); }
 
-        public static int A_Prn_Text_TrueType(int x, int y, int ponto, string fonte, int orientacao, bool negrito, bool italico, bool sublinhado, bool riscado, bool invertido, string id, string texto)
+        public static int A_Prn_Text_TrueType(int x, int y, int ponto, string fonte, int orientacao, int peso, bool italico, bool sublinhado, bool riscado, bool invertido, string id, string texto)
         {
-            return ImpressoraArquivo.Escrever("A_Prn_Text_TrueType", x, y, ponto, fonte, orientacao, negrito, italico, sublinhado, riscado, invertido, id, texto);
+            return ImpressoraArquivo.Escrever("A_Prn_Text_TrueType", x, y, ponto, fonte, orientacao, peso, italico, sublinhado, riscado, invertido, id, texto);
         }
 
         public static int A_Prn_Barcode(int x, int y, int orientacao, int tipo, int larga, int estreita, int altura, char exibe, string dados)

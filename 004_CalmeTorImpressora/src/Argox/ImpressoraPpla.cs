@@ -147,7 +147,7 @@ namespace CalmeTor.Impressora.Argox
         public void ImprimirTexto(Texto texto)
         {
             Ppla.A_Prn_Text_TrueType(texto.X + etiqueta.Margem, texto.Y, texto.PontoFonte, FormataFonte.Fonte(texto.FonteNome),
-                System.Convert.ToInt32(texto.Orientacao), texto.FonteEstilo == FonteEstilo.Negrito,
+                System.Convert.ToInt32(texto.Orientacao), System.Convert.ToInt32(texto.FonteEstilo),
                 texto.Italico, texto.Underline, texto.Riscado, texto.Invertido, texto.Id, texto.LTexto);
         }
 
