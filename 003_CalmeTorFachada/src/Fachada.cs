@@ -224,9 +224,11 @@ namespace CalmeTor.Fachada
 
             try
             {
+                GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
                 caixaInserido = Crud<Caixa>.Inserir(caixa);
                 GerenciadorBD.Instance.ConfirmarTransacao();
+                GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
@@ -1616,6 +1618,7 @@ namespace CalmeTor.Fachada
             {
                 if (string.IsNullOrEmpty(item.Login)) continue;
                 Criptografia crypt = new Criptografia(item.Login);
+                GerenciadorBD.Instance.SessaoAtual().Evict(item);
                 item.Senha = crypt.Decrypt(item.Senha);
             }
             return list;
@@ -1749,15 +1752,15 @@ namespace CalmeTor.Fachada
                             l = System.Text.Encoding.UTF8.GetString(outputBytes);
                         }
 
-                        var i = Convert.ToInt32(l.Substring(posicoes[0], posicoes[1]));
-                        p.ProdutoId = Convert.ToInt32(l.Substring(posicoes[0], posicoes[1]));
-                        p.Nome = l.Substring(posicoes[2], posicoes[3]).Trim();
-                        p.Peso = (int)(Convert.ToDouble(l.Substring(posicoes[4], posicoes[5]).Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) * posicoes[16]);
-                        p.Variedade = l.Substring(posicoes[6], posicoes[7]);
-                        p.Calibre = l.Substring(posicoes[8], posicoes[9]);
-                        p.Caixa = l.Substring(posicoes[10], posicoes[11]);
-                        p.Cor = l.Substring(posicoes[12], posicoes[13]);
-                        p.Sacola = l.Substring(posicoes[14], posicoes[15]);
+                        var i = Convert.ToInt32(l.Substring(posicoes[0], posicoes[1] - posicoes[0]));
+                        p.ProdutoId = Convert.ToInt32(l.Substring(posicoes[0], posicoes[1] - posicoes[0]));
+                        p.Nome = l.Substring(posicoes[2], posicoes[3] - posicoes[2]).Trim();
+                        p.Peso = (int)(Convert.ToDouble(l.Substring(posicoes[4], posicoes[5] - posicoes[4]).Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) * posicoes[16]);
+                        p.Variedade = l.Substring(posicoes[6], posicoes[7] - posicoes[6]);
+                        p.Calibre = l.Substring(posicoes[8], posicoes[9] - posicoes[8]);
+                        p.Caixa = l.Substring(posicoes[10], posicoes[11] - posicoes[10]);
+                        p.Cor = l.Substring(posicoes[12], posicoes[13] - posicoes[12]);
+                        p.Sacola = l.Substring(posicoes[14], posicoes[15] - posicoes[14]);
 
                         try
                         {
