@@ -41,7 +41,7 @@ namespace CalmeTor.Tests
             var caixa = new Caixa { Nome = "Caixa A" + U, Sigla = "CA", Ativo = true };
             Assert.NotNull(F.InserirCaixa(caixa));
             var idA = caixa.CaixaId;
-            F.ObterTodasCaixas();
+            F.ObterTodasCaixas(); // ListarCaixas after the save, in the same session
             caixa.CaixaId = 0;
             caixa.Nome = "Caixa B" + U;
             Assert.NotNull(F.InserirCaixa(caixa));
@@ -50,8 +50,11 @@ namespace CalmeTor.Tests
             NovaSessao();
             var selecionada = F.ObterTodasCaixas().Single(x => x.CaixaId == idA);
             Assert.Equal("Caixa A" + U, selecionada.Nome);
-            var alterada = new Caixa { CaixaId = idA, Embalagens = selecionada.Embalagens, Nome = "Caixa C" + U, Sigla = "CC", Ativo = false };
-            Assert.NotNull(F.AtualizarCaixa(alterada));
+            caixa.CaixaId = idA;
+            caixa.Embalagens = selecionada.Embalagens;
+            caixa.Nome = "Caixa C" + U;
+            caixa.Ativo = false;
+            Assert.NotNull(F.AtualizarCaixa(caixa));
             NovaSessao();
             Assert.Equal("Caixa C" + U, F.ObterCaixaPorId(idA).Nome);
             Assert.False(F.ObterCaixaPorId(idA).Ativo);
