@@ -36,7 +36,7 @@ namespace CalmeTor.WPF
         {
             switch (estado)
             {
-                case State.Consultar:
+                case State.Browser:
                     this.EstadoCrud(estado);
                     // The grid must be enabled before the selection is set below, or the resulting
                     // SelectionChanged is ignored and the fields are not loaded.
@@ -95,7 +95,7 @@ namespace CalmeTor.WPF
                     txtSigla.Text = "";
                     txtSiglaUsa.Text = "";
 
-                    this.EstadoTela(State.Consultar);
+                    this.EstadoTela(State.Browser);
                     this._isUpdate = false;
                     break;
                 default:
@@ -107,7 +107,7 @@ namespace CalmeTor.WPF
         {
             // Any state other than Consultar is edit mode, where only Salvar and Cancelar are
             // visible.
-            bool editmode = !estado.Equals(State.Consultar);
+            bool editmode = !estado.Equals(State.Browser);
             this.btnNovo.Visibility = editmode ? Visibility.Collapsed : Visibility.Visible;
             this.btnAlterar.Visibility = editmode ? Visibility.Collapsed : Visibility.Visible;
             this.btnFechar.Visibility = editmode ? Visibility.Collapsed : Visibility.Visible;
@@ -145,13 +145,13 @@ namespace CalmeTor.WPF
                 // in _calibreSelecionado survives. Consultar then re-enables the grid and selects
                 // it by id.
                 this.ListarCalibres();
-                this.EstadoTela(State.Consultar);
+                this.EstadoTela(State.Browser);
             }
         }
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
-            this.EstadoTela(State.Consultar);
+            this.EstadoTela(State.Browser);
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -258,7 +258,7 @@ namespace CalmeTor.WPF
             // The list must be filled before entering Consultar so the selection set there has
             // rows to match.
             this.ListarCalibres();
-            this.EstadoTela(State.Consultar);
+            this.EstadoTela(State.Browser);
         }
 
         #endregion

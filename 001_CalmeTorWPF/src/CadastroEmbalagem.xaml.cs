@@ -18,7 +18,7 @@ namespace CalmeTor.WPF
     {
         /// <summary>
         /// Chooses the save path in btnSalvar_Click: true calls AtualizarEmbalagem, false calls
-        /// InserirEmbalagem. Only State.Altering sets it to true.
+        /// InserirEmbalagem. Only State.Update sets it to true.
         /// </summary>
         private bool _isUpdate;
         private IList<Embalagem> _embalagens;
@@ -54,7 +54,7 @@ namespace CalmeTor.WPF
             switch (estado)
             {
                 // Busca 
-                case State.Busca:
+                case State.Browser:
                     this.EstadoCrud(estado);
                     // The grid must be enabled before the selection is restored below. Otherwise
                     // dgEmbalagens_SelectionChanged ignores the change and the form is not
@@ -83,7 +83,7 @@ namespace CalmeTor.WPF
                     this._isUpdate = false;
                     break;
                 // Insert 
-                case State.Inserting:
+                case State.Insert:
                     this.EstadoCrud(estado);
                     dgEmbalagens.IsEnabled = false;
                     txtCodigo.IsReadOnly = true;
@@ -109,7 +109,7 @@ namespace CalmeTor.WPF
                     this._isUpdate = false;
                     break;
                 // Altera 
-                case State.Altering:
+                case State.Update:
                     this.EstadoCrud(estado);
                     dgEmbalagens.IsEnabled = false;
                     txtCodigo.IsReadOnly = true;
@@ -130,7 +130,7 @@ namespace CalmeTor.WPF
                 // Clears every field, then falls into Busca so the grid re-selects and reloads a
                 // row. The reset of _isUpdate after the recursive call repeats what Busca already
                 // did.
-                case State.Cancel:
+                case State.Delete:
                     {
                         txtCodigo.Text = "";
                         txtDescricao.Text = "";
@@ -142,7 +142,7 @@ namespace CalmeTor.WPF
                         cbTipoEmbalagem.SelectedItem = null;
                         cbxEmbalagemIsCaixaCumbuca.IsChecked = false;
                         cbxAtivo.IsChecked = false;
-                        this.EstadoTela(State.Busca);
+                        this.EstadoTela(State.Browser);
                         this._isUpdate = false;
                     }
                     break;
@@ -158,7 +158,7 @@ namespace CalmeTor.WPF
         /// </summary>
         private void EstadoCrud(State estado)
         {
-            bool cancel = !estado.Equals(State.Busca);
+            bool cancel = !estado.Equals(State.Browser);
             this.btnNovo.Visibility = cancel == true ? Visibility.Collapsed : Visibility.Visible;
             this.btnAlterar.Visibility = cancel == true ? Visibility.Collapsed : Visibility.Visible;
             this.btnFechar.Visibility = cancel == true ? Visibility.Collapsed : Visibility.Visible;
@@ -169,12 +169,12 @@ namespace CalmeTor.WPF
 
         private void btnNovo_Click(object sender, RoutedEventArgs e)
         {
-            this.EstadoTela(State.Inserting);
+            this.EstadoTela(State.Insert);
         }
 
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            this.EstadoTela(State.Altering);
+            this.EstadoTela(State.Update);
         }
 
         /// <summary>
@@ -193,17 +193,17 @@ namespace CalmeTor.WPF
                 // The list is reloaded before Busca, so the id being re-selected is present in the
                 // grid.
                 ListarEmbalagens();
-                this.EstadoTela(State.Busca);
+                this.EstadoTela(State.Browser);
             }
         }
 
         /// <summary>
-        /// Returns to browsing without going through State.Cancel, so the fields are not cleared
+        /// Returns to browsing without going through State.Delete, so the fields are not cleared
         /// here.
         /// </summary>
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
-            this.EstadoTela(State.Busca);
+            this.EstadoTela(State.Browser);
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -215,12 +215,12 @@ namespace CalmeTor.WPF
             }
 
             // The confirmation dialog defaults to Yes. After deleting, the list is reloaded and
-            // State.Cancel clears the form.
+            // State.Delete clears the form.
             if (MessageBox.Show("Deseja excluir essa Embalagem?", "Embalagem", MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.Yes) == MessageBoxResult.Yes)
             {
                 Fachada.Fachada.ExcluirEmbalagem(EmbalagemSelecionada);
                 ListarEmbalagens();
-                EstadoTela(State.Cancel);
+                EstadoTela(State.Delete);
             }
         }
 
@@ -328,7 +328,7 @@ namespace CalmeTor.WPF
                 return;
             }
 
-            EstadoTela(State.Altering);
+            EstadoTela(State.Update);
         }
 
         private void dgEmbalagens_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -352,7 +352,7 @@ namespace CalmeTor.WPF
             // The list is loaded before Busca, so the first-row or by-id selection has rows to
             // pick from.
             ListarEmbalagens();
-            EstadoTela(State.Busca);
+            EstadoTela(State.Browser);
         }
 
         /// <summary>

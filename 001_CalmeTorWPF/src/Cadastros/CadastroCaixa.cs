@@ -47,14 +47,14 @@ namespace CalmeTor.WPF.Cadastros
         {
             switch (estado)
             {
-                case State.Consulta:
+                case State.Browser:
                     EstadoCrud(estado);
 
                     dgCaixas.IsEnabled = true;
                     // Restores the normal colour, which clears any red error colour set by
                     // ValidarDados.
-                    txtDescricao.Background = Funcoes.AlteraCorTextBox(BackGround.Consulta);
-                    txtSigla.Background = Funcoes.AlteraCorTextBox(BackGround.Consulta);
+                    txtDescricao.Background = Funcoes.AlteraCorTextBox(BackGround.White);
+                    txtSigla.Background = Funcoes.AlteraCorTextBox(BackGround.White);
 
                     txtCodigo.IsReadOnly = true;
                     txtDescricao.IsReadOnly = true;
@@ -107,11 +107,11 @@ namespace CalmeTor.WPF.Cadastros
                     _isUpdate = true;
                     break;
 
-                case State.LimparCampos:
+                case State.Delete:
                     txtCodigo.Text = "";
                     txtDescricao.Text = "";
                     txtSigla.Text = "";
-                    EstadoTela(State.Consulta);
+                    EstadoTela(State.Browser);
                     _isUpdate = false;
                     break;
             }
@@ -125,7 +125,7 @@ namespace CalmeTor.WPF.Cadastros
         {
             // Every state but Consulta shows only Salvar and Cancelar, so a record cannot be left
             // mid-edit by another action.
-            bool voltarEOutros = (estado != State.Consulta);
+            bool voltarEOutros = (estado != State.Browser);
 
             btnNovo.Visibility = (voltarEOutros) ? Visibility.Collapsed : Visibility.Visible;
             btnAlterar.Visibility = (voltarEOutros) ? Visibility.Collapsed : Visibility.Visible;
@@ -161,13 +161,13 @@ namespace CalmeTor.WPF.Cadastros
                 // from the new ItemsSource is ignored and the box returned by the facade stays in
                 // CaixaSelecionada. Consulta then re-enables the grid and selects that box by id.
                 ListarCaixas();
-                EstadoTela(State.Consulta);
+                EstadoTela(State.Browser);
             }
         }
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Consulta);
+            EstadoTela(State.Browser);
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -183,7 +183,7 @@ namespace CalmeTor.WPF.Cadastros
                 Fachada.Fachada.ExcluirCaixa(CaixaSelecionada);
                 ListarCaixas();
                 // Clears the deleted box's data from the fields before returning to browse mode.
-                EstadoTela(State.LimparCampos);
+                EstadoTela(State.Delete);
             }
         }
 
@@ -260,7 +260,7 @@ namespace CalmeTor.WPF.Cadastros
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             ListarCaixas();
-            EstadoTela(State.Consulta);
+            EstadoTela(State.Browser);
         }
 
         private bool ValidarDados()
@@ -268,14 +268,14 @@ namespace CalmeTor.WPF.Cadastros
             // Only empty text is rejected; text of spaces only passes.
             if (String.IsNullOrEmpty(txtDescricao.Text))
             {
-                txtDescricao.Background = Funcoes.AlteraCorTextBox(BackGround.Erro);
+                txtDescricao.Background = Funcoes.AlteraCorTextBox(BackGround.Red);
                 txtDescricao.Focus();
                 return false;
             }
 
             if (String.IsNullOrEmpty(txtSigla.Text))
             {
-                txtSigla.Background = Funcoes.AlteraCorTextBox(BackGround.Erro);
+                txtSigla.Background = Funcoes.AlteraCorTextBox(BackGround.Red);
                 txtSigla.Focus();
                 return false;
             }

@@ -42,7 +42,7 @@ namespace CalmeTor.WPF.Cadastros
         {
             switch (estado)
             {
-                case State.Navegacao:
+                case State.Browser:
                     EstadoCrud(estado);
                     // The grid is enabled only while navigating; dgCores_SelectionChanged ignores
                     // changes while it is disabled, which keeps CorSelecionada fixed during
@@ -68,7 +68,7 @@ namespace CalmeTor.WPF.Cadastros
                     this._isUpdate = false;
                     break;
 
-                case State.Adicionando:
+                case State.Insert:
                     EstadoCrud(estado);
                     dgCores.IsEnabled = false;
                     txtCodigo.IsReadOnly = true;
@@ -85,7 +85,7 @@ namespace CalmeTor.WPF.Cadastros
                     this._isUpdate = false;
                     break;
 
-                case State.Alterando:
+                case State.Update:
                     EstadoCrud(estado);
                     dgCores.IsEnabled = false;
                     txtCodigo.IsReadOnly = true;
@@ -95,12 +95,12 @@ namespace CalmeTor.WPF.Cadastros
                     txtDescricao.Focus();
                     this._isUpdate = true;
                     break;
-                case State.Fechar:
+                case State.Delete:
                     txtCodigo.Text = "";
                     txtDescricao.Text = "";
                     txtSigla.Text = "";
                     // Used after a delete: the fields are cleared before returning to navigation.
-                    EstadoTela(State.Navegacao);
+                    EstadoTela(State.Browser);
                     this._isUpdate = false;
                     break;
                 default:
@@ -112,7 +112,7 @@ namespace CalmeTor.WPF.Cadastros
         {
             // Every state other than Navegacao is an edit state that shows only Salvar and
             // Cancelar.
-            bool _isSalvando = !estado.Equals(State.Navegacao);
+            bool _isSalvando = !estado.Equals(State.Browser);
             btnNovo.Visibility = _isSalvando ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
             btnAlterar.Visibility = _isSalvando ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
             btnFechar.Visibility = _isSalvando ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
@@ -123,12 +123,12 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnNovo_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            EstadoTela(State.Adicionando);
+            EstadoTela(State.Insert);
         }
 
         private void btnAlterar_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            EstadoTela(State.Alterando);
+            EstadoTela(State.Update);
         }
 
         private void btnSalvar_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -149,13 +149,13 @@ namespace CalmeTor.WPF.Cadastros
                 // Reload before switching state, since Navegacao selects within the current
                 // ItemsSource.
                 ListarCores();
-                EstadoTela(State.Navegacao);
+                EstadoTela(State.Browser);
             }
         }
 
         private void btnCancelar_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            EstadoTela(State.Navegacao);
+            EstadoTela(State.Browser);
         }
 
         private void btnExcluir_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -170,7 +170,7 @@ namespace CalmeTor.WPF.Cadastros
             {
                 Fachada.Fachada.ExcluirCor(CorSelecionada);
                 ListarCores();
-                EstadoTela(State.Fechar);
+                EstadoTela(State.Delete);
             }
         }
 
@@ -221,7 +221,7 @@ namespace CalmeTor.WPF.Cadastros
                 return;
             }
 
-            EstadoTela(State.Alterando);
+            EstadoTela(State.Update);
         }
 
         private void dgCores_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -244,7 +244,7 @@ namespace CalmeTor.WPF.Cadastros
         {
             // Load the list first so Navegacao has a row to select.
             ListarCores();
-            EstadoTela(State.Navegacao);
+            EstadoTela(State.Browser);
         }
 
         private bool ValidarDados()

@@ -91,7 +91,7 @@ namespace CalmeTor.WPF.Cadastros
                     this._isUpdate = true;
                     break;
                 // Clears the text boxes, then falls through to Browser. Used after a delete.
-                case State.Indifined:
+                case State.Delete:
                     txtCodigo.Text = string.Empty; 
                     txtDescricao.Text = string.Empty; 
                     txtSigla.Text = string.Empty;
@@ -180,7 +180,7 @@ namespace CalmeTor.WPF.Cadastros
             {
                 Fachada.Fachada.ExcluirExportador(this.ExportadorSelecionado);
                 this.ListarExportadores();
-                this.EstadoTela(State.Indifined);
+                this.EstadoTela(State.Delete);
             }
         }
 

@@ -6,7 +6,6 @@ namespace CalmeTor.WPF.Cadastros
     using System.Windows.Input;
     using Data.Entidades;
     using Data.Enumeradores;
-    using Fachada;
 
     /// <summary>
     /// Lógica interna para CadastroImportador.xaml
@@ -59,7 +58,7 @@ namespace CalmeTor.WPF.Cadastros
         {
             switch (estado)
             {
-                case State.Normal:
+                case State.Browser:
                 {
                     EstadoCrud(estado);
                     // The grid is enabled before its selection is set, so that
@@ -90,7 +89,7 @@ namespace CalmeTor.WPF.Cadastros
                     break;
                 }
 
-                case State.Incluir:
+                case State.Insert:
                 {
                     EstadoCrud(estado);
                     dgImportadores.IsEnabled = false;
@@ -115,7 +114,7 @@ namespace CalmeTor.WPF.Cadastros
                     break;
                 }
 
-                case State.Alterar:
+                case State.Update:
                 {
                     EstadoCrud(estado);
                     dgImportadores.IsEnabled = false;
@@ -134,7 +133,7 @@ namespace CalmeTor.WPF.Cadastros
                     break;
                 }
 
-                case State.Excluir:
+                case State.Delete:
                 {
                     txtCodigo.Text = "";
                     txtNome.Text = "";
@@ -146,7 +145,7 @@ namespace CalmeTor.WPF.Cadastros
                     cbxGgnCumbuca.IsChecked = false;
                     // The fields are cleared before returning to Normal, so values from the
                     // deleted importer do not stay on screen if no row ends up selected.
-                    EstadoTela(State.Normal);
+                    EstadoTela(State.Browser);
                     _isUpdate = false;
                     break;
                 }
@@ -158,7 +157,7 @@ namespace CalmeTor.WPF.Cadastros
         /// </summary>
         private void EstadoCrud(State estado)
         {
-            bool isVisible = !estado.Equals(State.Normal);
+            bool isVisible = !estado.Equals(State.Browser);
             btnNovo.Visibility = isVisible ? Visibility.Collapsed : Visibility.Visible;
             btnAlterar.Visibility = isVisible ? Visibility.Collapsed : Visibility.Visible;
             btnFechar.Visibility = isVisible ? Visibility.Collapsed : Visibility.Visible;
@@ -169,12 +168,12 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnNovo_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Incluir);
+            EstadoTela(State.Insert);
         }
 
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Alterar);
+            EstadoTela(State.Update);
         }
 
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
@@ -197,13 +196,13 @@ namespace CalmeTor.WPF.Cadastros
                 // new ItemsSource do not overwrite the fields; EstadoTela then enables it and
                 // reselects the row.
                 ListarImportadores();
-                EstadoTela(State.Normal);
+                EstadoTela(State.Browser);
             }
         }
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Normal);
+            EstadoTela(State.Browser);
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -218,7 +217,7 @@ namespace CalmeTor.WPF.Cadastros
             {
                 Fachada.Fachada.ExcluirImportador(ImportadorSelecionado);
                 ListarImportadores();
-                EstadoTela(State.Excluir);
+                EstadoTela(State.Delete);
             }
         }
 
@@ -243,7 +242,7 @@ namespace CalmeTor.WPF.Cadastros
                 cbxAtivo.IsChecked          = ImportadorSelecionado.Ativo;
                 cbxGgnCaixa.IsChecked       = ImportadorSelecionado.GgnCaixa;
                 cbxGgnCumbuca.IsChecked     = ImportadorSelecionado.GgnCumbuca;
-                cbxEtiquetaSelriria.IsChecked  = ImportadorSelecionado.EtiquetaSelriria;
+                cbxEtiquetaSelriria.IsChecked  = ImportadorSelecionado.EtiquetaOharu;
                 cbxEtiquetaEuropa.IsChecked = ImportadorSelecionado.EtiquetaEuropa;
             }
         }
@@ -266,7 +265,7 @@ namespace CalmeTor.WPF.Cadastros
             _importador.Ativo               = cbxAtivo.IsChecked.Value;
             _importador.GgnCaixa            = cbxGgnCaixa.IsChecked.Value;
             _importador.GgnCumbuca          = cbxGgnCumbuca.IsChecked.Value;
-            _importador.EtiquetaSelriria       = cbxEtiquetaSelriria.IsChecked.Value;
+            _importador.EtiquetaOharu          = cbxEtiquetaSelriria.IsChecked.Value;
             _importador.EtiquetaEuropa      = cbxEtiquetaEuropa.IsChecked.Value;
         }
 
@@ -278,7 +277,7 @@ namespace CalmeTor.WPF.Cadastros
                 return;
             }
 
-            EstadoTela(State.Alterar);
+            EstadoTela(State.Update);
         }
 
         private void dgImportadores_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -303,7 +302,7 @@ namespace CalmeTor.WPF.Cadastros
         {
             // The list is loaded first so that Normal has rows to select.
             ListarImportadores();
-            EstadoTela(State.Normal);
+            EstadoTela(State.Browser);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace CalmeTor.WPF.Cadastros
         public CadastroProduto()
         {
             InitializeComponent();
-            EstadoTela(Data.Enumeradores.State.Normal);
+            EstadoTela(Data.Enumeradores.State.Browser);
             _produto = new Produto();
         }
 
@@ -38,7 +38,7 @@ namespace CalmeTor.WPF.Cadastros
         {
             switch (estado)
             {
-                case Data.Enumeradores.State.Normal:
+                case Data.Enumeradores.State.Browser:
                     EstadoCrud(estado);
                     btnNovo.IsEnabled = true;
                     btnAlterar.IsEnabled = true;
@@ -138,7 +138,7 @@ namespace CalmeTor.WPF.Cadastros
         {
             // Any state other than Normal shows only Salvar and Cancelar and collapses the other
             // buttons.
-            var acao = !estado.Equals(Data.Enumeradores.State.Normal);
+            var acao = !estado.Equals(Data.Enumeradores.State.Browser);
             btnNovo.Visibility = acao ? Visibility.Collapsed : Visibility.Visible;
             btnAlterar.Visibility = acao ? Visibility.Collapsed : Visibility.Visible;
             btnFechar.Visibility = acao ? Visibility.Collapsed : Visibility.Visible;
@@ -176,13 +176,13 @@ namespace CalmeTor.WPF.Cadastros
             {
                 Fachada.Fachada.InserirProduto(_produto);
             }
-            EstadoTela(Data.Enumeradores.State.Normal);
+            EstadoTela(Data.Enumeradores.State.Browser);
             ListarProdutos();
         }
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(Data.Enumeradores.State.Normal);
+            EstadoTela(Data.Enumeradores.State.Browser);
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)

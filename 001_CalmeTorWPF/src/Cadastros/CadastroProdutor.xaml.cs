@@ -1,4 +1,3 @@
-using Microsoft.Windows.Controls;
 using CalmeTor.Data.Entidades;
 using CalmeTor.Data.Enumeradores;
 using CalmeTor.Fachada;
@@ -48,7 +47,7 @@ namespace CalmeTor.WPF.Cadastros
         {
             switch (estado)
             {
-                case State.Browsing:
+                case State.Browser:
                     EstadoCrud(estado);
                     dgProdutores.IsEnabled = true;
                     txtCodigo.IsReadOnly = true;
@@ -78,7 +77,7 @@ namespace CalmeTor.WPF.Cadastros
 
                     break;
 
-                case State.Inserting:
+                case State.Insert:
                     EstadoCrud(estado);
                     dgProdutores.IsEnabled = false;
                     txtCodigo.IsReadOnly = false;
@@ -100,7 +99,7 @@ namespace CalmeTor.WPF.Cadastros
 
                     break;
 
-                case State.Updating:
+                case State.Update:
                     EstadoCrud(estado);
                     dgProdutores.IsEnabled = false;
                     txtCodigo.IsReadOnly = false;
@@ -118,13 +117,13 @@ namespace CalmeTor.WPF.Cadastros
                 // Fields are cleared before falling into Browsing. After a delete, the old
                 // selection no longer matches a row, so nothing reloads and the deleted producer's
                 // values stay off screen.
-                case State.Canceling:
+                case State.Delete:
                     txtCodigo.Text = "";
                     txtDescricao.Text = "";
                     txtFazenda.Text = "";
                     dgAreas.ItemsSource = null;
                     dgGgns.ItemsSource = null;
-                    EstadoTela(State.Browsing);
+                    EstadoTela(State.Browser);
 
                     _isUpdate = false;
                     break;
@@ -137,7 +136,7 @@ namespace CalmeTor.WPF.Cadastros
             // Every state other than Browsing counts as editing. That covers Updating and
             // Inserting despite the name. Save, Cancel and the area/GGN buttons show, and
             // navigation buttons hide.
-            bool _inserindo = !estado.Equals(State.Browsing);
+            bool _inserindo = !estado.Equals(State.Browser);
             btnNovo.Visibility = _inserindo ? Visibility.Collapsed : Visibility.Visible;
             btnAlterar.Visibility = _inserindo ? Visibility.Collapsed : Visibility.Visible;
             btnFechar.Visibility = _inserindo ? Visibility.Collapsed : Visibility.Visible;
@@ -151,7 +150,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnNovo_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Inserting);
+            EstadoTela(State.Insert);
 
             // A new producer is edited through the same reference the area and GGN buttons use.
             // Their additions therefore land on _produtor, the object that will be saved.
@@ -160,7 +159,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Updating);
+            EstadoTela(State.Update);
         }
 
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
@@ -184,13 +183,13 @@ namespace CalmeTor.WPF.Cadastros
                 // the saved row.
                 ListarProdutores();
 
-                EstadoTela(State.Browsing);
+                EstadoTela(State.Browser);
             }
         }
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Browsing);
+            EstadoTela(State.Browser);
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -209,7 +208,7 @@ namespace CalmeTor.WPF.Cadastros
                 Fachada.Fachada.ExcluirProdutor(ProdutorSelecionado);
 
                 ListarProdutores();
-                EstadoTela(State.Canceling);
+                EstadoTela(State.Delete);
             }
         }
 
@@ -282,7 +281,7 @@ namespace CalmeTor.WPF.Cadastros
                 return;
             }
 
-            EstadoTela(State.Updating);
+            EstadoTela(State.Update);
         }
 
         #endregion
@@ -317,7 +316,7 @@ namespace CalmeTor.WPF.Cadastros
             // Exporters are loaded first, because selecting a producer sets the exporter combo.
             ListarProdutores();
 
-            EstadoTela(State.Browsing);
+            EstadoTela(State.Browser);
         }
 
         private void btnAddAreaGgn_Click(object sender, RoutedEventArgs e)
