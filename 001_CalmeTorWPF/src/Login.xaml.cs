@@ -74,7 +74,7 @@ namespace CalmeTor.WPF
                     // Recupera o usuário correspondente ao login
                     var usuario =
                         Fachada.Fachada.ObterTodosUsuarios().Where(x => x.Login.Equals(tboxLogin.Text.Trim())).First();
-                    Configuracoes.Default.LoginUltimo = tboxLogin.Text;
+                    Configuracoes.Default.LoginUltimo = tboxLogin.Text.Trim();
                     // A user without a producer leaves the previously saved producer and exporter
                     // settings in place. Exportador is assumed to be set whenever Produtor is.
                     if (usuario.Produtor != null)
