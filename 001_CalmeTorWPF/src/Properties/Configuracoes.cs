@@ -124,7 +124,7 @@ namespace CalmeTor.WPF {
         }
         
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("ZeroGraus")]
+        [global::System.Configuration.DefaultSettingValueAttribute("HorarioDegrees90")]
         public global::CalmeTor.Impressora.Enumeradores.Orientacao SelvitroMaximaPosicaoLogo {
             get {
                 return ((global::CalmeTor.Impressora.Enumeradores.Orientacao)(this["SelvitroMaximaPosicaoLogo"]));
