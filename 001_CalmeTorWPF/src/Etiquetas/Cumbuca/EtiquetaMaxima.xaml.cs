@@ -9,7 +9,6 @@ using CalmeTor.WPF;
 using CalmeTor.WPF.Utils;
 using CalmeTor.Impressora.Argox;
 using CalmeTor.Impressora.Elementos;
-using CalmeTor.Data.Factories;
 using CalmeTor.Impressora.Enumeradores;
 
 namespace CalmeTor.WPF.Etiquetas.Cumbuca
@@ -111,7 +110,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 Texto rodape1 = new Texto(45, 8, 9, 212, 6, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Normal, "18", txbRodaPe1.Text, true, Dpi.Dpi200, true);
                 Texto rodape2 = new Texto(73, 0, 9, 149, 6, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Normal, "19", txbRodaPe2.Text, true, Dpi.Dpi200, true);
 
-                Caixa caixaEmbalagem = new Caixa(127, 42, 107, 15, 1, 1);
+                Impressora.Elementos.Caixa caixaEmbalagem = new Impressora.Elementos.Caixa(127, 42, 107, 15, 1, 1);
              
                 // Imprimindo
                 impressora.ImprimirBarras(codigoBarras);

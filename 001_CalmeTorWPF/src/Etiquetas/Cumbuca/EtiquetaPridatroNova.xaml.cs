@@ -228,20 +228,20 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 var imgObjeto = new Imagem();
                 // Product description, fill weight and class are stacked into one bitmap and then
                 // rotated 90 degrees before sending.
-                imgCompleta.CriarTexto(_embalagemSelecionada.DescricaoPridatro, new Font(fontes.Families[1], 24, FontStyle.Bold), 1, 1);
+                imgCompleta.CriarTexto(_embalagemSelecionada.DescricaoPridatro, new Font(fontes.Families[1], 24, System.Drawing.FontStyle.Bold), 1, 1);
                 imgCompleta.X = 38;
                 imgCompleta.Y = 90;
                 var imgInfo1 = new Imagem();
                 var imgInfo2 = new Imagem();
 
-                imgInfo1.CriarTexto("Füllgewicht: 500g", new Font(fontes.Families[1], 24, FontStyle.Bold), 1, 1);
-                imgInfo2.CriarTexto("Klasse: l", new Font(fontes.Families[1], 24, FontStyle.Bold), 1, 1);
+                imgInfo1.CriarTexto("Füllgewicht: 500g", new Font(fontes.Families[1], 24, System.Drawing.FontStyle.Bold), 1, 1);
+                imgInfo2.CriarTexto("Klasse: l", new Font(fontes.Families[1], 24, System.Drawing.FontStyle.Bold), 1, 1);
                 imgCompleta.AdicionaVerticalmente(imgInfo1);
                 imgCompleta.AdicionaVerticalmente(imgInfo2);
                 // The origin line is created at the width of the block above it and joins the
                 // stack with a spacing of 8.
                 var imgInfoOrigem = new Imagem(string.Format("Ursprung: Brasilien, GGN {0}, L {1}", lblGgn.Text, lblCodeL.Text),
-                                              new Font(fontes.Families[0], 9, FontStyle.Regular),imgCompleta.Largura,1);
+                                              new Font(fontes.Families[0], 9, System.Drawing.FontStyle.Regular),imgCompleta.Largura,1);
                 imgCompleta.AdicionaVerticalmente(imgInfoOrigem, 8);
                 imgCompleta.rotacionarImagem(90);
                 imgCompleta.SalvarImagem();

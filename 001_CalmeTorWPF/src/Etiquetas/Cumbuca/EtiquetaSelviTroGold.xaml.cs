@@ -322,7 +322,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 #endregion
 
                 #region Caixa Embalagem
-                var cx = new Caixa(127, 42, 107, 15, 1, 1, false, 'N');
+                var cx = new Impressora.Elementos.Caixa(127, 42, 107, 15, 1, 1, false, 'N');
                 #endregion
 
                 impressora.ImprimirBarras(barCode);
