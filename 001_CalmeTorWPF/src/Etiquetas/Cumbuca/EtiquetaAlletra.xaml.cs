@@ -27,7 +27,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             // The margin is read from the text bound to the slider, which snaps to whole steps, so
             // the text holds an integer.
             etiqueta = new Etiqueta(380, 260, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3,
-               Unidade.Milimetro);
+               Unidade.Milimetros);
 
             // The configured port must match an ImpressoraPorta member name exactly. This parse
             // runs before the try, so a failure here is not caught by the message box below.
@@ -40,10 +40,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":
-                        impressora = new ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Milimetro);
+                        impressora = new ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Usb, false, 10, Unidade.Milimetro);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB, false, 10, Unidade.Milimetros);
                         break;
                 }
 
@@ -52,8 +52,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                impressora.Unidade = Unidade.Milimetro;
-                impressora.SetarUnidade(Unidade.Milimetro);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
                 impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
@@ -85,8 +85,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     yCode = 102;
                 }
 
-                impressora.ImprimirTexto(xVariedade, yVariedade, 0, 12, FonteNomes.Fonte_1, Orientacao.HorarioReversa, FonteEstilo.Negrito, 0, 0, 0, "01", lblVariedade.Text, false);
-                impressora.ImprimirTexto(xCode, yCode, 0, 12, FonteNomes.Fonte_1, Orientacao.HorarioReversa, FonteEstilo.Negrito, 0, 0, 0, "02",
+                impressora.ImprimirTexto(xVariedade, yVariedade, 0, 12, FonteNomes.FonteDefaultArial, Orientacao.MirroredRotate270, FonteEstilo.Negrito, 0, 0, 0, "01", lblVariedade.Text, false);
+                impressora.ImprimirTexto(xCode, yCode, 0, 12, FonteNomes.FonteDefaultArial, Orientacao.MirroredRotate270, FonteEstilo.Negrito, 0, 0, 0, "02",
                     lblCodeL.Text, false);
 
                 impressora.Imprimir();

@@ -186,7 +186,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             // This and the port parse run outside the try below, so their exceptions are not shown
             // by its message box. lblMargem shows the slider value, and snapping to whole ticks
             // keeps it parseable as an integer.
-            etiqueta = new Etiqueta(300, 520, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.MilimetroTermico);
+            etiqueta = new Etiqueta(300, 520, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             // The enum name must match the configured string exactly, or Enum.Parse throws.
             var impPorta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
@@ -204,29 +204,29 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                             impPorta,
                             false,
                             10,
-                            Unidade.MilimetroTermico);
+                            Unidade.Milimetros);
                         break;
 
                     default:
 
                         impressora = new ImpressoraPpla(
                             etiqueta,
-                            ImpressoraPorta.Usb,
+                            ImpressoraPorta.USB,
                             false,
                             10,
-                            Unidade.MilimetroTermico);
+                            Unidade.Milimetros);
                         break;
 
                 }
 
-                impressora.SensorTipo(ImpressoraSensor.TransmissaoColocarAposCalibracao, 0);
+                impressora.SensorTipo(ImpressoraSensor.Gap, 0);
                 impressora.TamanhoGap(2);
                 impressora.Backfeed(220);
 
                 impressora.Syssetting(2, 0, 0, 0, 0);
 
-                impressora.Unidade = Unidade.MilimetroTermico;
-                impressora.SetarUnidade(Unidade.MilimetroTermico);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
                 impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
 
                 impressora.DeletarTodasImagens();
@@ -241,8 +241,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     (int)(Convert.ToInt32(nmVariedadeY.Text) + sldMargemV.Value),
                     0,
                     Convert.ToInt32(nmFonte.Text),
-                    FonteNomes.Melior7x13,
-                    Orientacao.Normal,
+                    FonteNomes.FonteDefaultArial,
+                    Orientacao.ZeroGraus,
                     FonteEstilo.Negrito,
                     0,
                     0,
@@ -257,8 +257,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     (int)(Convert.ToInt32(nmCodeY.Text) + sldMargemV.Value),
                     0,
                     Convert.ToInt32(nmFonte.Text),
-                    FonteNomes.Melior7x13,
-                    Orientacao.Normal,
+                    FonteNomes.FonteDefaultArial,
+                    Orientacao.ZeroGraus,
                     FonteEstilo.Negrito,
                     0,
                     0,
@@ -281,7 +281,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             // The horizontal margin goes into the label here and is also added to each text X
             // below.
-            etiqueta = new Etiqueta(380, 260, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.MilimetroTermico);
+            etiqueta = new Etiqueta(380, 260, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             var impPorta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
@@ -296,30 +296,30 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                             impPorta,
                             false,
                             10,
-                            Unidade.MilimetroTermico);
+                            Unidade.Milimetros);
                         break;
 
                     default:
 
                         impressora = new ImpressoraPpla(
                             etiqueta,
-                            ImpressoraPorta.Usb,
+                            ImpressoraPorta.USB,
                             false,
                             10,
-                            Unidade.MilimetroTermico);
+                            Unidade.Milimetros);
                         break;
 
                 }
 
-                impressora.SensorTipo(ImpressoraSensor.TransmissaoColocarAposCalibracao, 0);
+                impressora.SensorTipo(ImpressoraSensor.Gap, 0);
                 impressora.TamanhoGap(3);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
 
                 impressora.Syssetting(2, 0, 0, 0, 0);
 
-                impressora.Unidade = Unidade.MilimetroTermico;
-                impressora.SetarUnidade(Unidade.MilimetroTermico);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
                 impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
 
                 impressora.DeletarTodasImagens();
@@ -352,7 +352,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     varY,
                     0,
                     11,
-                    FonteNomes.Melior7x13,
+                    FonteNomes.FonteDefaultArial,
                     Orientacao.MirroredRotate270,
                     FonteEstilo.Negrito,
                     0,
@@ -368,7 +368,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     codeY,
                     0,
                     11,
-                    FonteNomes.Melior7x13,
+                    FonteNomes.FonteDefaultArial,
                     Orientacao.MirroredRotate270,
                     FonteEstilo.Negrito,
                     0,

@@ -131,7 +131,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             // The margin comes from the slider-bound label. The slider snaps to whole ticks from 0
             // to 100, so the text converts to an integer.
-            this.etiqueta = new Etiqueta(400, 50, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.pol);
+            this.etiqueta = new Etiqueta(400, 50, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Polegadas);
             // This runs before the try, so an unknown port name is not reported by the catch
             // below.
             ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
@@ -144,12 +144,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 {
                     case "PPLA":
 
-                        this.impressora = new ImpressoraPpla(etiqueta, porta, false, 10, Unidade.pol);
+                        this.impressora = new ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Polegadas);
                         break;
 
                     default:
 
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.LPT1, false, 10, Unidade.pol);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.LPT1, false, 10, Unidade.Polegadas);
                         break;
                 }
 
@@ -159,8 +159,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
 
-                impressora.Unidade = Unidade.pol;
-                impressora.SetarUnidade(Unidade.pol);
+                impressora.Unidade = Unidade.Polegadas;
+                impressora.SetarUnidade(Unidade.Polegadas);
                 impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
@@ -169,13 +169,13 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarLogica(2);
 
                 //variedade
-                Texto variedade = new Texto(2, 45, 20, 20, 8, Orientacao.Retrato, FonteNomes.EngravedLetterSW, (FonteEstilo)600, "01", lblVariedade.Text, true, Dpi.Dpi200, false, false, false, false);
-                Texto variedade2 = new Texto(135, 45, 20, 20, 8, Orientacao.Retrato, FonteNomes.EngravedLetterSW, (FonteEstilo)600, "02", lblVariedade.Text, true, Dpi.Dpi200, false, false, false, false);
-                Texto variedade3 = new Texto(268, 45, 20, 20, 8, Orientacao.Retrato, FonteNomes.EngravedLetterSW, (FonteEstilo)600, "03", lblVariedade.Text, true, Dpi.Dpi200, false, false, false, false);
+                Texto variedade = new Texto(2, 45, 20, 20, 8, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, (FonteEstilo)600, "01", lblVariedade.Text, true, Dpi.Dpi203, false, false, false, false);
+                Texto variedade2 = new Texto(135, 45, 20, 20, 8, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, (FonteEstilo)600, "02", lblVariedade.Text, true, Dpi.Dpi203, false, false, false, false);
+                Texto variedade3 = new Texto(268, 45, 20, 20, 8, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, (FonteEstilo)600, "03", lblVariedade.Text, true, Dpi.Dpi203, false, false, false, false);
                 //codigo l
-                Texto code_L = new Texto(15, 18, 20, 20, 9, Orientacao.Retrato, FonteNomes.EngravedLetterSW, (FonteEstilo)600, "04", lblCodeL.Text, true, Dpi.Dpi200, false, false, false, false);
-                Texto code_L2 = new Texto(148, 18, 20, 20, 9, Orientacao.Retrato, FonteNomes.EngravedLetterSW, (FonteEstilo)600, "05", lblCodeL.Text, true, Dpi.Dpi200, false, false, false, false);
-                Texto code_L3 = new Texto(281, 18, 20, 20, 9, Orientacao.Retrato, FonteNomes.EngravedLetterSW, (FonteEstilo)600, "06", lblCodeL.Text, true, Dpi.Dpi200, false, false, false, false);
+                Texto code_L = new Texto(15, 18, 20, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, (FonteEstilo)600, "04", lblCodeL.Text, true, Dpi.Dpi203, false, false, false, false);
+                Texto code_L2 = new Texto(148, 18, 20, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, (FonteEstilo)600, "05", lblCodeL.Text, true, Dpi.Dpi203, false, false, false, false);
+                Texto code_L3 = new Texto(281, 18, 20, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, (FonteEstilo)600, "06", lblCodeL.Text, true, Dpi.Dpi203, false, false, false, false);
 
                 // Three variety texts at x = 2, 135, 268 and three lot codes at x = 15, 148, 281.
                 // The columns are 133 apart, each code 13 to the right of its variety. Ids 01 to

@@ -116,7 +116,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             // The margin is read from lblMargem, the bound text of the slider, and the quantity
             // from the text of the up-down control.
-            etiqueta = new Etiqueta(380, 150, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.mm);
+            etiqueta = new Etiqueta(380, 150, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             ImpressoraPorta impressoraPorta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
@@ -127,11 +127,11 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":
-                        impressora = new ImpressoraPpla(etiqueta, impressoraPorta, false, 10, Unidade.mm);
+                        impressora = new ImpressoraPpla(etiqueta, impressoraPorta, false, 10, Unidade.Milimetros);
                         break;
 
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Nenhuma, false, 10, Unidade.mm);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Nenhuma, false, 10, Unidade.Milimetros);
                         break;
                 }
 
@@ -139,8 +139,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                impressora.Unidade = Unidade.mm;
-                impressora.SetarUnidade(Unidade.mm);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
 
                 impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
 
@@ -157,8 +157,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 // Each text element gets its own two-digit id. The printed values are the lot code
                 // and variety exactly as shown on screen.
-                var tCode = new Texto(57, 90, 20, 20, 10, Orientacao.normal, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "01", lblCodeL.Text);
-                var varietyH = new Texto(30, 52, 20, 20, 12, Orientacao.normal, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "02", txtVariedade.Text);
+                var tCode = new Texto(57, 90, 20, 20, 10, Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "01", lblCodeL.Text);
+                var varietyH = new Texto(30, 52, 20, 20, 12, Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "02", txtVariedade.Text);
                 
                 impressora.ImprimirTexto(tCode);
                 impressora.ImprimirTexto(varietyH);

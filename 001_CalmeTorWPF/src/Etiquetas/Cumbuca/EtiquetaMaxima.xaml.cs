@@ -91,24 +91,24 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 imagem.SalvarImagem();
 
                 // Impressão codigo de barras
-                ElementoCb codigoBarras = new ElementoCb(298, -50, 68, Orientacao.Direita, TipoCodigoBarra.EAN13, 3, this.lblCodBarras.Text.Substring(0, 12), CodigoBarra.Vertical);
+                ElementoCb codigoBarras = new ElementoCb(298, -50, 68, Orientacao.MirroredRotate270, TipoCodigoBarra.EAN13, 3, this.lblCodBarras.Text.Substring(0, 12), CodigoBarra.Normal);
                 
                 // Texto = (X, Y, FONT, POINTSIZE, LINEARSPACE, ORIENTACAO, FONTNAME, FONTSTYLE, ID, TEXT, UTF8, DPI, INVERSO, BLOQUEIO, ALTERACAOPORTA, ANTIALIASING)
-                Texto categoria = new Texto(66, 92, 14, 74, 9, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Normal, "08", txbCatKlasse.Text, true, Dpi.Dpi200);
-                Texto nett = new Texto(70, 79, 14, 70, 9, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Normal, "09", txbNetNetto.Text, true, Dpi.Dpi200);
+                Texto categoria = new Texto(66, 92, 14, 74, 9, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "08", txbCatKlasse.Text, true, Dpi.Dpi203);
+                Texto nett = new Texto(70, 79, 14, 70, 9, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "09", txbNetNetto.Text, true, Dpi.Dpi203);
 
-                Texto pesoL = new Texto(53, 98, 15, 5, 16, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Bold, "10", txbI.Text, true, Dpi.Dpi200);
-                Texto pesoEmbalagem = new Texto(20, 81, 15, 29, 15, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Bold, "11", lblPesoEmbalagem.Text, false, Dpi.Dpi200);
-                Texto produtoOfBrasil = new Texto(53, 67, 12, 86, 8, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Bold, "12", txbProductOfBrazil.Text, true, Dpi.Dpi200);
-                Texto textoBrasil = new Texto(15, 55, 12, 126, 8, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Bold, "13", txbOprindelseslandBrazil.Text, true, Dpi.Dpi200);
-                Texto textoBrasil2 = new Texto(18, 44, 12, 119, 8, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Bold, "14", txbUrsprungslandBrasilien.Text, true, Dpi.Dpi200);
+                Texto pesoL = new Texto(53, 98, 15, 5, 16, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", txbI.Text, true, Dpi.Dpi203);
+                Texto pesoEmbalagem = new Texto(20, 81, 15, 29, 15, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "11", lblPesoEmbalagem.Text, false, Dpi.Dpi203);
+                Texto produtoOfBrasil = new Texto(53, 67, 12, 86, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "12", txbProductOfBrazil.Text, true, Dpi.Dpi203);
+                Texto textoBrasil = new Texto(15, 55, 12, 126, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", txbOprindelseslandBrazil.Text, true, Dpi.Dpi203);
+                Texto textoBrasil2 = new Texto(18, 44, 12, 119, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "14", txbUrsprungslandBrasilien.Text, true, Dpi.Dpi203);
 
-                Texto l = new Texto(130, 29, 15, 8, 10, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Bold, "15", txbL.Text, true, Dpi.Dpi200);
-                Texto codigoL = new Texto(28, 29, 14, 88, 11, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Bold, "16", lblCodeL.Text, false, Dpi.Dpi200);
-                Texto ggn = new Texto(13, 14, 15, 124, 10, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Bold, "17", lblGgn.Text, false, Dpi.Dpi200);
+                Texto l = new Texto(130, 29, 15, 8, 10, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "15", txbL.Text, true, Dpi.Dpi203);
+                Texto codigoL = new Texto(28, 29, 14, 88, 11, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "16", lblCodeL.Text, false, Dpi.Dpi203);
+                Texto ggn = new Texto(13, 14, 15, 124, 10, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "17", lblGgn.Text, false, Dpi.Dpi203);
 
-                Texto rodape1 = new Texto(45, 8, 9, 212, 6, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Normal, "18", txbRodaPe1.Text, true, Dpi.Dpi200, true);
-                Texto rodape2 = new Texto(73, 0, 9, 149, 6, Orientacao.Direita, FonteNomes.Swiss, FonteEstilo.Normal, "19", txbRodaPe2.Text, true, Dpi.Dpi200, true);
+                Texto rodape1 = new Texto(45, 8, 9, 212, 6, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "18", txbRodaPe1.Text, true, Dpi.Dpi203, true);
+                Texto rodape2 = new Texto(73, 0, 9, 149, 6, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "19", txbRodaPe2.Text, true, Dpi.Dpi203, true);
 
                 Impressora.Elementos.Caixa caixaEmbalagem = new Impressora.Elementos.Caixa(127, 42, 107, 15, 1, 1);
              

@@ -47,7 +47,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                         break;
 
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Usb, true, 10, Unidade.Milimetros);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB, true, 10, Unidade.Milimetros);
                         break;
                 }
 
@@ -86,12 +86,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 impressora.ImprimirImagem(img);
 
-                impressora.ImprimirTexto(10, 10, 0, 5, FonteNomes.Arial, Orientacao.Baixo, FonteEstilo.Normal, 0, 0, 0, "01", "Packed for Northgate Fruit Import GmbH, Hafenweg 1 D-00000 Beispielstadt", false);
+                impressora.ImprimirTexto(10, 10, 0, 5, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "01", "Packed for Northgate Fruit Import GmbH, Hafenweg 1 D-00000 Beispielstadt", false);
 
                 // btnImprimir_Click guarantees at least 7 characters, so the substring cannot
                 // fail. For an EanPridatro of "4061234567890", "4061234" is encoded as Code 128 subset
                 // B.
-                var cb = new ElementoCb(50, 120, 68, Orientacao.Baixo, TipoCodigoBarra.C128, 3, _embalagemSelecionada.EanPridatro.Substring(0, 7), CodigoBarra.B);
+                var cb = new ElementoCb(50, 120, 68, Orientacao.ZeroGraus, TipoCodigoBarra.Code128, 3, _embalagemSelecionada.EanPridatro.Substring(0, 7), CodigoBarra.Caractere);
                 impressora.ImprimirBarras(cb);
 
                 impressora.Imprimir();

@@ -182,7 +182,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             // lblMargem is bound to the slider, which snaps to whole ticks, so its text converts
             // to an integer. The quantity comes from the integer box, whose minimum is 1.
             etiqueta = new Etiqueta(280, 300, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3,
-                Unidade.MM);
+                Unidade.Milimetros);
             var imprPorta =
                 (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
             try
@@ -191,19 +191,19 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":
-                        impressora = new ImpressoraPpla(etiqueta, imprPorta, true, 10, Unidade.MM);
+                        impressora = new ImpressoraPpla(etiqueta, imprPorta, true, 10, Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.LPT1, true, 10, Unidade.MM);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.LPT1, true, 10, Unidade.Milimetros);
                         break;
                 }
-                impressora.SensorTipo(ImpressoraSensor.TRANSMISSIVO, 0);
+                impressora.SensorTipo(ImpressoraSensor.Gap, 0);
                 impressora.TamanhoGap(3);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                impressora.Unidade = Unidade.MM;
-                impressora.SetarUnidade(Unidade.MM);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 // Images stored in the printer are cleared before this label's text block is
@@ -248,20 +248,20 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.ImprimirImagem(imgCompleta);
 
                 impressora.ImprimirLinha(34, 58, 1, 180, 'A');
-                impressora.ImprimirTexto(24, 60, 0, 5, FonteNomes.SWISS, Orientacao.FRENTE, FonteEstilo.NORMAL, 0, 0,
+                impressora.ImprimirTexto(24, 60, 0, 5, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0,
                                          0, "01",
                                          string.Format("Exported by: {0}, Av. Exemplo, 100, sala B - Cidade Exemplo - BA",_produtorSelecionado.Exportador.Sigla), false);
-                impressora.ImprimirTexto(17, 50, 0, 5, FonteNomes.SWISS, Orientacao.FRENTE, FonteEstilo.NORMAL, 0, 0,
+                impressora.ImprimirTexto(17, 50, 0, 5, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0,
                                          0, "02",
                                          "Packed for: Beispiel Fruchtimport GmbH & Co. KG."
                                          , false);
-                impressora.ImprimirTexto(10, 26, 0, 5, FonteNomes.SWISS, Orientacao.FRENTE, FonteEstilo.NORMAL, 0, 0,
+                impressora.ImprimirTexto(10, 26, 0, 5, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0,
                                          0, "03",
                                          "Musterstrasse, 1 10000 Musterstadt" +
                                          "Beispiel Fruchtimport GmbH & Co. KG.", false);
                 // The EAN barcode encodes only the first 7 digits of EanPridatro.
-                var cb = new ElementoCb(50, 120, 68, Orientacao.FRENTE, TipoCodigoBarra.UPC_EAN, 3,
-                    _embalagemSelecionada.EanPridatro.Substring(0, 7), CodigoBarra.NORMAL);
+                var cb = new ElementoCb(50, 120, 68, Orientacao.ZeroGraus, TipoCodigoBarra.EAN13, 3,
+                    _embalagemSelecionada.EanPridatro.Substring(0, 7), CodigoBarra.Normal);
                 impressora.ImprimirBarras(cb);
                 var img = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"img/GP_v90.bmp");
                 // The logo is placed through Ppla directly; its x position adds the label margin

@@ -201,7 +201,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             // lblMargem mirrors the slider, which snaps to whole ticks, so its text is always an
             // integer between -100 and 100 that Convert.ToInt32 can parse.
-            etiqueta = new Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Mm);
+            etiqueta = new Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             // The setting must hold an ImpressoraPorta member name exactly as spelled, since
             // Enum.Parse here is case-sensitive.
@@ -215,10 +215,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 switch (metodo)
                 {
                     case "PPLA":
-                        impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Mm);
+                        impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Lpt, true, 10, Unidade.Mm);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.LPT1, true, 10, Unidade.Milimetros);
                         break;
                 }
 
@@ -232,8 +232,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 impressora.Syssetting(2, 0, 0, 0, 0);
 
-                impressora.Unidade = Unidade.Mm;
-                impressora.SetarUnidade(Unidade.Mm);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
 
@@ -281,44 +281,44 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 #region Código de barras
                 // UPC-A takes 12 digits, so only the first 12 characters of the EAN shown are
                 // encoded.
-                var barCode = new ElementoCb(298, -50, 68, Orientacao.Tall270, TipoCodigoBarra.UpcA, 3, lblCodBarras.Text.Substring(0, 12), CodigoBarra.Normal);
+                var barCode = new ElementoCb(298, -50, 68, Orientacao.MirroredRotate270, TipoCodigoBarra.UpcA, 3, lblCodBarras.Text.Substring(0, 12), CodigoBarra.Normal);
                 #endregion
 
                 #region Informações sobre classe e peso líquido
                 // Each Texto gets its own two-digit id, running from 08 to 19 across the elements.
-                var txtKernnlos = new Texto(66, 92, 14, 74, 9, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Medium, "08", txbCatKlasse.Text);
-                var txtPitloos = new Texto(70, 79, 14, 70, 9, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Medium, "09", txbNetNetto.Text);
+                var txtKernnlos = new Texto(66, 92, 14, 74, 9, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Normal, "08", txbCatKlasse.Text);
+                var txtPitloos = new Texto(70, 79, 14, 70, 9, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Normal, "09", txbNetNetto.Text);
                 #endregion
 
                 #region Letra I centro do produto
-                var txtI = new Texto(53, 98, 15, 5, 16, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Bold, "10", txbI.Text);
+                var txtI = new Texto(53, 98, 15, 5, 16, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "10", txbI.Text);
                 #endregion
 
                 #region Informações sobre o peso da embalagem
-                var txtSubVariedade = new Texto(20, 81, 15, 29, 15, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Bold, "11", lblPesoEmbalagem.Text, false);
+                var txtSubVariedade = new Texto(20, 81, 15, 29, 15, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "11", lblPesoEmbalagem.Text, false);
                 #endregion
 
                 #region Informações sobre o país, origem etc
-                var txtProductBrazil = new Texto(53, 67, 12, 86, 8, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Bold, "12", txbProductOfBrazil.Text);
-                var txtOprindeslandBra = new Texto(15, 55, 12, 126, 8, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Bold, "13", txbOprindelseslandBrazil.Text);
-                var txtUrsprunglandBra = new Texto(18, 44, 12, 119, 8, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Bold, "14", txbUrsprungslandBrasilien.Text);
+                var txtProductBrazil = new Texto(53, 67, 12, 86, 8, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "12", txbProductOfBrazil.Text);
+                var txtOprindeslandBra = new Texto(15, 55, 12, 126, 8, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "13", txbOprindelseslandBrazil.Text);
+                var txtUrsprunglandBra = new Texto(18, 44, 12, 119, 8, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "14", txbUrsprungslandBrasilien.Text);
                 #endregion
 
                 #region Informação da identificação produtor
-                var txtEtik = new Texto(130, 29, 15, 8, 10, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Bold, "15", txbL.Text);
+                var txtEtik = new Texto(130, 29, 15, 8, 10, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "15", txbL.Text);
                 #endregion
 
                 #region Código L
-                var txtCodeL = new Texto(28, 29, 14, 88, 11, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Bold, "16", lblCodeL.Text, false);
+                var txtCodeL = new Texto(28, 29, 14, 88, 11, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "16", lblCodeL.Text, false);
                 #endregion
 
                 #region Código GGN
-                var txtGgn = new Texto(13, 14, 15, 124, 10, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Bold, "17", lblGgn.Text, false);
+                var txtGgn = new Texto(13, 14, 15, 124, 10, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "17", lblGgn.Text, false);
                 #endregion
 
                 #region Rodapé
-                var txtRodape1 = new Texto(45, 8, 9, 212, 6, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Medium, "18", txbRodaPe1.Text, true, Dpi.Dpi200, true, false, false);
-                var txtRodape2 = new Texto(73, 0, 9, 149, 6, Orientacao.Tall270, FonteNomes.Roman, FonteEstilo.Medium, "19", txbRodaPe2.Text, true, Dpi.Dpi200, true, false, false);
+                var txtRodape1 = new Texto(45, 8, 9, 212, 6, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Normal, "18", txbRodaPe1.Text, true, Dpi.Dpi203, true, false, false);
+                var txtRodape2 = new Texto(73, 0, 9, 149, 6, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Normal, "19", txbRodaPe2.Text, true, Dpi.Dpi203, true, false, false);
                 #endregion
 
                 #region Caixa Embalagem
