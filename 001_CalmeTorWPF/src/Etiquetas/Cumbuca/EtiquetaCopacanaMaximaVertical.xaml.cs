@@ -40,11 +40,11 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             // This layout uses the 210-point label height, where the Elrevik layout uses 200.
             etiqueta = new Impressora.Elementos.Etiqueta((int)320, (int)210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Point);
-            var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Properties.Configuracoes.Default.ImpressoraPorta);
+            var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
-                string Metodo = Properties.Configuracoes.Default.ImpressoraMetodo;
+                string Metodo = Configuracoes.Default.ImpressoraMetodo;
 
                 switch (Metodo)
                 {
@@ -63,7 +63,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.Unidade = Unidade.Point;
                 impressora.SetarUnidade(Unidade.Point);
                 impressora.SetarVelocidade('A');
-                impressora.SetarTemperatura(Properties.Configuracoes.Default.ImpressoraDensidade);
+                impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
@@ -165,11 +165,11 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void ImprimirLayout()
         {
             etiqueta = new Impressora.Elementos.Etiqueta((int)320, 210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Point);
-            var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Properties.Configuracoes.Default.ImpressoraPorta);
+            var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
-                string Metodo = Properties.Configuracoes.Default.ImpressoraMetodo;
+                string Metodo = Configuracoes.Default.ImpressoraMetodo;
 
                 switch (Metodo)
                 {
@@ -188,7 +188,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.Unidade = Unidade.Point;
                 impressora.SetarUnidade(Unidade.Point);
                 impressora.SetarVelocidade('A');
-                impressora.SetarTemperatura(Properties.Configuracoes.Default.ImpressoraDensidade);
+                impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
@@ -302,11 +302,11 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             // The port setting is parsed before the try for every method, so it must name an
             // ImpressoraPorta member. Only the "PPLA" method uses it; any other method prints over
             // USB.
-            var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Properties.Configuracoes.Default.ImpressoraPorta);
+            var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
-                string Metodo = Properties.Configuracoes.Default.ImpressoraMetodo;
+                string Metodo = Configuracoes.Default.ImpressoraMetodo;
 
                 switch (Metodo)
                 {
@@ -325,7 +325,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.Unidade = Unidade.Point;
                 impressora.SetarUnidade(Unidade.Point);
                 impressora.SetarVelocidade('A');
-                impressora.SetarTemperatura(Properties.Configuracoes.Default.ImpressoraDensidade);
+                impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
@@ -479,18 +479,18 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             _embalagens = Fachada.Fachada.ObterTodasEmbalagens().Where(x => x.Peso == 500 && x.Ativo && !string.IsNullOrEmpty(x.Ean)).OrderBy(x => x.Variedade.Nome).ToList();
 
             cbProdutor.ItemsSource = _listProdutores;
-            cbProdutor.SelectedItem = Fachada.Fachada.ObterProdutorPorId(CalmeTor.WPF.Properties.Configuracoes.Default.ProdutorId);
+            cbProdutor.SelectedItem = Fachada.Fachada.ObterProdutorPorId(Configuracoes.Default.ProdutorId);
             // Hit testing and focus are both switched off, so neither mouse nor keyboard can
             // change the grower. The lock is lifted only when the setting allows changes or the
             // last login matches the fixed account name.
-            cbProdutor.IsHitTestVisible = cbProdutor.Focusable = (CalmeTor.WPF.Properties.Configuracoes.Default.PodeMudarProdutor || CalmeTor.WPF.Properties.Configuracoes.Default.LoginUltimo.Equals("usuario.exemplo"));
+            cbProdutor.IsHitTestVisible = cbProdutor.Focusable = (Configuracoes.Default.PodeMudarProdutor || Configuracoes.Default.LoginUltimo.Equals("usuario.exemplo"));
             cbEmbalagem.ItemsSource = _embalagens;
             // This must come after the grower is set. It fires dtColheita_SelectedDateChanged,
             // which builds the lot code only when a grower with an exporter is already selected.
             dtColheita.SelectedDate = DateTime.Today;
 
             // Restores the margin saved by the last print that passed validation.
-            sldMargem.Value = CalmeTor.WPF.Properties.Margens.Default.CumbucaCopacana;
+            sldMargem.Value = Margens.Default.CumbucaCopacana;
         }
 
         private void btnLimpar_Click(object sender, RoutedEventArgs e)
@@ -618,8 +618,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             {
                 // The margin is saved only after validation passes and before printing starts, so
                 // it is kept even when printing then fails.
-                CalmeTor.WPF.Properties.Margens.Default.CumbucaCopacana = Convert.ToInt32(sldMargem.Value);
-                CalmeTor.WPF.Properties.Margens.Default.Save();
+                Margens.Default.CumbucaCopacana = Convert.ToInt32(sldMargem.Value);
+                Margens.Default.Save();
 
                 // Printing always uses the Elrevik layout, whichever brand the window was opened
                 // for. Tipo still decides the vertical line and the offset inside that layout.

@@ -12,6 +12,7 @@ using Microsoft.Windows.Controls;
 using ComboBox=System.Windows.Controls.ComboBox;
 using Label=System.Windows.Controls.Label;
 using TextBox=System.Windows.Controls.TextBox;
+using MessageBox=System.Windows.MessageBox;
 using ImpressoraPorta=CalmeTor.Impressora.Enumeradores.ImpressoraPorta;
 
 namespace CalmeTor.WPF.Etiquetas.Cumbuca

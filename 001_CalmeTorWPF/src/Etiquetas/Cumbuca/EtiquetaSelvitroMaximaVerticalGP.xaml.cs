@@ -755,7 +755,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
             if (validaDados())
             {
                 // The margin is saved before printing, so it is kept even if the print fails.
-                Margens.Default.CumbucaDansk = Convert.ToInt32(sldMargem.Value);
+                Margens.Default.CumbucaCopacana = Convert.ToInt32(sldMargem.Value);
                 Margens.Default.Save();
 
                 // chkPreenchida is two-state and never set to null in this window, so IsChecked

@@ -420,7 +420,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             if (validaDados())
             {
-                Margens.Default.CumbucaDansk = Convert.ToInt32(sldMargem.Value);
+                Margens.Default.CumbucaCopacana = Convert.ToInt32(sldMargem.Value);
                 Margens.Default.Save();
                 
                 // The checkbox is not three-state, so IsChecked is never null. With it unchecked,

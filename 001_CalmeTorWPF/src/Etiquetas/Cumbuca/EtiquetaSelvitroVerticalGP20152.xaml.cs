@@ -31,13 +31,13 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
             // An unknown port name throws here, outside the try, so the MessageBox handler below
             // never sees it.
-            ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Properties.Configuracoes.Default.ImpressoraPorta);
+            ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
                 // Any method other than "PPLA" prints over the network and ignores the configured
                 // port.
-                if (Properties.Configuracoes.Default.ImpressoraMetodo == "PPLA")
+                if (Configuracoes.Default.ImpressoraMetodo == "PPLA")
                     impressora = new ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Ponto);
                 else
                     impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Rede, false, 10, Unidade.Ponto);
@@ -49,7 +49,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.Unidade = Unidade.Ponto;
                 impressora.SetarUnidade(Unidade.Ponto);
                 impressora.SetarVelocidade('A');
-                impressora.SetarTemperatura(Properties.Configuracoes.Default.ImpressoraDensidade);
+                impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
@@ -238,14 +238,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
             cbProdutor.ItemsSource = _listProdutores;
 
-            cbProdutor.SelectedItem = Fachada.Fachada.ObterProdutorPorId(Properties.Configuracoes.Default.ProdutorId);
+            cbProdutor.SelectedItem = Fachada.Fachada.ObterProdutorPorId(Configuracoes.Default.ProdutorId);
             // _ebft is computed once here and never follows later cbProdutor changes. If the
             // configured ProdutorId resolves to no producer or no exporter, this throws during
             // load.
             _ebft = (cbProdutor.SelectedItem as Produtor).Exportador.Sigla.Equals("EBF");
             // Clearing both hit testing and focus blocks mouse and keyboard, so the producer stays
             // fixed unless the setting or that login allows changing it.
-            cbProdutor.IsHitTestVisible = cbProdutor.Focusable = Properties.Configuracoes.Default.PodeMudarProdutor || Properties.Configuracoes.Default.LoginUltimo.Equals("usuario.exemplo");
+            cbProdutor.IsHitTestVisible = cbProdutor.Focusable = Configuracoes.Default.PodeMudarProdutor || Configuracoes.Default.LoginUltimo.Equals("usuario.exemplo");
             
 
             cbEmbalagem.ItemsSource = _embalagens;

@@ -1,0 +1,13 @@
+namespace CalmeTor.WPF.Etiquetas.Cumbuca.Enums
+{
+    /// <summary>
+    /// Variety ids (Variedade.VariedadeId) whose single-line name starts at 46 on the vertical
+    /// labels; the other vertical windows list the same ids as { 18, 20, 6 }.
+    /// </summary>
+    public enum VariedadeCg
+    {
+        HAPPYVeggie = 18,
+        EasyIn = 20,
+        Baby = 6
+    }
+}
