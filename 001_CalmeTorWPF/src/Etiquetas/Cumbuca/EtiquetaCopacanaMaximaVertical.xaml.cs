@@ -39,7 +39,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void ImprimirLayout2()
         {
             // This layout uses the 210-point label height, where the Elrevik layout uses 200.
-            etiqueta = new Impressora.Elementos.Etiqueta((int)320, (int)210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Point);
+            etiqueta = new Impressora.Elementos.Etiqueta((int)320, (int)210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
             var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
@@ -49,10 +49,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 switch (Metodo)
                 {
                     case "PPLA":
-                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Point);
+                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Dots);
                         break;
                     default:
-                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, ImpressoraPorta.Usb, false, 10, Unidade.Point);
+                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, ImpressoraPorta.USB, false, 10, Unidade.Dots);
                         break;
                 }
 
@@ -60,40 +60,40 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting();
-                impressora.Unidade = Unidade.Point;
-                impressora.SetarUnidade(Unidade.Point);
+                impressora.Unidade = Unidade.Dots;
+                impressora.SetarUnidade(Unidade.Dots);
                 impressora.SetarVelocidade('A');
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
 
-                Impressora.Elementos.Texto footer1 = new Impressora.Elementos.Texto(20, 20, 0, 0, 6, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "01", "& Co. KG, Exemplostr 10, 12345 Beispielstadt, Germany", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto footer2 = new Impressora.Elementos.Texto(27, 20, 0, 0, 6, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "02", "Packed for Fruta Exemplo Handels GmbH", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto footer1 = new Impressora.Elementos.Texto(20, 20, 0, 0, 6, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", "& Co. KG, Exemplostr 10, 12345 Beispielstadt, Germany", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto footer2 = new Impressora.Elementos.Texto(27, 20, 0, 0, 6, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", "Packed for Fruta Exemplo Handels GmbH", true, Dpi.Dpi203);
                 Impressora.Elementos.Linha linha = new Impressora.Elementos.Linha(39, 18, 1, 178, 'N');
-                Impressora.Elementos.Texto lbl = new Impressora.Elementos.Texto(40, 6, 0, 0, 6, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto lbl = new Impressora.Elementos.Texto(40, 6, 0, 0, 6, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true, Dpi.Dpi203);
 
-                Impressora.Elementos.ElementoCb c1 = new Impressora.Elementos.ElementoCb(65, 205, 60, Orientacao.Deg270, TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Grande);
+                Impressora.Elementos.ElementoCb c1 = new Impressora.Elementos.ElementoCb(65, 205, 60, Orientacao.MirroredRotate270, TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Grande);
 
-                Impressora.Elementos.Texto T1 = new Impressora.Elementos.Texto(65, 93, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "09", "L", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T2 = new Impressora.Elementos.Texto(65, 20, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "10", lblCodeL.Text, true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T1 = new Impressora.Elementos.Texto(65, 93, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "09", "L", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T2 = new Impressora.Elementos.Texto(65, 20, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T3 = new Impressora.Elementos.Texto(76, 78, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "07", "GGN", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T4 = new Impressora.Elementos.Texto(76, 5, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "08", lblGgn.Text, true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T3 = new Impressora.Elementos.Texto(76, 78, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "07", "GGN", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T4 = new Impressora.Elementos.Texto(76, 5, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", lblGgn.Text, true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T5 = new Impressora.Elementos.Texto(87, 40, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "05", "CAT/KLASSE", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T6 = new Impressora.Elementos.Texto(84, 29, 0, 0, 22, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "06", "I", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T5 = new Impressora.Elementos.Texto(87, 40, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "05", "CAT/KLASSE", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T6 = new Impressora.Elementos.Texto(84, 29, 0, 0, 22, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "06", "I", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T7 = new Impressora.Elementos.Texto(99, 38, 0, 0, 22, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "04", "500g", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T7 = new Impressora.Elementos.Texto(99, 38, 0, 0, 22, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "04", "500g", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T8 = new Impressora.Elementos.Texto(147, 37, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "11", "Stenfrie Druer", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T9 = new Impressora.Elementos.Texto(147, 105, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "12", "Rypäle siemenetön", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T8 = new Impressora.Elementos.Texto(147, 37, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "11", "Stenfrie Druer", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T9 = new Impressora.Elementos.Texto(147, 105, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "12", "Rypäle siemenetön", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T10 = new Impressora.Elementos.Texto(159, 33, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "13", "Kärnfria druvor", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T11 = new Impressora.Elementos.Texto(159, 105, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "14", "Kernlose Trauben", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T10 = new Impressora.Elementos.Texto(159, 33, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "13", "Kärnfria druvor", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T11 = new Impressora.Elementos.Texto(159, 105, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "14", "Kernlose Trauben", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T12 = new Impressora.Elementos.Texto(171, 34, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "15", "Pitloze druiven", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T13 = new Impressora.Elementos.Texto(171, 105, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "16", "Seedless grapes", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T12 = new Impressora.Elementos.Texto(171, 34, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "15", "Pitloze druiven", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T13 = new Impressora.Elementos.Texto(171, 105, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "16", "Seedless grapes", true, Dpi.Dpi203);
 
                 impressora.ImprimirTexto(footer1);
                 impressora.ImprimirTexto(footer2);
@@ -137,19 +137,19 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                             margem = margem - 5;
                     }
 
-                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(205, margem, 0, 0, 14, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "17", lblEmbalagem.Text, true, Dpi.Dpi200);
+                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(205, margem, 0, 0, 14, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "17", lblEmbalagem.Text, true, Dpi.Dpi203);
                     impressora.ImprimirTexto(UNIDADES);
                 }
                 else
                 {
                     string[] quantidadeUnidade = lblEmbalagem.Text.Split(new char[] { '/' });
-                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(201, 35, 0, 0, 11, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "18", quantidadeUnidade[1], false, Dpi.Dpi200);
+                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(201, 35, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "18", quantidadeUnidade[1], false, Dpi.Dpi203);
                     Impressora.Elementos.Texto unidade = null;
                     // A first part of exactly 17 characters starts at column 23 instead of 32.
                     if (quantidadeUnidade[0].Length == 17)
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(219, 23, 0, 0, 11, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi200);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(219, 23, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
                     else
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(219, 32, 0, 0, 11, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi200);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(219, 32, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
 
                     impressora.ImprimirTexto(peso);
                     impressora.ImprimirTexto(unidade);
@@ -164,7 +164,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private void ImprimirLayout()
         {
-            etiqueta = new Impressora.Elementos.Etiqueta((int)320, 210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Point);
+            etiqueta = new Impressora.Elementos.Etiqueta((int)320, 210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
             var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
@@ -174,10 +174,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 switch (Metodo)
                 {
                     case "PPLA":
-                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Point);
+                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Dots);
                         break;
                     default:
-                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, ImpressoraPorta.Usb, false, 10, Unidade.Point);
+                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, ImpressoraPorta.USB, false, 10, Unidade.Dots);
                         break;
                 }
 
@@ -185,40 +185,40 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting();
-                impressora.Unidade = Unidade.Point;
-                impressora.SetarUnidade(Unidade.Point);
+                impressora.Unidade = Unidade.Dots;
+                impressora.SetarUnidade(Unidade.Dots);
                 impressora.SetarVelocidade('A');
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
 
-                Impressora.Elementos.Texto footer1 = new Impressora.Elementos.Texto(18, 20, 0, 0, 7, Orientacao.Deg270, FonteNomes.COURIER_10_CPI_7x9_Grossa, FonteEstilo.Montserrat_Regular, "01", "& Co. KG, Exemplostr 10, 12345 Beispielstadt, Germany", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto footer2 = new Impressora.Elementos.Texto(27, 23, 0, 0, 7, Orientacao.Deg270, FonteNomes.COURIER_10_CPI_7x9_Grossa, FonteEstilo.Montserrat_Regular, "02", "Packed for Fruta Exemplo Handels GmbH", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto footer1 = new Impressora.Elementos.Texto(18, 20, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", "& Co. KG, Exemplostr 10, 12345 Beispielstadt, Germany", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto footer2 = new Impressora.Elementos.Texto(27, 23, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", "Packed for Fruta Exemplo Handels GmbH", true, Dpi.Dpi203);
                 Impressora.Elementos.Linha linha = new Impressora.Elementos.Linha(39, 20, 1, 168, 'N');
-                Impressora.Elementos.Texto lbl = new Impressora.Elementos.Texto(40, 6, 0, 0, 7, Orientacao.Deg270, FonteNomes.COURIER_10_CPI_7x9_Grossa, FonteEstilo.Montserrat_Regular, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto lbl = new Impressora.Elementos.Texto(40, 6, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true, Dpi.Dpi203);
 
-                Impressora.Elementos.ElementoCb c1 = new Impressora.Elementos.ElementoCb(65, 205, 65, Orientacao.Deg270, TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Grande);
+                Impressora.Elementos.ElementoCb c1 = new Impressora.Elementos.ElementoCb(65, 205, 65, Orientacao.MirroredRotate270, TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Grande);
 
-                Impressora.Elementos.Texto T1 = new Impressora.Elementos.Texto(65, 93, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "09", "L", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T2 = new Impressora.Elementos.Texto(65, 20, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "10", lblCodeL.Text, true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T1 = new Impressora.Elementos.Texto(65, 93, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "09", "L", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T2 = new Impressora.Elementos.Texto(65, 20, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T3 = new Impressora.Elementos.Texto(76, 78, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "07", "GGN", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T4 = new Impressora.Elementos.Texto(76, 5, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "08", lblGgn.Text, true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T3 = new Impressora.Elementos.Texto(76, 78, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "07", "GGN", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T4 = new Impressora.Elementos.Texto(76, 5, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", lblGgn.Text, true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T5 = new Impressora.Elementos.Texto(87, 40, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "05", "CAT/KLASSE", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T6 = new Impressora.Elementos.Texto(84, 29, 0, 0, 22, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "06", "I", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T5 = new Impressora.Elementos.Texto(87, 40, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "05", "CAT/KLASSE", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T6 = new Impressora.Elementos.Texto(84, 29, 0, 0, 22, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "06", "I", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T7 = new Impressora.Elementos.Texto(96, 38, 0, 0, 26, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "04", "500g", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T7 = new Impressora.Elementos.Texto(96, 38, 0, 0, 26, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "04", "500g", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T8 = new Impressora.Elementos.Texto(151, 37, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "11", "Stenfrie Druer", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T9 = new Impressora.Elementos.Texto(151, 105, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "12", "Rypäle siemenetön", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T8 = new Impressora.Elementos.Texto(151, 37, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "11", "Stenfrie Druer", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T9 = new Impressora.Elementos.Texto(151, 105, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "12", "Rypäle siemenetön", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T10 = new Impressora.Elementos.Texto(163, 33, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "13", "Kärnfria druvor", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T11 = new Impressora.Elementos.Texto(163, 105, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "14", "Kernlose Trauben", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T10 = new Impressora.Elementos.Texto(163, 33, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "13", "Kärnfria druvor", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T11 = new Impressora.Elementos.Texto(163, 105, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "14", "Kernlose Trauben", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T12 = new Impressora.Elementos.Texto(175, 34, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "15", "Pitloze druiven", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T13 = new Impressora.Elementos.Texto(175, 105, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "16", "Seedless grapes", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T12 = new Impressora.Elementos.Texto(175, 34, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "15", "Pitloze druiven", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T13 = new Impressora.Elementos.Texto(175, 105, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "16", "Seedless grapes", true, Dpi.Dpi203);
 
                 impressora.ImprimirTexto(footer1);
                 impressora.ImprimirTexto(footer2);
@@ -267,19 +267,19 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                             margem = margem - 5;
                     }
 
-                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(203 - meio, margem, 0, 0, 20, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "17", lblEmbalagem.Text, true, Dpi.Dpi200);
+                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(203 - meio, margem, 0, 0, 20, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "17", lblEmbalagem.Text, true, Dpi.Dpi203);
                     impressora.ImprimirTexto(UNIDADES);
                 }
                 else
                 {
                     string[] quantidadeUnidade = lblEmbalagem.Text.Split(new char[] { '/' });
-                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(200 - meio, 55, 0, 0, 11, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "18", quantidadeUnidade[1], false, Dpi.Dpi200);
+                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(200 - meio, 55, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "18", quantidadeUnidade[1], false, Dpi.Dpi203);
                     Impressora.Elementos.Texto unidade = null;
                     // A first part of exactly 17 characters starts at column 43 instead of 52.
                     if (quantidadeUnidade[0].Length == 17)
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - meio, 43, 0, 0, 11, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi200);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - meio, 43, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
                     else
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - meio, 52, 0, 0, 11, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi200);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - meio, 52, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
 
                     impressora.ImprimirTexto(peso);
                     impressora.ImprimirTexto(unidade);
@@ -298,7 +298,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             // value, which snaps to whole numbers from 0 to 100, and the quantity box has a
             // minimum of 1. Both conversions happen before the try, so a failure here does not end
             // in the message box below.
-            etiqueta = new Impressora.Elementos.Etiqueta((int)320, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Point);
+            etiqueta = new Impressora.Elementos.Etiqueta((int)320, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
             // The port setting is parsed before the try for every method, so it must name an
             // ImpressoraPorta member. Only the "PPLA" method uses it; any other method prints over
             // USB.
@@ -311,10 +311,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 switch (Metodo)
                 {
                     case "PPLA":
-                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Point);
+                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, Unidade.Dots);
                         break;
                     default:
-                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, ImpressoraPorta.Usb, false, 10, Unidade.Point);
+                        impressora = new Impressora.Argox.ImpressoraPpla(etiqueta, ImpressoraPorta.USB, false, 10, Unidade.Dots);
                         break;
                 }
 
@@ -322,43 +322,43 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting();
-                impressora.Unidade = Unidade.Point;
-                impressora.SetarUnidade(Unidade.Point);
+                impressora.Unidade = Unidade.Dots;
+                impressora.SetarUnidade(Unidade.Dots);
                 impressora.SetarVelocidade('A');
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
 
-                Impressora.Elementos.Texto footer1 = new Impressora.Elementos.Texto(18, 15, 0, 0, 7, Orientacao.Deg270, FonteNomes.COURIER_10_CPI_7x9_Grossa, FonteEstilo.Montserrat_Regular, "01", "& Co. KG, Exemplostr 10, 12345 Beispielstadt, Germany", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto footer2 = new Impressora.Elementos.Texto(27, 18, 0, 0, 7, Orientacao.Deg270, FonteNomes.COURIER_10_CPI_7x9_Grossa, FonteEstilo.Montserrat_Regular, "02", "Packed for Fruta Exemplo Handels GmbH", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto footer1 = new Impressora.Elementos.Texto(18, 15, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", "& Co. KG, Exemplostr 10, 12345 Beispielstadt, Germany", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto footer2 = new Impressora.Elementos.Texto(27, 18, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", "Packed for Fruta Exemplo Handels GmbH", true, Dpi.Dpi203);
                 Impressora.Elementos.Linha linha = new Impressora.Elementos.Linha(39, 15, 1, 168, 'N');
-                Impressora.Elementos.Texto lbl = new Impressora.Elementos.Texto(40, 1, 0, 0, 7, Orientacao.Deg270, FonteNomes.COURIER_10_CPI_7x9_Grossa, FonteEstilo.Montserrat_Regular, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto lbl = new Impressora.Elementos.Texto(40, 1, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true, Dpi.Dpi203);
 
                 // Only the first 12 characters of the barcode text are encoded. A missing or
                 // shorter value throws here, inside the try, so the user sees the message and
                 // Imprimir is not reached.
-                Impressora.Elementos.ElementoCb c1 = new Impressora.Elementos.ElementoCb(65, 200, 65, Orientacao.Deg270, TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Grande);
+                Impressora.Elementos.ElementoCb c1 = new Impressora.Elementos.ElementoCb(65, 200, 65, Orientacao.MirroredRotate270, TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Grande);
 
-                Impressora.Elementos.Texto T1 = new Impressora.Elementos.Texto(65, 88, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "09", "L", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T2 = new Impressora.Elementos.Texto(65, 15, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "10", lblCodeL.Text, true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T1 = new Impressora.Elementos.Texto(65, 88, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "09", "L", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T2 = new Impressora.Elementos.Texto(65, 15, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T3 = new Impressora.Elementos.Texto(76, 73, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "07", "GGN", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T4 = new Impressora.Elementos.Texto(76, 1, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "08", lblGgn.Text, true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T3 = new Impressora.Elementos.Texto(76, 73, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "07", "GGN", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T4 = new Impressora.Elementos.Texto(76, 1, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", lblGgn.Text, true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T5 = new Impressora.Elementos.Texto(87, 35, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "05", "CAT/KLASSE", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T6 = new Impressora.Elementos.Texto(84, 24, 0, 0, 22, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Mostserrat_Bold, "06", "I", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T5 = new Impressora.Elementos.Texto(87, 35, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "05", "CAT/KLASSE", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T6 = new Impressora.Elementos.Texto(84, 24, 0, 0, 22, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "06", "I", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T7 = new Impressora.Elementos.Texto(96, 33, 0, 0, 26, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "04", "500g", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T7 = new Impressora.Elementos.Texto(96, 33, 0, 0, 26, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "04", "500g", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T8 = new Impressora.Elementos.Texto(151, 34, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "11", "Stenfrie Druer", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T9 = new Impressora.Elementos.Texto(151, 100, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "12", "Rypäle siemenetön", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T8 = new Impressora.Elementos.Texto(151, 34, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "11", "Stenfrie Druer", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T9 = new Impressora.Elementos.Texto(151, 100, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "12", "Rypäle siemenetön", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T10 = new Impressora.Elementos.Texto(163, 28, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "13", "Kärnfria druvor", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T11 = new Impressora.Elementos.Texto(163, 100, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "14", "Kernlose Trauben", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T10 = new Impressora.Elementos.Texto(163, 28, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "13", "Kärnfria druvor", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T11 = new Impressora.Elementos.Texto(163, 100, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "14", "Kernlose Trauben", true, Dpi.Dpi203);
 
-                Impressora.Elementos.Texto T12 = new Impressora.Elementos.Texto(175, 29, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "15", "Pitloze druiven", true, Dpi.Dpi200);
-                Impressora.Elementos.Texto T13 = new Impressora.Elementos.Texto(175, 100, 0, 0, 8, Orientacao.Deg270, FonteNomes.Ariadefault_8, FonteEstilo.Montserrat_Regular, "16", "Seedless grapes", true, Dpi.Dpi200);
+                Impressora.Elementos.Texto T12 = new Impressora.Elementos.Texto(175, 29, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "15", "Pitloze druiven", true, Dpi.Dpi203);
+                Impressora.Elementos.Texto T13 = new Impressora.Elementos.Texto(175, 100, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "16", "Seedless grapes", true, Dpi.Dpi203);
 
                 impressora.ImprimirTexto(footer1);
                 impressora.ImprimirTexto(footer2);
@@ -418,19 +418,19 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                             margem = margem - 5;
                     }
 
-                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(203 - quantidade, margem, 0, 0, 20, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "17", lblEmbalagem.Text, true, Dpi.Dpi200);
+                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(203 - quantidade, margem, 0, 0, 20, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "17", lblEmbalagem.Text, true, Dpi.Dpi203);
                     impressora.ImprimirTexto(UNIDADES);
                 }
                 else
                 {
                     string[] quantidadeUnidade = lblEmbalagem.Text.Split(new char[] { '/' });
-                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(200 - quantidade, 50, 0, 0, 11, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "18", quantidadeUnidade[1], false, Dpi.Dpi200);
+                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(200 - quantidade, 50, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "18", quantidadeUnidade[1], false, Dpi.Dpi203);
                     Impressora.Elementos.Texto unidade = null;
                     // A first part of exactly 17 characters starts at column 38 instead of 47.
                     if (quantidadeUnidade[0].Length == 17)
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - quantidade, 38, 0, 0, 11, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi200);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - quantidade, 38, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
                     else
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - quantidade, 47, 0, 0, 11, Orientacao.Deg270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Montserrat_Regular, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi200);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - quantidade, 47, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
 
                     impressora.ImprimirTexto(peso);
                     impressora.ImprimirTexto(unidade);

@@ -32,7 +32,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         
         /// <summary>
         /// Prints the layout for the logo at the bottom (radBaixo), with every element in
-        /// RotacionaoParaCima, the orientation stored for "Baixo". lblCodBarras must hold at least
+        /// MirroredRotate270, the orientation stored for "Baixo". lblCodBarras must hold at least
         /// 12 characters: the bar code element takes the first 12, and a shorter or empty text
         /// throws ArgumentOutOfRangeException, which the catch below reports.
         /// </summary>
@@ -70,7 +70,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 }
 
                 // This setup block is identical in both layouts. A change here belongs in both.
-                impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.Reflexivo, 0);
+                impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.ReflexivoNaoTransmitivo, 0);
                 impressora.TamanhoGap(3);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
@@ -122,56 +122,56 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 variedades.SalvarImagem();
 
                 // ELEMENTO BARRAS
-                var eleitemBar = new CalmeTor.Impressora.Elementos.ElementoCb(298, -50, 68, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN, 3, lblCodBarras.Text.Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.EAN128);
+                var eleitemBar = new CalmeTor.Impressora.Elementos.ElementoCb(298, -50, 68, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN13, 3, lblCodBarras.Text.Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal);
                     
                 // ELEMENTO DE CATEGORIAS
-                var eleCategorias = new CalmeTor.Impressora.Elementos.Texto(66, 92, 14, 74, 9, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
-                                                               "08", txbCatKlasse.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleCategorias = new CalmeTor.Impressora.Elementos.Texto(66, 92, 14, 74, 9, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
+                                                               "08", txbCatKlasse.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleNetWeight = new CalmeTor.Impressora.Elementos.Texto(70, 79, 14, 70, 9, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
-                                                               "09", txbNetNetto.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleNetWeight = new CalmeTor.Impressora.Elementos.Texto(70, 79, 14, 70, 9, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
+                                                               "09", txbNetNetto.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var I = new CalmeTor.Impressora.Elementos.Texto(53, 98, 15, 5, 16, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                               "10", txbI.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var I = new CalmeTor.Impressora.Elementos.Texto(53, 98, 15, 5, 16, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                               "10", txbI.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var pesoEmbalagem = new CalmeTor.Impressora.Elementos.Texto(20, 81, 15, 29, 15, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                               "11", lblPesoEmbalagem.Text, false, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var pesoEmbalagem = new CalmeTor.Impressora.Elementos.Texto(20, 81, 15, 29, 15, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                               "11", lblPesoEmbalagem.Text, false, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemPrOfBr = new CalmeTor.Impressora.Elementos.Texto(53, 67, 12, 86, 8, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                               "12", txbProductOfBrazil.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleitemPrOfBr = new CalmeTor.Impressora.Elementos.Texto(53, 67, 12, 86, 8, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                               "12", txbProductOfBrazil.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemOrLoBrazil = new CalmeTor.Impressora.Elementos.Texto(15, 55, 12, 126, 8, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "13", txbOprindelseslandBrazil.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleitemOrLoBrazil = new CalmeTor.Impressora.Elementos.Texto(15, 55, 12, 126, 8, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "13", txbOprindelseslandBrazil.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemUrsBrasil = new CalmeTor.Impressora.Elementos.Texto(18, 44, 12, 119, 8, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "14", txbUrsprungslandBrasilien.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleitemUrsBrasil = new CalmeTor.Impressora.Elementos.Texto(18, 44, 12, 119, 8, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "14", txbUrsprungslandBrasilien.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemL = new CalmeTor.Impressora.Elementos.Texto(130, 29, 15, 8, 10, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "15", txbL.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleitemL = new CalmeTor.Impressora.Elementos.Texto(130, 29, 15, 8, 10, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "15", txbL.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleCodeL = new CalmeTor.Impressora.Elementos.Texto(28, 29, 14, 88, 11, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "16", lblCodeL.Text, false, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleCodeL = new CalmeTor.Impressora.Elementos.Texto(28, 29, 14, 88, 11, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "16", lblCodeL.Text, false, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleGgn = new CalmeTor.Impressora.Elementos.Texto(13, 14, 15, 124, 10, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "17", lblGgn.Text, false, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleGgn = new CalmeTor.Impressora.Elementos.Texto(13, 14, 15, 124, 10, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "17", lblGgn.Text, false, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemrodaPe1 = new CalmeTor.Impressora.Elementos.Texto(45, 8, 9, 212, 6, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
-                                                              "18", txbRodaPe1.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, true, false, false, false);
+                var eleitemrodaPe1 = new CalmeTor.Impressora.Elementos.Texto(45, 8, 9, 212, 6, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
+                                                              "18", txbRodaPe1.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, true, false, false, false);
 
-                var eleitemrodaPe2 = new CalmeTor.Impressora.Elementos.Texto(73, 0, 9, 149, 6, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
-                                                              "19", txbRodaPe2.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, true, false, false, false);
+                var eleitemrodaPe2 = new CalmeTor.Impressora.Elementos.Texto(73, 0, 9, 149, 6, CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
+                                                              "19", txbRodaPe2.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, true, false, false, false);
 
                 var eleItemRecBranco = new CalmeTor.Impressora.Elementos.Caixa(127, 42, 107, 15, 1, 1, false, 'N');
 
@@ -202,7 +202,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         /// <summary>
         /// Prints the layout for the logo at the top (radCima), with every element in
-        /// RotacionaAnterior, the orientation stored for "Cima". The same 12-character rule applies
+        /// HorarioDegrees90, the orientation stored for "Cima". The same 12-character rule applies
         /// to lblCodBarras.
         /// </summary>
         private void ImprimirLayoutSuperior()
@@ -233,7 +233,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 }
 
                 // This setup block must stay identical to the one in ImprimirLayoutInferior.
-                impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.Reflexivo, 0);
+                impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.ReflexivoNaoTransmitivo, 0);
                 impressora.TamanhoGap(3);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
@@ -276,56 +276,56 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 variedades.SalvarImagem();
 
                 // ELEMENTO BARRAS
-                var eleitemBar = new CalmeTor.Impressora.Elementos.ElementoCb(15, 22, 68, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN, 3, lblCodBarras.Text.Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.EAN128);
+                var eleitemBar = new CalmeTor.Impressora.Elementos.ElementoCb(15, 22, 68, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN13, 3, lblCodBarras.Text.Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal);
                     
                 // ELEMENTO DE CATEGORIAS
-                var eleCategorias = new CalmeTor.Impressora.Elementos.Texto(175, 108, 14, 74, 9, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
-                                                               "08", txbCatKlasse.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleCategorias = new CalmeTor.Impressora.Elementos.Texto(175, 108, 14, 74, 9, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
+                                                               "08", txbCatKlasse.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleNetWeight = new CalmeTor.Impressora.Elementos.Texto(175, 95, 14, 70, 9, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
-                                                               "09", txbNetNetto.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleNetWeight = new CalmeTor.Impressora.Elementos.Texto(175, 95, 14, 70, 9, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
+                                                               "09", txbNetNetto.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var I = new CalmeTor.Impressora.Elementos.Texto(250, 105, 15, 5, 16, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                               "10", txbI.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var I = new CalmeTor.Impressora.Elementos.Texto(250, 105, 15, 5, 16, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                               "10", txbI.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var pesoEmbalagem = new CalmeTor.Impressora.Elementos.Texto(250, 89, 15, 29, 15, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                               "11", lblPesoEmbalagem.Text, false, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var pesoEmbalagem = new CalmeTor.Impressora.Elementos.Texto(250, 89, 15, 29, 15, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                               "11", lblPesoEmbalagem.Text, false, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemPrOfBr = new CalmeTor.Impressora.Elementos.Texto(175, 79, 11, 86, 8, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                               "12", txbProductOfBrazil.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleitemPrOfBr = new CalmeTor.Impressora.Elementos.Texto(175, 79, 11, 86, 8, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                               CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                               "12", txbProductOfBrazil.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemOrLoBrazil = new CalmeTor.Impressora.Elementos.Texto(175, 69, 12, 126, 8, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "13", txbOprindelseslandBrazil.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleitemOrLoBrazil = new CalmeTor.Impressora.Elementos.Texto(175, 69, 12, 126, 8, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "13", txbOprindelseslandBrazil.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemUrsBrasil = new CalmeTor.Impressora.Elementos.Texto(175, 58, 12, 119, 8, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "14", txbUrsprungslandBrasilien.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleitemUrsBrasil = new CalmeTor.Impressora.Elementos.Texto(175, 58, 12, 119, 8, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "14", txbUrsprungslandBrasilien.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemL = new CalmeTor.Impressora.Elementos.Texto(180, 41, 15, 8, 10, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "15", txbL.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleitemL = new CalmeTor.Impressora.Elementos.Texto(180, 41, 15, 8, 10, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "15", txbL.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleCodeL = new CalmeTor.Impressora.Elementos.Texto(190, 40, 14, 88, 11, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "16", lblCodeL.Text, false, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleCodeL = new CalmeTor.Impressora.Elementos.Texto(190, 40, 14, 88, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "16", lblCodeL.Text, false, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleGgn = new CalmeTor.Impressora.Elementos.Texto(175, 25, 15, 124, 10, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
-                                                              "17", lblGgn.Text, false, CalmeTor.Impressora.Enumeradores.Dpi._203, false, false, false, false);
+                var eleGgn = new CalmeTor.Impressora.Elementos.Texto(175, 25, 15, 124, 10, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito,
+                                                              "17", lblGgn.Text, false, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, false, false, false, false);
 
-                var eleitemrodaPe1 = new CalmeTor.Impressora.Elementos.Texto(55, 9, 9, 212, 6, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
-                                                              "18", txbRodaPe1.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, true, false, false, false);
+                var eleitemrodaPe1 = new CalmeTor.Impressora.Elementos.Texto(55, 9, 9, 212, 6, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
+                                                              "18", txbRodaPe1.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, true, false, false, false);
 
-                var eleitemrodaPe2 = new CalmeTor.Impressora.Elementos.Texto(83, 0, 9, 149, 6, CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior,
-                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.A, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
-                                                              "19", txbRodaPe2.Text, true, CalmeTor.Impressora.Enumeradores.Dpi._203, true, false, false, false);
+                var eleitemrodaPe2 = new CalmeTor.Impressora.Elementos.Texto(83, 0, 9, 149, 6, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90,
+                                                              CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal,
+                                                              "19", txbRodaPe2.Text, true, CalmeTor.Impressora.Enumeradores.Dpi.Dpi203, true, false, false, false);
 
                 var eleItemRecBranco = new CalmeTor.Impressora.Elementos.Caixa(174, 41, 107, 15, 1, 1, false, 'N');
 
@@ -408,13 +408,13 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             // clamped.
             sldMargem.Value = Margens.Default.CumbucaCopacana;
 
-            // The stored orientation doubles as the logo position. RotacionaoParaCima means
-            // "Baixo" and RotacionaAnterior means "Cima", matching what each layout prints with.
+            // The stored orientation doubles as the logo position. MirroredRotate270 means
+            // "Baixo" and HorarioDegrees90 means "Cima", matching what each layout prints with.
             // If neither matches, XAML leaves radCima checked.
             radBaixo.IsChecked = Configuracoes.Default.SelvitroMaximaPosicaoLogo ==
-                                 CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaoParaCima;
+                                 CalmeTor.Impressora.Enumeradores.Orientacao.MirroredRotate270;
             radCima.IsChecked = Configuracoes.Default.SelvitroMaximaPosicaoLogo ==
-                                CalmeTor.Impressora.Enumeradores.Orientacao.RotacionaAnterior;
+                                CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90;
         }
 
         private void btnSair_Click(object sender, RoutedEventArgs e)
@@ -537,9 +537,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 // matches the one that layout uses.
                 Configuracoes.Default.SelvitroMaximaPosicaoLogo = radCima.IsChecked.GetValueOrDefault(false)
                                                                         ? CalmeTor.Impressora.Enumeradores.Orientacao.
-                                                                              RotacionaAnterior
+                                                                              HorarioDegrees90
                                                                         : CalmeTor.Impressora.Enumeradores.Orientacao.
-                                                                              RotacionaoParaCima;
+                                                                              MirroredRotate270;
 
                 if (radCima.IsChecked.Value)
                     ImprimirLayoutSuperior();

@@ -63,8 +63,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
             // If the stored position is neither value, both radios stay unchecked and printing
             // then saves Inferior.
-            radBaixo.IsChecked = Configuracoes.Default.SelvitroMaximaPosicaoLogo == Orientacao.Inferior;
-            radCima.IsChecked = Configuracoes.Default.SelvitroMaximaPosicaoLogo == Orientacao.Superior;
+            radBaixo.IsChecked = Configuracoes.Default.SelvitroMaximaPosicaoLogo == Orientacao.MirroredRotate270;
+            radCima.IsChecked = Configuracoes.Default.SelvitroMaximaPosicaoLogo == Orientacao.HorarioDegrees90;
         }
 
         private void btnSair_Click(object sender, RoutedEventArgs e)
@@ -129,7 +129,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 Configuracoes.Default.SelvitroMaximaPosicaoLogo = 
                     (bool)radCima.IsChecked ? 
-                    Orientacao.Superior : Orientacao.Inferior;
+                    Orientacao.HorarioDegrees90 : Orientacao.MirroredRotate270;
             }
             else
             {

@@ -33,7 +33,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
         {
             // Built before the try, so a failure here is not caught below. lblMargem shows the
             // slider value, which snaps to whole numbers so Convert.ToInt32 can parse the text.
-            this.etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(320, 200, Convert.ToInt32(this.lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+            this.etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(320, 200, Convert.ToInt32(this.lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
             // Parsed even when the method is not PPLA and the port goes unused. A name that is not
             // an ImpressoraPorta member throws here, outside the try.
             CalmeTor.Impressora.Enumeradores.ImpressoraPorta porta = (CalmeTor.Impressora.Enumeradores.ImpressoraPorta)Enum.Parse(typeof(CalmeTor.Impressora.Enumeradores.ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
@@ -45,32 +45,32 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 switch (_impressoraMetodo)
                 {
                     case "PPLA":
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.MM);                        
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);                        
                         break;
                     default:
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, CalmeTor.Impressora.Enumeradores.ImpressoraPorta.USB, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, CalmeTor.Impressora.Enumeradores.ImpressoraPorta.USB, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                         break;
                 }
                 impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.Gap);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                this.impressora.Unidade = CalmeTor.Impressora.Enumeradores.Unidade.MM;
-                impressora.SetarUnidade(CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                this.impressora.Unidade = CalmeTor.Impressora.Enumeradores.Unidade.Milimetros;
+                impressora.SetarUnidade(CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                 impressora.SetarVelocidade('A');
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(CalmeTor.Impressora.Enumeradores.Logica.Ou);
                 //Imprimir Codigo de Barras
-                impressora.ImprimirBarras(new CalmeTor.Impressora.Elementos.ElementoCb(62, 200, 65, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.EAN));
+                impressora.ImprimirBarras(new CalmeTor.Impressora.Elementos.ElementoCb(62, 200, 65, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal));
 
                 // Position and font size come from the Posição controls. An emptied IntegerUpDown
                 // has a null Value, which Convert.ToInt32 turns into 0.
-                CalmeTor.Impressora.Elementos.Texto texto = new CalmeTor.Impressora.Elementos.Texto(Convert.ToInt32(this.nmLX.Value), Convert.ToInt32(this.nmLY.Value), 0, 0, Convert.ToInt32(this.nmTamFonte.Value), CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "10", this.lblCodeL.Text);
+                CalmeTor.Impressora.Elementos.Texto texto = new CalmeTor.Impressora.Elementos.Texto(Convert.ToInt32(this.nmLX.Value), Convert.ToInt32(this.nmLY.Value), 0, 0, Convert.ToInt32(this.nmTamFonte.Value), CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "10", this.lblCodeL.Text);
                 impressora.ImprimirTexto(texto);
 
-                CalmeTor.Impressora.Elementos.Texto texto3 = new CalmeTor.Impressora.Elementos.Texto(Convert.ToInt32(this.nmGgnX.Value), Convert.ToInt32(this.nmGgnY.Value), 0, 0, Convert.ToInt32(this.nmTamFonte.Value), CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "08", this.lblGgn.Text);
+                CalmeTor.Impressora.Elementos.Texto texto3 = new CalmeTor.Impressora.Elementos.Texto(Convert.ToInt32(this.nmGgnX.Value), Convert.ToInt32(this.nmGgnY.Value), 0, 0, Convert.ToInt32(this.nmTamFonte.Value), CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "08", this.lblGgn.Text);
                 impressora.ImprimirTexto(texto3);
 
                 int arranque = 0;
@@ -105,7 +105,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                         else
                             dst = dst - 5;
                     }
-                    var tx = new CalmeTor.Impressora.Elementos.Texto(197 - arranque, dst, 0, 0, 20, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text);
+                    var tx = new CalmeTor.Impressora.Elementos.Texto(197 - arranque, dst, 0, 0, 20, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text);
                     impressora.ImprimirTexto(tx);
                 }
                 else
@@ -116,14 +116,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                     string[] s = this.lblEmbalagem.Text.Split('/');
                     // Two-line form in font 11. The part after the slash goes at y 50. The part
                     // before it, with " /" appended, goes 16 further in x.
-                    var x = new CalmeTor.Impressora.Elementos.Texto(197 - arranque, 50, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "18", s[1], false);
+                    var x = new CalmeTor.Impressora.Elementos.Texto(197 - arranque, 50, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "18", s[1], false);
                     CalmeTor.Impressora.Elementos.Texto texto17 = null;
                     // A first part of exactly 17 characters starts 9 units closer to 0 (38 instead
                     // of 47). Any other length uses 47.
                     if (s[0].Length == 17)
-                        texto17 = new CalmeTor.Impressora.Elementos.Texto(213 - arranque, 38, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /");
+                        texto17 = new CalmeTor.Impressora.Elementos.Texto(213 - arranque, 38, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /");
                     else
-                        texto17 = new CalmeTor.Impressora.Elementos.Texto(213 - arranque, 47, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /");
+                        texto17 = new CalmeTor.Impressora.Elementos.Texto(213 - arranque, 47, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /");
                     impressora.ImprimirTexto(x);
                     impressora.ImprimirTexto(texto17);
                 }
@@ -140,7 +140,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
 
         private void ImprimirLayout2()
         {
-            this.etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(320, 210, Convert.ToInt32(this.lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+            this.etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(320, 210, Convert.ToInt32(this.lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
             CalmeTor.Impressora.Enumeradores.ImpressoraPorta porta = (CalmeTor.Impressora.Enumeradores.ImpressoraPorta)Enum.Parse(typeof(CalmeTor.Impressora.Enumeradores.ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
             try
             {
@@ -148,44 +148,44 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 switch (_impressoraMetodo)
                 {
                     case "PPLA":
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, CalmeTor.Impressora.Enumeradores.ImpressoraPorta.USB, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, CalmeTor.Impressora.Enumeradores.ImpressoraPorta.USB, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                         break;
                 }
                 impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.Gap);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                this.impressora.Unidade = CalmeTor.Impressora.Enumeradores.Unidade.MM;
-                impressora.SetarUnidade(CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                this.impressora.Unidade = CalmeTor.Impressora.Enumeradores.Unidade.Milimetros;
+                impressora.SetarUnidade(CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                 impressora.SetarVelocidade('A');
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(CalmeTor.Impressora.Enumeradores.Logica.Ou);
                 
-                CalmeTor.Impressora.Elementos.Texto texto = new CalmeTor.Impressora.Elementos.Texto(20, 20, 0, 0, 06, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "01", "Sample Produce Distributors, Example Street 1, 00000 Sample City");
-                CalmeTor.Impressora.Elementos.Texto texto2 = new CalmeTor.Impressora.Elementos.Texto(27, 20, 0, 0, 06, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Sample Produce Distributors");
+                CalmeTor.Impressora.Elementos.Texto texto = new CalmeTor.Impressora.Elementos.Texto(20, 20, 0, 0, 06, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "01", "Sample Produce Distributors, Example Street 1, 00000 Sample City");
+                CalmeTor.Impressora.Elementos.Texto texto2 = new CalmeTor.Impressora.Elementos.Texto(27, 20, 0, 0, 06, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Sample Produce Distributors");
 
                 CalmeTor.Impressora.Elementos.Linha linha = new CalmeTor.Impressora.Elementos.Linha(39, 18, 1, 178, 'N');
 
-                CalmeTor.Impressora.Elementos.Texto texto3 = new CalmeTor.Impressora.Elementos.Texto(40, 6, 0, 0, 06, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil");
-                CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 205, 60, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.EAN);
-                CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 93, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
-                CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 20, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "10", this.lblCodeL.Text);
-                CalmeTor.Impressora.Elementos.Texto linhaTxt = new CalmeTor.Impressora.Elementos.Texto(76, 78, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
-                CalmeTor.Impressora.Elementos.Texto texto7 = new CalmeTor.Impressora.Elementos.Texto(76, 5, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "08", this.lblGgn.Text);
-                CalmeTor.Impressora.Elementos.Texto texto6 = new CalmeTor.Impressora.Elementos.Texto(87, 40, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE");
-                CalmeTor.Impressora.Elementos.Texto texto5 = new CalmeTor.Impressora.Elementos.Texto(84, 29, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "06", "I");
-                CalmeTor.Impressora.Elementos.Texto texto4 = new CalmeTor.Impressora.Elementos.Texto(99, 38, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "04", "500g");
-                CalmeTor.Impressora.Elementos.Texto texto15 = new CalmeTor.Impressora.Elementos.Texto(147, 37, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer");
-                CalmeTor.Impressora.Elementos.Texto texto14 = new CalmeTor.Impressora.Elementos.Texto(147, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön");
-                CalmeTor.Impressora.Elementos.Texto texto13 = new CalmeTor.Impressora.Elementos.Texto(159, 33, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor");
-                CalmeTor.Impressora.Elementos.Texto texto12 = new CalmeTor.Impressora.Elementos.Texto(159, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben");
-                CalmeTor.Impressora.Elementos.Texto texto11 = new CalmeTor.Impressora.Elementos.Texto(171, 34, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven");
-                CalmeTor.Impressora.Elementos.Texto texto10 = new CalmeTor.Impressora.Elementos.Texto(171, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes");
+                CalmeTor.Impressora.Elementos.Texto texto3 = new CalmeTor.Impressora.Elementos.Texto(40, 6, 0, 0, 06, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil");
+                CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 205, 60, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal);
+                CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 93, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
+                CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 20, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "10", this.lblCodeL.Text);
+                CalmeTor.Impressora.Elementos.Texto linhaTxt = new CalmeTor.Impressora.Elementos.Texto(76, 78, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
+                CalmeTor.Impressora.Elementos.Texto texto7 = new CalmeTor.Impressora.Elementos.Texto(76, 5, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "08", this.lblGgn.Text);
+                CalmeTor.Impressora.Elementos.Texto texto6 = new CalmeTor.Impressora.Elementos.Texto(87, 40, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE");
+                CalmeTor.Impressora.Elementos.Texto texto5 = new CalmeTor.Impressora.Elementos.Texto(84, 29, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I");
+                CalmeTor.Impressora.Elementos.Texto texto4 = new CalmeTor.Impressora.Elementos.Texto(99, 38, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "04", "500g");
+                CalmeTor.Impressora.Elementos.Texto texto15 = new CalmeTor.Impressora.Elementos.Texto(147, 37, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer");
+                CalmeTor.Impressora.Elementos.Texto texto14 = new CalmeTor.Impressora.Elementos.Texto(147, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön");
+                CalmeTor.Impressora.Elementos.Texto texto13 = new CalmeTor.Impressora.Elementos.Texto(159, 33, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor");
+                CalmeTor.Impressora.Elementos.Texto texto12 = new CalmeTor.Impressora.Elementos.Texto(159, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben");
+                CalmeTor.Impressora.Elementos.Texto texto11 = new CalmeTor.Impressora.Elementos.Texto(171, 34, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven");
+                CalmeTor.Impressora.Elementos.Texto texto10 = new CalmeTor.Impressora.Elementos.Texto(171, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes");
 
                 impressora.ImprimirTexto(texto);
                 impressora.ImprimirTexto(texto2);
@@ -229,18 +229,18 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                         else
                             dst = dst - 5;
                     }
-                    var tx = new CalmeTor.Impressora.Elementos.Texto(205, dst, 0, 0, 14, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "17", lblEmbalagem.Text);
+                    var tx = new CalmeTor.Impressora.Elementos.Texto(205, dst, 0, 0, 14, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "17", lblEmbalagem.Text);
                     impressora.ImprimirTexto(tx);
                 }
                 else
                 {
                     string[] s = lblEmbalagem.Text.Split('/');
-                    var x = new CalmeTor.Impressora.Elementos.Texto(201, 35, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "18", s[1], false);
+                    var x = new CalmeTor.Impressora.Elementos.Texto(201, 35, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "18", s[1], false);
                     CalmeTor.Impressora.Elementos.Texto x1 = null;
                     if (s[0].Length == 17)
-                        x1 = new CalmeTor.Impressora.Elementos.Texto(219, 23, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "19", s[0] + " /");
+                        x1 = new CalmeTor.Impressora.Elementos.Texto(219, 23, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "19", s[0] + " /");
                     else
-                        x1 = new CalmeTor.Impressora.Elementos.Texto(219, 32, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "19", s[0] + " /");
+                        x1 = new CalmeTor.Impressora.Elementos.Texto(219, 32, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "19", s[0] + " /");
                     impressora.ImprimirTexto(x);
                     impressora.ImprimirTexto(x1);
 
@@ -257,7 +257,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
 
         private void ImprimirLayout()
         {
-            this.etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(320, 210, Convert.ToInt32(this.lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+            this.etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(320, 210, Convert.ToInt32(this.lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
             CalmeTor.Impressora.Enumeradores.ImpressoraPorta porta = (CalmeTor.Impressora.Enumeradores.ImpressoraPorta)Enum.Parse(typeof(CalmeTor.Impressora.Enumeradores.ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
             try
             {
@@ -265,18 +265,18 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 switch (_impressoraMetodo)
                 {
                     case "PPLA":
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, CalmeTor.Impressora.Enumeradores.ImpressoraPorta.USB, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, CalmeTor.Impressora.Enumeradores.ImpressoraPorta.USB, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                         break;
                 }
                 impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.Gap);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                this.impressora.Unidade = CalmeTor.Impressora.Enumeradores.Unidade.MM;
-                impressora.SetarUnidade(CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                this.impressora.Unidade = CalmeTor.Impressora.Enumeradores.Unidade.Milimetros;
+                impressora.SetarUnidade(CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                 impressora.SetarVelocidade('A');
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();                
@@ -284,26 +284,26 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 impressora.SetarLogica(CalmeTor.Impressora.Enumeradores.Logica.Ou);
                 
                 //Imprimir Texto padrão do layout
-                    CalmeTor.Impressora.Elementos.Texto texto = new CalmeTor.Impressora.Elementos.Texto(18, 20, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Triple, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "01", "Sample Produce Distributors, Example Street 1, 00000 Sample City");
-                    CalmeTor.Impressora.Elementos.Texto texto2 = new CalmeTor.Impressora.Elementos.Texto(27, 23, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Triple, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Sample Produce Distributors");
+                    CalmeTor.Impressora.Elementos.Texto texto = new CalmeTor.Impressora.Elementos.Texto(18, 20, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Encased24, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "01", "Sample Produce Distributors, Example Street 1, 00000 Sample City");
+                    CalmeTor.Impressora.Elementos.Texto texto2 = new CalmeTor.Impressora.Elementos.Texto(27, 23, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Encased24, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Sample Produce Distributors");
 
                     CalmeTor.Impressora.Elementos.Linha linha = new CalmeTor.Impressora.Elementos.Linha(39, 20, 1, 168, 'N');
 
-                    CalmeTor.Impressora.Elementos.Texto texto3 = new CalmeTor.Impressora.Elementos.Texto(40, 6, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Triple, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil");
-                    CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 205, 65, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.EAN);
-                    CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 93, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
-                    CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 20, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "10", this.lblCodeL.Text);
-                    CalmeTor.Impressora.Elementos.Texto linhaTxt = new CalmeTor.Impressora.Elementos.Texto(76, 78, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
-                    CalmeTor.Impressora.Elementos.Texto texto7 = new CalmeTor.Impressora.Elementos.Texto(76, 5, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "08", this.lblGgn.Text);
-                    CalmeTor.Impressora.Elementos.Texto texto6 = new CalmeTor.Impressora.Elementos.Texto(87, 40, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE");
-                    CalmeTor.Impressora.Elementos.Texto texto5 = new CalmeTor.Impressora.Elementos.Texto(84, 29, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "06", "I");
-                    CalmeTor.Impressora.Elementos.Texto texto4 = new CalmeTor.Impressora.Elementos.Texto(96, 38, 0, 0, 26, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g");
-                    CalmeTor.Impressora.Elementos.Texto texto15 = new CalmeTor.Impressora.Elementos.Texto(151, 37, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer");
-                    CalmeTor.Impressora.Elementos.Texto texto14 = new CalmeTor.Impressora.Elementos.Texto(151, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön");
-                    CalmeTor.Impressora.Elementos.Texto texto13 = new CalmeTor.Impressora.Elementos.Texto(163, 33, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor");
-                    CalmeTor.Impressora.Elementos.Texto texto12 = new CalmeTor.Impressora.Elementos.Texto(163, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben");
-                    CalmeTor.Impressora.Elementos.Texto texto11 = new CalmeTor.Impressora.Elementos.Texto(175, 34, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven");
-                    CalmeTor.Impressora.Elementos.Texto texto10 = new CalmeTor.Impressora.Elementos.Texto(175, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes");
+                    CalmeTor.Impressora.Elementos.Texto texto3 = new CalmeTor.Impressora.Elementos.Texto(40, 6, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Encased24, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil");
+                    CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 205, 65, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal);
+                    CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 93, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
+                    CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 20, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "10", this.lblCodeL.Text);
+                    CalmeTor.Impressora.Elementos.Texto linhaTxt = new CalmeTor.Impressora.Elementos.Texto(76, 78, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
+                    CalmeTor.Impressora.Elementos.Texto texto7 = new CalmeTor.Impressora.Elementos.Texto(76, 5, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "08", this.lblGgn.Text);
+                    CalmeTor.Impressora.Elementos.Texto texto6 = new CalmeTor.Impressora.Elementos.Texto(87, 40, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE");
+                    CalmeTor.Impressora.Elementos.Texto texto5 = new CalmeTor.Impressora.Elementos.Texto(84, 29, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I");
+                    CalmeTor.Impressora.Elementos.Texto texto4 = new CalmeTor.Impressora.Elementos.Texto(96, 38, 0, 0, 26, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g");
+                    CalmeTor.Impressora.Elementos.Texto texto15 = new CalmeTor.Impressora.Elementos.Texto(151, 37, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer");
+                    CalmeTor.Impressora.Elementos.Texto texto14 = new CalmeTor.Impressora.Elementos.Texto(151, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön");
+                    CalmeTor.Impressora.Elementos.Texto texto13 = new CalmeTor.Impressora.Elementos.Texto(163, 33, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor");
+                    CalmeTor.Impressora.Elementos.Texto texto12 = new CalmeTor.Impressora.Elementos.Texto(163, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben");
+                    CalmeTor.Impressora.Elementos.Texto texto11 = new CalmeTor.Impressora.Elementos.Texto(175, 34, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven");
+                    CalmeTor.Impressora.Elementos.Texto texto10 = new CalmeTor.Impressora.Elementos.Texto(175, 105, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes");
 
                     impressora.ImprimirTexto(texto);
                     impressora.ImprimirTexto(texto2);
@@ -352,17 +352,17 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                         else
                             dst = dst - 5;
                     }
-                    var tx = new CalmeTor.Impressora.Elementos.Texto(203 - arranque, dst, 0, 0, 20, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text);
+                    var tx = new CalmeTor.Impressora.Elementos.Texto(203 - arranque, dst, 0, 0, 20, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text);
                     impressora.ImprimirTexto(tx);
                 }
                 else
                 {
                     string[] s = this.lblEmbalagem.Text.Split('/');
-                    impressora.ImprimirTexto(new CalmeTor.Impressora.Elementos.Texto(200 - arranque, 55, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "18", s[1], false));
+                    impressora.ImprimirTexto(new CalmeTor.Impressora.Elementos.Texto(200 - arranque, 55, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "18", s[1], false));
                     if (s[0].Length == 17)
-                        impressora.ImprimirTexto(new CalmeTor.Impressora.Elementos.Texto(218 - arranque, 43, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /"));
+                        impressora.ImprimirTexto(new CalmeTor.Impressora.Elementos.Texto(218 - arranque, 43, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /"));
                     else
-                        impressora.ImprimirTexto(new CalmeTor.Impressora.Elementos.Texto(218 - arranque, 52, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /"));
+                        impressora.ImprimirTexto(new CalmeTor.Impressora.Elementos.Texto(218 - arranque, 52, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /"));
                 }
 
                 impressora.Imprimir();
@@ -384,7 +384,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
         {
             // Built before the try, so a failure here is not caught below. lblMargem shows the
             // slider value, which snaps to whole numbers so Convert.ToInt32 can parse the text.
-            this.etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(320, 200, Convert.ToInt32(this.lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+            this.etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(320, 200, Convert.ToInt32(this.lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
             // Parsed even when the method is not PPLA and the port goes unused. A name that is not
             // an ImpressoraPorta member throws here, outside the try.
             CalmeTor.Impressora.Enumeradores.ImpressoraPorta porta = (CalmeTor.Impressora.Enumeradores.ImpressoraPorta)Enum.Parse(typeof(CalmeTor.Impressora.Enumeradores.ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
@@ -396,48 +396,48 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 switch (_impressoraMetodo)
                 {
                     case "PPLA":
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, porta, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, CalmeTor.Impressora.Enumeradores.ImpressoraPorta.USB, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, CalmeTor.Impressora.Enumeradores.ImpressoraPorta.USB, false, 10, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                         break;
                 }
                 impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.Gap);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                this.impressora.Unidade = CalmeTor.Impressora.Enumeradores.Unidade.MM;
-                impressora.SetarUnidade(CalmeTor.Impressora.Enumeradores.Unidade.MM);
+                this.impressora.Unidade = CalmeTor.Impressora.Enumeradores.Unidade.Milimetros;
+                impressora.SetarUnidade(CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                 impressora.SetarVelocidade('A');
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
                 impressora.SetarLogica(CalmeTor.Impressora.Enumeradores.Logica.Ou);
 
-                CalmeTor.Impressora.Elementos.Texto texto = new CalmeTor.Impressora.Elementos.Texto(8, 15, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Triple, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "01", "Sample Produce Distributors, Example Street 1, 00000 Sample City");
-                CalmeTor.Impressora.Elementos.Texto texto2 = new CalmeTor.Impressora.Elementos.Texto(17, 18, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Triple, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Sample Produce Distributors");
+                CalmeTor.Impressora.Elementos.Texto texto = new CalmeTor.Impressora.Elementos.Texto(8, 15, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Encased24, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "01", "Sample Produce Distributors, Example Street 1, 00000 Sample City");
+                CalmeTor.Impressora.Elementos.Texto texto2 = new CalmeTor.Impressora.Elementos.Texto(17, 18, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Encased24, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Sample Produce Distributors");
 
                 CalmeTor.Impressora.Elementos.Linha linha = new CalmeTor.Impressora.Elementos.Linha(30, 15, 1, 168, 'N');
 
-                CalmeTor.Impressora.Elementos.Texto texto3 = new CalmeTor.Impressora.Elementos.Texto(43, 37, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Triple, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien . Oprindelsesland Brasilien");
-                CalmeTor.Impressora.Elementos.Texto texto1 = new CalmeTor.Impressora.Elementos.Texto(33, 37, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Triple, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "40", "Product of Brazil . Kraj pochodzenia Brazylia");
+                CalmeTor.Impressora.Elementos.Texto texto3 = new CalmeTor.Impressora.Elementos.Texto(43, 37, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Encased24, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien . Oprindelsesland Brasilien");
+                CalmeTor.Impressora.Elementos.Texto texto1 = new CalmeTor.Impressora.Elementos.Texto(33, 37, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Encased24, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "40", "Product of Brazil . Kraj pochodzenia Brazylia");
                 // Only the first 12 characters of lblCodBarras are encoded. The selection handler
                 // fills it only from an EAN of 12 or more characters. A shorter or null value
                 // throws here, and the catch below shows it as a message.
-                CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 200, 65, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.EAN);
-                CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 88, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
-                CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 15, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "10", this.lblCodeL.Text);
-                CalmeTor.Impressora.Elementos.Texto linhaTxt = new CalmeTor.Impressora.Elementos.Texto(76, 73, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
-                CalmeTor.Impressora.Elementos.Texto texto7 = new CalmeTor.Impressora.Elementos.Texto(76, 1, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "08", this.lblGgn.Text);
-                CalmeTor.Impressora.Elementos.Texto texto6 = new CalmeTor.Impressora.Elementos.Texto(87, 35, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE");
-                CalmeTor.Impressora.Elementos.Texto texto5 = new CalmeTor.Impressora.Elementos.Texto(84, 24, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Bold, "06", "I");
-                CalmeTor.Impressora.Elementos.Texto texto4 = new CalmeTor.Impressora.Elementos.Texto(96, 33, 0, 0, 26, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g");
-                CalmeTor.Impressora.Elementos.Texto texto15 = new CalmeTor.Impressora.Elementos.Texto(151, 34, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer");
-                CalmeTor.Impressora.Elementos.Texto texto14 = new CalmeTor.Impressora.Elementos.Texto(151, 100, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön");
-                CalmeTor.Impressora.Elementos.Texto texto13 = new CalmeTor.Impressora.Elementos.Texto(163, 28, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor");
-                CalmeTor.Impressora.Elementos.Texto texto12 = new CalmeTor.Impressora.Elementos.Texto(163, 100, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben");
-                CalmeTor.Impressora.Elementos.Texto texto11 = new CalmeTor.Impressora.Elementos.Texto(175, 29, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven");
-                CalmeTor.Impressora.Elementos.Texto texto10 = new CalmeTor.Impressora.Elementos.Texto(175, 100, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Standard, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes");
+                CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 200, 65, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal);
+                CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 88, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
+                CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 15, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "10", this.lblCodeL.Text);
+                CalmeTor.Impressora.Elementos.Texto linhaTxt = new CalmeTor.Impressora.Elementos.Texto(76, 73, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
+                CalmeTor.Impressora.Elementos.Texto texto7 = new CalmeTor.Impressora.Elementos.Texto(76, 1, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "08", this.lblGgn.Text);
+                CalmeTor.Impressora.Elementos.Texto texto6 = new CalmeTor.Impressora.Elementos.Texto(87, 35, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE");
+                CalmeTor.Impressora.Elementos.Texto texto5 = new CalmeTor.Impressora.Elementos.Texto(84, 24, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I");
+                CalmeTor.Impressora.Elementos.Texto texto4 = new CalmeTor.Impressora.Elementos.Texto(96, 33, 0, 0, 26, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g");
+                CalmeTor.Impressora.Elementos.Texto texto15 = new CalmeTor.Impressora.Elementos.Texto(151, 34, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer");
+                CalmeTor.Impressora.Elementos.Texto texto14 = new CalmeTor.Impressora.Elementos.Texto(151, 100, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön");
+                CalmeTor.Impressora.Elementos.Texto texto13 = new CalmeTor.Impressora.Elementos.Texto(163, 28, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor");
+                CalmeTor.Impressora.Elementos.Texto texto12 = new CalmeTor.Impressora.Elementos.Texto(163, 100, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben");
+                CalmeTor.Impressora.Elementos.Texto texto11 = new CalmeTor.Impressora.Elementos.Texto(175, 29, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven");
+                CalmeTor.Impressora.Elementos.Texto texto10 = new CalmeTor.Impressora.Elementos.Texto(175, 100, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes");
 
                 impressora.ImprimirTexto(texto);
                 impressora.ImprimirTexto(texto2);
@@ -500,7 +500,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                             dst = dst - 5;
                     }
 
-                    var tx = new CalmeTor.Impressora.Elementos.Texto(203 - arranque, dst, 0, 0, 20, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text);
+                    var tx = new CalmeTor.Impressora.Elementos.Texto(203 - arranque, dst, 0, 0, 20, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text);
                     impressora.ImprimirTexto(tx);
                 }
                 else
@@ -512,14 +512,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                     string[] s = this.lblEmbalagem.Text.Split('/');
                     // Two-line form in font 11. The part after the slash goes at y 50. The part
                     // before it, with " /" appended, goes 18 further in x.
-                    var x = new CalmeTor.Impressora.Elementos.Texto(200 - arranque, 50, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "18", s[1], false);
+                    var x = new CalmeTor.Impressora.Elementos.Texto(200 - arranque, 50, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "18", s[1], false);
                     CalmeTor.Impressora.Elementos.Texto texto17 = null;
                     // A first part of exactly 17 characters starts 9 units closer to 0 (38 instead
                     // of 47). Any other length uses 47.
                     if (s[0].Length == 17)
-                        texto17 = new CalmeTor.Impressora.Elementos.Texto(218 - arranque, 38, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /");
+                        texto17 = new CalmeTor.Impressora.Elementos.Texto(218 - arranque, 38, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /");
                     else
-                        texto17 = new CalmeTor.Impressora.Elementos.Texto(218 - arranque, 47, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Double, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /");
+                        texto17 = new CalmeTor.Impressora.Elementos.Texto(218 - arranque, 47, 0, 0, 11, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Andale12, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "19", s[0] + " /");
                     impressora.ImprimirTexto(x);
                     impressora.ImprimirTexto(texto17);
                 }

@@ -90,7 +90,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             // lblMargem shows the slider value, which snaps to whole ticks, so it parses as an
             // integer.
-            etiqueta = new Etiqueta(320, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Cm);
+            etiqueta = new Etiqueta(320, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             // This is parsed outside the try, so a configured name that is not an ImpressoraPorta
             // member throws ArgumentException past the catch below.
@@ -103,7 +103,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     case "PPLA": impressora = new ImpressoraPpla(etiqueta, porta); break;
                     // Any method other than "PPLA" still uses the PPLA driver, and it ignores the
                     // configured port in favour of Lpt1.
-                    default: impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Lpt1); break;
+                    default: impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.LPT1); break;
                 }
 
                 impressora.SensorTipo(ImpressoraSensor.Gap);
@@ -112,8 +112,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 impressora.Syssetting(2, 0, 0, 0, 0);
 
-                impressora.Unidade = Unidade.Cm;
-                impressora.SetarUnidade(Unidade.Cm);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
                 impressora.SetarVelocidade('A');
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
@@ -122,13 +122,13 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 //Texto Vertical Exportação
 
-                Texto lblTextoExportacao1 = new Texto(8, 15, 0, 0, 7, Orientacao.Vertical, FonteNomes.Encased24, FonteEstilo.Normal, "01", "& Co. KG, Beispielstr 1, 00000 Example City, Germany", true);
-                Texto lblTextoExportacao2 = new Texto(17, 15, 0, 0, 7, Orientacao.Vertical, FonteNomes.Encased24, FonteEstilo.Normal, "02", "Packed for Example Import GmbH", true);
+                Texto lblTextoExportacao1 = new Texto(8, 15, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "01", "& Co. KG, Beispielstr 1, 00000 Example City, Germany", true);
+                Texto lblTextoExportacao2 = new Texto(17, 15, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "02", "Packed for Example Import GmbH", true);
 
                 Linha barra = new Linha(30, 15, 1, 168, 'N');
 
-                Texto lblTextoExportacao3 = new Texto(43, 37, 0, 0, 7, Orientacao.Vertical, FonteNomes.Encased24, FonteEstilo.Normal, "03", "Ursprung Brasilien . Oprindelsesland Brasilien", true);
-                Texto lblTextoExportacao4 = new Texto(33, 37, 0, 0, 7, Orientacao.Vertical, FonteNomes.Encased24, FonteEstilo.Normal, "40", "Product of Brazil . Kraj pochodzenia Brazylia", true);
+                Texto lblTextoExportacao3 = new Texto(43, 37, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "03", "Ursprung Brasilien . Oprindelsesland Brasilien", true);
+                Texto lblTextoExportacao4 = new Texto(33, 37, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "40", "Product of Brazil . Kraj pochodzenia Brazylia", true);
 
                 //Texto Exportador
                 int delta = Convert.ToInt32(sldGgnL.Value) * -1;
@@ -157,15 +157,15 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 }
 
 
-                Texto lblTextoExportador = new Texto(ax, Convert.ToInt32(nmDistY.Value), 0, 0, Convert.ToInt32(nmEndTam.Value), Orientacao.Vertical, FonteNomes.Encased24, FonteEstilo.Normal, "40", "Exported by: " + ebftExport, true);
+                Texto lblTextoExportador = new Texto(ax, Convert.ToInt32(nmDistY.Value), 0, 0, Convert.ToInt32(nmEndTam.Value), Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "40", "Exported by: " + ebftExport, true);
                 Linha barra4 = new Linha(36, 19, 1, 166, 'N');
 
                 // The barcode encodes only the first 12 characters of the EAN. With no package
                 // selected the content is empty, and Substring throws, which the catch reports.
-                ElementoCb cb = new ElementoCb(cbx, 203, 65, Orientacao.Vertical, TipoCodigoBarra.Code128, 2, lblCodBarras.Content.ToString().Substring(0,12), CodigoBarra.Caractere);
+                ElementoCb cb = new ElementoCb(cbx, 203, 65, Orientacao.HorarioDegrees90, TipoCodigoBarra.Code128, 2, lblCodBarras.Content.ToString().Substring(0,12), CodigoBarra.Caractere);
 
-                Texto lblTextoCodL = new Texto(cby, 20 + delta, 0, 0, 7, Orientacao.Vertical, FonteNomes.Segoe24, FonteEstilo.Negrito, "10", lblCodeL.Text, true);
-                Texto lblTextoCodGgn = new Texto(ggnx, 1 + delta, 0, 0, 7, Orientacao.Vertical, FonteNomes.Segoe24, FonteEstilo.Negrito, "08", lblGgn.Text, true);
+                Texto lblTextoCodL = new Texto(cby, 20 + delta, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true);
+                Texto lblTextoCodGgn = new Texto(ggnx, 1 + delta, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", lblGgn.Text, true);
 
                 impressora.ImprimirBarras(cb);
                 impressora.ImprimirTexto(lblTextoCodL);
@@ -213,7 +213,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                     }
 
-                    Texto lblTextoEmbalagem = new Texto(199 - camada0, lblTextoEmbalagemYStart, 0, 0, 20, Orientacao.Vertical, FonteNomes.Andale12, FonteEstilo.Normal, "17", lblEmbalagem.Text, true);
+                    Texto lblTextoEmbalagem = new Texto(199 - camada0, lblTextoEmbalagemYStart, 0, 0, 20, Orientacao.HorarioDegrees90, FonteNomes.Andale12, FonteEstilo.Normal, "17", lblEmbalagem.Text, true);
                     impressora.ImprimirTexto(lblTextoEmbalagem);
                 }
                 else
@@ -225,18 +225,18 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     // prints on a second line. Anything after a second '/' is not printed.
                     string[] split = st.Split(new Char[] { '/' });
 
-                    Texto lblTextoEmbalagem1 = new Texto(197 - camada0, 50, 0, 0, 11, Orientacao.Vertical, FonteNomes.Andale12, FonteEstilo.Normal, "18", split[1], false);
+                    Texto lblTextoEmbalagem1 = new Texto(197 - camada0, 50, 0, 0, 11, Orientacao.HorarioDegrees90, FonteNomes.Andale12, FonteEstilo.Normal, "18", split[1], false);
 
                     Texto lblTextoEmbalagem2 = null;
 
                     // A 17-character first part starts at y 38 instead of 47.
                     if (split[0].Length == 17)
                     {
-                        lblTextoEmbalagem2 = new Texto(213 - camada0, 38, 0, 0, 11, Orientacao.Vertical, FonteNomes.Andale12, FonteEstilo.Normal, "19", split[0] + " /", true);
+                        lblTextoEmbalagem2 = new Texto(213 - camada0, 38, 0, 0, 11, Orientacao.HorarioDegrees90, FonteNomes.Andale12, FonteEstilo.Normal, "19", split[0] + " /", true);
                     }
                     else
                     {
-                        lblTextoEmbalagem2 = new Texto(213 - camada0, 47, 0, 0, 11, Orientacao.Vertical, FonteNomes.Andale12, FonteEstilo.Normal, "19", split[0] + " /", true);
+                        lblTextoEmbalagem2 = new Texto(213 - camada0, 47, 0, 0, 11, Orientacao.HorarioDegrees90, FonteNomes.Andale12, FonteEstilo.Normal, "19", split[0] + " /", true);
                     }
 
                     impressora.ImprimirTexto(lblTextoEmbalagem1);
