@@ -268,7 +268,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
             var calibre = cbCalibre.SelectedItem as Calibre;
             var sacola = cbSacola.SelectedItem as Sacola;
             var cor = cbCor.SelectedItem as Cor;
-            var caixa = cbCaixa.SelectedItem as Caixa;
+            var caixa = cbCaixa.SelectedItem as CalmeTor.Data.Entidades.Caixa;
 
             // All five selections are required. With any of them missing, the product code and
             // barcode are blanked.

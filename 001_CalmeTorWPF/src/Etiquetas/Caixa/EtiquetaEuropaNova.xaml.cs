@@ -298,7 +298,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
             var calibre = cbCalibre.SelectedItem as Calibre;
             var cor = cbCor.SelectedItem as Cor;
             var sacola = cbSacola.SelectedItem as Sacola;
-            var caixa = cbCaixa.SelectedItem as Caixa;
+            var caixa = cbCaixa.SelectedItem as CalmeTor.Data.Entidades.Caixa;
 
             if (embalagem != null && calibre != null && cor != null && sacola != null && caixa != null)
             {

@@ -1,12 +1,9 @@
 using CalmeTor.Data.Entidades;
-using CalmeTor.Data.Persistencia;
 using CalmeTor.Fachada;
-using CalmeTor.Impressao;
 using CalmeTor.Impressora;
 using CalmeTor.Impressora.Argox;
 using CalmeTor.Impressora.Elementos;
 using CalmeTor.Impressora.Enumeradores;
-using CalmeTor.Impressora.Metodos;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -59,10 +56,10 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             cbProdutor.ItemsSource = _listProdutores;
             // If the configured producer is not matched among the list items, no producer is
             // selected and the exporter label stays blank.
-            cbProdutor.SelectedItem = Fachada.Fachada.ObterProdutorPorId(Properties.Configuracoes.Default.ProdutorId);
+            cbProdutor.SelectedItem = Fachada.Fachada.ObterProdutorPorId(Configuracoes.Default.ProdutorId);
             // Without PodeMudarProdutor or a last login of "suporte", the producer is shown but
             // cannot be clicked or focused.
-            cbProdutor.IsHitTestVisible = cbProdutor.Focusable = Properties.Configuracoes.Default.PodeMudarProdutor || Properties.Configuracoes.Default.LoginUltimo.Equals("suporte");
+            cbProdutor.IsHitTestVisible = cbProdutor.Focusable = Configuracoes.Default.PodeMudarProdutor || Configuracoes.Default.LoginUltimo.Equals("suporte");
 
             // Varieties come from active US embalagens and are ordered by the embalagem name, not
             // the variety name.
@@ -70,7 +67,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             cbVariedade.ItemsSource = _listVariedades;
 
             // Restores the margin saved by btnImprimir_Click.
-            sldMargem.Value = CalmeTor.Properties.Margens.Default.PalletComplementoUSA;
+            sldMargem.Value = Margens.Default.PalletComplementoUSA;
         }
 
         /// <summary>
@@ -183,8 +180,8 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             Produtor produtor = cbProdutor.SelectedItem as Produtor;
             // The margin is saved before printing, so it persists even if printing then fails.
             // Window_Loaded restores it on the next open.
-            CalmeTor.Properties.Margens.Default.PalletComplementoUSA = Convert.ToInt32(sldMargem.Value);
-            CalmeTor.Properties.Margens.Default.Save();
+            Margens.Default.PalletComplementoUSA = Convert.ToInt32(sldMargem.Value);
+            Margens.Default.Save();
 
             // Exporter id 18 gets its own layout, and every other exporter uses ImprimirLayout.
             if (produtor.Exportador.ExportadorId.Equals(18))
@@ -223,13 +220,13 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             etiqueta = new Etiqueta(400, 600, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, Unidade.Milimetros);
             // This runs before the try. A port setting that names no ImpressoraPorta member throws
             // here instead of reaching the message box below.
-            ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Properties.Configuracoes.Default.ImpressoraPorta);
+            ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
                 // Only "PPLA" uses the configured port. Any other method value still builds an
                 // ImpressoraPpla, but always on USB1.
-                switch (Properties.Configuracoes.Default.ImpressoraMetodo)
+                switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":
                         impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
@@ -253,12 +250,12 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 impressora.SetarUnidade(Unidade.Milimetros);
 
                 // The property and SetarTemperatura below are both fed from ImpressoraDensidade.
-                impressora.Temperatura = Properties.Configuracoes.Default.ImpressoraDensidade;
+                impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
 
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarVelocidade(Properties.Configuracoes.Default.ImpressoraVelocidade);
-                impressora.SetarTemperatura(Properties.Configuracoes.Default.ImpressoraDensidade);
+                impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
+                impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.SetarLogica(2);
                 Texto txbExportador = new Texto(354, 130, 25, 115, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "01", this.txbExportador.Text, true, Dpi.ALTO);
                 Texto lblExportador = new Texto(284, 70, 62, 106, 40, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "02", this.lblExportador.Text, false, Dpi.ALTO);
@@ -270,8 +267,8 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 Texto lblImportador = new Texto(270, 340, 62, 108, 55, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "08", this.lblImportador.Text, false, Dpi.ALTO);
                 Texto lblVariedade = new Texto(183, 359, 25, 196, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "09", this.lblVariedade.Text, false, Dpi.ALTO);
                 Texto lblCalibre = new Texto(52, 350, 78, 111, 50, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "10", this.lblCalibre.Text, false, Dpi.ALTO);
-                Caixa caixaQualidade = new Caixa(388, 600, 385, 620, 2, 2);
-                Caixa caixaCaixa = new Caixa(145, 540, 107, 181, 2, 2);
+                Impressora.Elementos.Caixa caixaQualidade = new Impressora.Elementos.Caixa(388, 600, 385, 620, 2, 2);
+                Impressora.Elementos.Caixa caixaCaixa = new Impressora.Elementos.Caixa(145, 540, 107, 181, 2, 2);
                 Linha linhaHorizontal1 = new Linha(210, 296, 2, 315, 'N');
                 Linha linhaVertical = new Linha(391, 297, 383, 4, 'N');
                 Linha linhaHorizontal2 = new Linha(381, 562, 140, 217, 'N');
@@ -338,11 +335,11 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             // argument and some numbers for importador, variedade, calibre, the boxes and the
             // lines differ.
             etiqueta = new Etiqueta(400, 550, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, Unidade.Milimetros);
-            ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Properties.Configuracoes.Default.ImpressoraPorta);
+            ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
-                switch (Properties.Configuracoes.Default.ImpressoraMetodo)
+                switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":
                         impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
@@ -365,12 +362,12 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 impressora.Unidade = Unidade.Milimetros;
                 impressora.SetarUnidade(Unidade.Milimetros);
 
-                impressora.Temperatura = Properties.Configuracoes.Default.ImpressoraDensidade;
+                impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
 
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarVelocidade(Properties.Configuracoes.Default.ImpressoraVelocidade);
-                impressora.SetarTemperatura(Properties.Configuracoes.Default.ImpressoraDensidade);
+                impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
+                impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.SetarLogica(2);
                 Texto txbExportador = new Texto(354, 130, 25, 115, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "01", this.txbExportador.Text, true, Dpi.ALTO);
                 Texto lblExportador = new Texto(284, 70, 62, 106, 40, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "02", this.lblExportador.Text, false, Dpi.ALTO);
@@ -382,8 +379,8 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 Texto lblImportador = new Texto(270, 300, 62, 108, 55, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "08", this.lblImportador.Text, false, Dpi.ALTO);
                 Texto lblVariedade = new Texto(183, 329, 25, 196, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "09", this.lblVariedade.Text, false, Dpi.ALTO);
                 Texto lblCalibre = new Texto(52, 320, 78, 111, 50, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "10", this.lblCalibre.Text, false, Dpi.ALTO);
-                Caixa caixaQualidade = new Caixa(390, 540, 385, 530, 2, 2);
-                Caixa caixaCaixa = new Caixa(145, 510, 107, 181, 2, 2);
+                Impressora.Elementos.Caixa caixaQualidade = new Impressora.Elementos.Caixa(390, 540, 385, 530, 2, 2);
+                Impressora.Elementos.Caixa caixaCaixa = new Impressora.Elementos.Caixa(145, 510, 107, 181, 2, 2);
                 Linha linhaHorizontal1 = new Linha(209, 294, 2, 283, 'N');
                 Linha linhaVertical = new Linha(391, 297, 383, 4, 'N');
                 Linha linhaHorizontal2 = new Linha(381, 520, 140, 200, 'N');

@@ -84,7 +84,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             }
             else
             {
-                _exportadores = null;
+                _exportador = null;
                 lblExportadorInicial.Text = @"";
                 lblExportadorFinal.Text = @"";
             }
