@@ -185,7 +185,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
         {
             // The slider value, read through the bound lblMargem text, is saved as the offset
             // minus 10, so a slider at 15 gives 5. The copy count comes from txtQuantidade.
-            var etiqueta = new Etiqueta(400, 300, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetro);
+            var etiqueta = new Etiqueta(400, 300, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
             ImpressoraPpla impressora;
@@ -199,22 +199,22 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 switch (impressoraA)
                 {
                     case "PPLA":
-                        impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetro);
+                        impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Lpt, true, 10, Unidade.Milimetro);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.LPT1, true, 10, Unidade.Milimetros);
                         break;
                 }
 
                 // Printer setup is sent before any element. Memory and stored images are cleared
                 // before this layout is drawn.
-                impressora.SensorTipo(ImpressoraSensor.Label, 0);
+                impressora.SensorTipo(ImpressoraSensor.Gap, 0);
                 impressora.TamanhoGap(3);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                impressora.Unidade = Unidade.Milimetro;
-                impressora.SetarUnidade(Unidade.Milimetro);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
 
                 impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
                 impressora.DeletarTodasImagens();
@@ -225,33 +225,33 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.SetarLogica(2);
 
                 // The barcode data is the preview code with "B" in front.
-                var elementoCodBarra = new ElementoCb(85, 15, 72, Orientacao.Vertical90, TipoCodigoBarra.Code39, 3, "B" + lblCodBarra.Text, CodigoBarra.Code128);
+                var elementoCodBarra = new ElementoCb(85, 15, 72, Orientacao.ZeroGraus, TipoCodigoBarra.Code39, 3, "B" + lblCodBarra.Text, CodigoBarra.Normal);
                 // Each element takes its text from the matching preview control, so the label
                 // shows what the preview shows.
-                var elementoVariedade = new Texto(29, 84, 22, 48, 16, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Normal, "01", txbVariedade.Text, true, Dpi._200, false, false, false, false);
-                var elementoEmbalagem = new Texto(29, 104, 22, 324, 16, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Normal, "02", lblEmbalagem.Text, false, Dpi._200, false, false, false, false);
-                var elementoCor = new Texto(28, 140, 15, 52, 9, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "03", txbCor.Text, true, Dpi._200, false, false, false, false);
-                var elementoCalibre1 = new Texto(144, 128, 15, 21, 9, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "04", txbCalibre1.Text, true, Dpi._200, false, false, false, false);
-                var elementoCalibre2 = new Texto(136, 140, 15, 35, 9, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "05", txbCalibre2.Text, true, Dpi._200, false, false, false, false);
-                var elementoQtdDias = new Texto(237, 140, 15, 18, 9, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "07", txbQtdDias.Text, true, Dpi._200, false, false, false, false);
-                var elementoAno = new Texto(347, 140, 15, 31, 9, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "08", txbAno.Text, true, Dpi._200, false, false, false, false);
-                var elementoSiglaCor = new Texto(47, 156, 19, 11, 13, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Super, "09", lblSiglaCor.Text, false, Dpi._200, false, false, false, false);
-                var elementoSiglaCalibre = new Texto(142, 156, 19, 22, 13, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Super, "10", lblSiglaCalibre.Text, false, Dpi._200, false, false, false, false);
-                var elementoSiglaQtdDias = new Texto(235, 156, 19, 27, 13, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Super, "12", lblQtdDias.Text, false, Dpi._200, false, false, false, false);
-                var elementoSiglaAno = new Texto(347, 156, 19, 36, 13, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Super, "13", lblAno.Text, false, Dpi._200, false, false, false, false);
-                var elementoTxbProdutor = new Texto(28, 186, 15, 55, 9, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "16", txbProdutor.Text, true, Dpi._200, false, false, false, false);
-                var elementoTxbExportador = new Texto(119, 186, 15, 65, 9, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "17", txbExportador.Text, true, Dpi._200, false, false, false, false);
-                var elementoNumeroProdutor = new Texto(35, 196, 29, 39, 18, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Super, "18", lblCodProdutor.Text, false, Dpi._200, false, false, false, false);
-                var elementoNumeroExportador = new Texto(190, 200, 24, 85, 16, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Super, "19", lblExportador.Text, true, Dpi._200, false, false, false, false);
-                var elementoTxbGgn = new Texto(29, 227, 15, 30, 9, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "23", txbGgn.Text, true, Dpi._200, false, false, false, false);
-                var elementoGgn = new Texto(60, 227, 15, 91, 9, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "25", lblGgn.Text, false, Dpi._200, false, false, false, false);
-                var elementoNumeroVariedade = new Texto(30, 250, 36, 108, 24, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "27", lblCodProduto.Text, false, Dpi._200, false, false, false, false);
-                var elementoSiglaVar = new Texto(166, 240, 56, 66, 36, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Super, "28", lblSiglaVariedade.Text, false, Dpi._200, false, false, false, false);
-                var elementoRodaPe = new Texto(50, 255, 24, 86, 6, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Bold, "29", txbRodaPe.Text, true, Dpi._200, false, false, false, false);
-                var elementoPosicao = new Texto(340, 240, 0, 0, 44, Orientacao.Vertical90, FonteNomes.NomeFonte1, FonteEstilo.Super, "30", lblPosicao.Text, true, Dpi._200, false, false, false, false);
+                var elementoVariedade = new Texto(29, 84, 22, 48, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", txbVariedade.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoEmbalagem = new Texto(29, 104, 22, 324, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", lblEmbalagem.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoCor = new Texto(28, 140, 15, 52, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "03", txbCor.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoCalibre1 = new Texto(144, 128, 15, 21, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "04", txbCalibre1.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoCalibre2 = new Texto(136, 140, 15, 35, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "05", txbCalibre2.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoQtdDias = new Texto(237, 140, 15, 18, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "07", txbQtdDias.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoAno = new Texto(347, 140, 15, 31, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", txbAno.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaCor = new Texto(47, 156, 19, 11, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "09", lblSiglaCor.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaCalibre = new Texto(142, 156, 19, 22, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblSiglaCalibre.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaQtdDias = new Texto(235, 156, 19, 27, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "12", lblQtdDias.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaAno = new Texto(347, 156, 19, 36, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblAno.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoTxbProdutor = new Texto(28, 186, 15, 55, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "16", txbProdutor.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoTxbExportador = new Texto(119, 186, 15, 65, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "17", txbExportador.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoNumeroProdutor = new Texto(35, 196, 29, 39, 18, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "18", lblCodProdutor.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoNumeroExportador = new Texto(190, 200, 24, 85, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", lblExportador.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoTxbGgn = new Texto(29, 227, 15, 30, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "23", txbGgn.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoGgn = new Texto(60, 227, 15, 91, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "25", lblGgn.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoNumeroVariedade = new Texto(30, 250, 36, 108, 24, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "27", lblCodProduto.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaVar = new Texto(166, 240, 56, 66, 36, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "28", lblSiglaVariedade.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoRodaPe = new Texto(50, 255, 24, 86, 6, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "29", txbRodaPe.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoPosicao = new Texto(340, 240, 0, 0, 44, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "30", lblPosicao.Text, true, Dpi.Dpi203, false, false, false, false);
 
-                elementoSiglaCalibre.Alinhar(elementoCalibre2, Alinhamento.AcimaCentralizadoDireita);
-                elementoNumeroExportador.Alinhar(elementoTxbExportador, Alinhamento.AcimaCentralizadoDireita);
+                elementoSiglaCalibre.Alinhar(elementoCalibre2, Alinhamento.CentroV);
+                elementoNumeroExportador.Alinhar(elementoTxbExportador, Alinhamento.CentroV);
 
                 // The shift is added after Alinhar, so it offsets the aligned position.
                 elementoNumeroExportador.X += 10;

@@ -80,7 +80,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                         break;
                 }
 
-                impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.Continuous, 0);
+                impressora.SensorTipo(CalmeTor.Impressora.Enumeradores.ImpressoraSensor.Continuo, 0);
                 impressora.TamanhoGap(3);
                 impressora.Backfeed(420);
 
@@ -101,9 +101,9 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
                 // The three texts share one row, with x positions 133 apart (38, 38+133=171,
                 // 171+133=304).
-                Texto txt01 = new Texto(38, 7, 20, 20, 50, Orientacao.Normal, FonteNomes.Tipo6, FonteEstilo.Normal, "01", "SB", true, Dpi.D200, false, false, false, false);
-                Texto txt02 = new Texto(171, 7, 20, 20, 50, Orientacao.Normal, FonteNomes.Tipo6, FonteEstilo.Normal, "02", "SB", true, Dpi.D200, false, false, false, false);
-                Texto txt03 = new Texto(304, 7, 20, 20, 50, Orientacao.Normal, FonteNomes.Tipo6, FonteEstilo.Normal, "03", "SB", true, Dpi.D200, false, false, false, false);
+                Texto txt01 = new Texto(38, 7, 20, 20, 50, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", "SB", true, Dpi.Dpi203, false, false, false, false);
+                Texto txt02 = new Texto(171, 7, 20, 20, 50, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", "SB", true, Dpi.Dpi203, false, false, false, false);
+                Texto txt03 = new Texto(304, 7, 20, 20, 50, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "03", "SB", true, Dpi.Dpi203, false, false, false, false);
 
                 impressora.ImprimirTexto(txt01);
                 impressora.ImprimirTexto(txt02);

@@ -381,7 +381,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                         break;
                 }
 
-                impressora.SensorTipo(ImpressoraSensor.GapDeslocado, 0);
+                impressora.SensorTipo(ImpressoraSensor.Gap, 0);
                 impressora.TamanhoGap(3); //mm
                 //comando necessario para datamax caso nao esteja configurada a etiqueta
                 impressora.Backfeed(420);
@@ -389,8 +389,8 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
 
-                impressora.Unidade = Unidade.Milimetro;
-                impressora.SetarUnidade(Unidade.Milimetro);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
                 impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
@@ -398,43 +398,43 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.SetarLogica(2);
 
-                var ElementoCodBarras = new ElementoCb(57, 14, 73, Orientacao.ZeroGraus, TipoCodigoBarra.EntrelacadoDuasCincoBasico, 2, "B" + lblCodBarra.Text, CodigoBarra.PorterisValor);
+                var ElementoCodBarras = new ElementoCb(57, 14, 73, Orientacao.ZeroGraus, TipoCodigoBarra.EntrelacadoDuasCincoBasico, 2, "B" + lblCodBarra.Text, CodigoBarra.Numerico);
 
                 // Each position repeats the Canvas.Left and Canvas.Top of the matching preview
                 // TextBlock on the 400 by 300 canvas, so moving a field means changing both the
                 // XAML and this call. The text is read from the preview labels, so they must be
                 // filled before printing.
-                var ElementoCabecalho = new Texto(75, 92, 19, 304, 12, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura7, "01", txbTextoCabecalho.Text, true);
-                var ElementoVariedade = new Texto(30, 110, 15, 48, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "02", txbVariedade.Text, true);
-                var ElementoEmbalagem = new Texto(30, 121, 22, 324, 16, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura7, "03", lblEmbalagem.Text, false);
+                var ElementoCabecalho = new Texto(75, 92, 19, 304, 12, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "01", txbTextoCabecalho.Text, true);
+                var ElementoVariedade = new Texto(30, 110, 15, 48, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "02", txbVariedade.Text, true);
+                var ElementoEmbalagem = new Texto(30, 121, 22, 324, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "03", lblEmbalagem.Text, false);
 
-                var ElementoSiglaCalibre = new Texto(65, 162, 32, 38, 20, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura7, "04", lblSiglaCalibre.Text, false);
+                var ElementoSiglaCalibre = new Texto(65, 162, 32, 38, 20, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "04", lblSiglaCalibre.Text, false);
 
-                var ElementoSacola1 = new Texto(50, 194, 15, 65, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "05", lblSacola1.Text, true);
-                var ElementoSacola2 = new Texto(36, 209, 15, 95, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "06", lblSacola2.Text, false);
+                var ElementoSacola1 = new Texto(50, 194, 15, 65, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "05", lblSacola1.Text, true);
+                var ElementoSacola2 = new Texto(36, 209, 15, 95, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "06", lblSacola2.Text, false);
 
-                var ElementoProdutor = new Texto(268, 150, 15, 55, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "07", txbProdutor.Text, true);
-                var ElementoExportador = new Texto(328, 150, 15, 65, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "08", txbExportador.Text, true);
-                var ElementoCodProdutor = new Texto(275, 167, 29, 39, 18, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura7, "09", lblCodProdutor.Text, false);
-                var ElementoCodExportador = new Texto(329, 167, 24, 85, 16, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura7, "10", lblExportador.Text, true);
+                var ElementoProdutor = new Texto(268, 150, 15, 55, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "07", txbProdutor.Text, true);
+                var ElementoExportador = new Texto(328, 150, 15, 65, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", txbExportador.Text, true);
+                var ElementoCodProdutor = new Texto(275, 167, 29, 39, 18, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "09", lblCodProdutor.Text, false);
+                var ElementoCodExportador = new Texto(329, 167, 24, 85, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblExportador.Text, true);
 
-                var ElementoAdaga = new Texto(271, 199, 15, 20, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "11", txbAdabAdagro.Text, true);
-                var ElementoVarCodAdabAdagro = new Texto(295, 199, 15, 112, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "13", lblCodAdabAdagro.Text, false);
+                var ElementoAdaga = new Texto(271, 199, 15, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "11", txbAdabAdagro.Text, true);
+                var ElementoVarCodAdabAdagro = new Texto(295, 199, 15, 112, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblCodAdabAdagro.Text, false);
 
-                var ElementoFinalCodProduto = new Texto(30, 250, 36, 108, 24, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "14", lblCodProduto.Text, false);
-                var ElementoSiglaImportador = new Texto(150, 240, 56, 99, 36, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura7, "15", lblSiglaImportador.Text, false);
+                var ElementoFinalCodProduto = new Texto(30, 250, 36, 108, 24, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "14", lblCodProduto.Text, false);
+                var ElementoSiglaImportador = new Texto(150, 240, 56, 99, 36, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "15", lblSiglaImportador.Text, false);
 
-                var ElementoData = new Texto(265, 252, 15, 146, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "16", lblDtEmbalamento.Text, false);
+                var ElementoData = new Texto(265, 252, 15, 146, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "16", lblDtEmbalamento.Text, false);
 
-                var ElementoArea1 = new Texto(160, 164, 15, 82, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "17", txbArea1.Text, true);
-                var ElementoArea2 = new Texto(183, 179, 15, 35, 9, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura6, "18", txbArea2.Text, true);
-                var ElementoArea = new Texto(183, 196, 22, 44, 14, Orientacao.ZeroGraus, FonteNomes.Fonte18, FonteEstilo.NegritoEspessura7, "19", lblArea.Text, false);
+                var ElementoArea1 = new Texto(160, 164, 15, 82, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "17", txbArea1.Text, true);
+                var ElementoArea2 = new Texto(183, 179, 15, 35, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "18", txbArea2.Text, true);
+                var ElementoArea = new Texto(183, 196, 22, 44, 14, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", lblArea.Text, false);
 
                 // Centralizando sacola nos cms
-                ElementoSacola2.Alinhar(ElementoSacola1, Alinhamento.CentralizadoAoMeio);
+                ElementoSacola2.Alinhar(ElementoSacola1, Alinhamento.CentroV);
                 // Centres the exporter code under the exporter heading, as with the bag lines
                 // above. Both Alinhar calls come before any element is sent.
-                ElementoCodExportador.Alinhar(ElementoExportador, Alinhamento.CentralizadoAoMeio);
+                ElementoCodExportador.Alinhar(ElementoExportador, Alinhamento.CentroV);
 
                 var linha = new Linha(256, 300, 2, 153);
                 var linha2 = new Linha(143, 300, 2, 71);

@@ -426,13 +426,13 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                         impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Cups, true, 10, Unidade.Milimetros);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.ApiDriverDefault, true, 10, Unidade.Milimetros);
                         break;
                 }
 
                 // Printer setup, unit, speed and density are all sent before any element is added
                 // to the job.
-                impressora.SensorTipo(ImpressoraSensor.Internal, 0);
+                impressora.SensorTipo(ImpressoraSensor.Gap, 0);
                 impressora.TamanhoGap(3);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
@@ -450,52 +450,52 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
                 // "B" is prepended only to the data sent to the printer. The code shown on screen
                 // does not include it.
-                ElementoCb elementoCodigoBarras1 = new ElementoCb(62, 15, 72, Orientacao.Vertical, TipoCodigoBarra.Code128, 2, "B" + lblCodBarra.Text, CodigoBarra.Numerico);
+                ElementoCb elementoCodigoBarras1 = new ElementoCb(62, 15, 72, Orientacao.ZeroGraus, TipoCodigoBarra.Code128, 2, "B" + lblCodBarra.Text, CodigoBarra.Numerico);
 
                 // Each text element gets its own two-character id.
-                Texto elementoTextoVariedade = new Texto(29, 90, 15, 48, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "01", txbVariedade.Text, true);
+                Texto elementoTextoVariedade = new Texto(29, 90, 15, 48, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "01", txbVariedade.Text, true);
 
-                Texto elementoTextoEmbalagem = new Texto(29, 102, 22, 324, 16, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte, "02", lblEmbalagem.Text, false);
+                Texto elementoTextoEmbalagem = new Texto(29, 102, 22, 324, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "02", lblEmbalagem.Text, false);
 
-                Texto elementoTextoCor = new Texto(28, 140, 15, 52, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "03", txbCor.Text, true);
-                Texto elementoTextoCalibre1 = new Texto(94, 128, 15, 21, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "04", txbCalibre1.Text, true);
-                Texto elementoTextoCalibre2 = new Texto(86, 140, 15, 35, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "05", txbCalibre2.Text, true);
-                Texto elementoTextoSacola = new Texto(134, 140, 15, 32, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "06", txbSacola.Text, true);
-                Texto elementoTextoQtdDias = new Texto(187, 140, 15, 18, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "07", txbQtdDias.Text, true);
-                Texto elementoTextoAno = new Texto(216, 140, 15, 31, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "08", txbAno.Text, true);
+                Texto elementoTextoCor = new Texto(28, 140, 15, 52, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "03", txbCor.Text, true);
+                Texto elementoTextoCalibre1 = new Texto(94, 128, 15, 21, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "04", txbCalibre1.Text, true);
+                Texto elementoTextoCalibre2 = new Texto(86, 140, 15, 35, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "05", txbCalibre2.Text, true);
+                Texto elementoTextoSacola = new Texto(134, 140, 15, 32, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "06", txbSacola.Text, true);
+                Texto elementoTextoQtdDias = new Texto(187, 140, 15, 18, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "07", txbQtdDias.Text, true);
+                Texto elementoTextoAno = new Texto(216, 140, 15, 31, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", txbAno.Text, true);
 
-                Texto elementoTextoXCor = new Texto(47, 156, 19, 11, 13, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "09", lblSiglaCor.Text, false);
-                Texto elementoTextoXCalibre = new Texto(92, 156, 19, 22, 13, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "10", lblSiglaCalibre.Text, false);
-                Texto elementoTextoXSacola = new Texto(124, 156, 19, 55, 13, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "11", lblSiglaSacola.Text, false);
-                Texto elementoTextoXQtdDias = new Texto(185, 156, 19, 27, 13, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "12", lblQtdDias.Text, false);
-                Texto elementoTextoXAno = new Texto(217, 156, 19, 36, 13, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "13", lblAno.Text, false);
+                Texto elementoTextoXCor = new Texto(47, 156, 19, 11, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "09", lblSiglaCor.Text, false);
+                Texto elementoTextoXCalibre = new Texto(92, 156, 19, 22, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblSiglaCalibre.Text, false);
+                Texto elementoTextoXSacola = new Texto(124, 156, 19, 55, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "11", lblSiglaSacola.Text, false);
+                Texto elementoTextoXQtdDias = new Texto(185, 156, 19, 27, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "12", lblQtdDias.Text, false);
+                Texto elementoTextoXAno = new Texto(217, 156, 19, 36, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblAno.Text, false);
 
-                Texto elementoTextoArea = new Texto(73, 186, 15, 120, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "14", txbArea.Text, true);
-                Texto elementoTextoXArea = new Texto(120, 203, 19, 36, 13, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "15", lblArea.Text, false);
+                Texto elementoTextoArea = new Texto(73, 186, 15, 120, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "14", txbArea.Text, true);
+                Texto elementoTextoXArea = new Texto(120, 203, 19, 36, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "15", lblArea.Text, false);
 
-                Texto elementoTextoProdutor = new Texto(273, 139, 15, 55, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "16", txbProdutor.Text, true);
-                Texto elementoTextoExportador = new Texto(344, 139, 15, 65, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "17", txbExportador.Text, true);
+                Texto elementoTextoProdutor = new Texto(273, 139, 15, 55, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "16", txbProdutor.Text, true);
+                Texto elementoTextoExportador = new Texto(344, 139, 15, 65, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "17", txbExportador.Text, true);
 
-                Texto elementoTextoXProdutor = new Texto(282, 154, 29, 39, 18, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "18", lblCodProdutor.Text, false);
-                Texto elementoTextoXExportador = new Texto(335, 155, 24, 85, 16, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "19", lblExportador.Text, true);
+                Texto elementoTextoXProdutor = new Texto(282, 154, 29, 39, 18, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "18", lblCodProdutor.Text, false);
+                Texto elementoTextoXExportador = new Texto(335, 155, 24, 85, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", lblExportador.Text, true);
 
-                Texto elementoTextoADabAdaro = new Texto(271, 201, 15, 20, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "20", txbAdabAdagro.Text, true);
-                Texto elementoTextoXADabAdaro = new Texto(295, 201, 15, 112, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "22", lblCodAdabAdagro.Text, false);
+                Texto elementoTextoADabAdaro = new Texto(271, 201, 15, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "20", txbAdabAdagro.Text, true);
+                Texto elementoTextoXADabAdaro = new Texto(295, 201, 15, 112, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "22", lblCodAdabAdagro.Text, false);
 
-                Texto elementoTextoGgn = new Texto(263, 217, 15, 30, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "23", txbGgn.Text, true);
-                Texto elementoTextoXGgn = new Texto(294, 217, 15, 91, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "25", lblGgn.Text, false);
+                Texto elementoTextoGgn = new Texto(263, 217, 15, 30, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "23", txbGgn.Text, true);
+                Texto elementoTextoXGgn = new Texto(294, 217, 15, 91, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "25", lblGgn.Text, false);
 
-                Texto elementoTextoClass1 = new Texto(296, 255, 24, 86, 16, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "26", txbClass1.Text, true);
+                Texto elementoTextoClass1 = new Texto(296, 255, 24, 86, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "26", txbClass1.Text, true);
 
-                Texto elementoTextoXCodProduto = new Texto(30, 250, 36, 108, 24, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "27", lblCodProduto.Text, false);
+                Texto elementoTextoXCodProduto = new Texto(30, 250, 36, 108, 24, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "27", lblCodProduto.Text, false);
 
-                Texto elementoTextoXSigVariedade = new Texto(166, 240, 56, 66, 36, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "28", lblSiglaVariedade.Text, false);
+                Texto elementoTextoXSigVariedade = new Texto(166, 240, 56, 66, 36, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "28", lblSiglaVariedade.Text, false);
 
                 // Each value is centred against its caption, so both elements must exist before
                 // these calls and before they are printed.
-                elementoTextoXCalibre.Alinhar(elementoTextoCalibre2, Alinhamento.Medio);
-                elementoTextoXSacola.Alinhar(elementoTextoSacola, Alinhamento.Medio);
-                elementoTextoXExportador.Alinhar(elementoTextoExportador, Alinhamento.Medio);
+                elementoTextoXCalibre.Alinhar(elementoTextoCalibre2, Alinhamento.CentroV);
+                elementoTextoXSacola.Alinhar(elementoTextoSacola, Alinhamento.CentroV);
+                elementoTextoXExportador.Alinhar(elementoTextoExportador, Alinhamento.CentroV);
 
                 Linha elementoLinha1 = new Linha(258, 299, 2, 171, 'N');
                 Linha elementoLinha2 = new Linha(257, 230, 237, 2, 'N');
@@ -571,11 +571,11 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                         impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Cups, true, 10, Unidade.Milimetros);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.ApiDriverDefault, true, 10, Unidade.Milimetros);
                         break;
                 }
 
-                impressora.SensorTipo(ImpressoraSensor.Internal, 0);
+                impressora.SensorTipo(ImpressoraSensor.Gap, 0);
                 impressora.TamanhoGap(3);
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
@@ -591,48 +591,48 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.SetarLogica(2);
 
-                ElementoCb elementoCodigoBarras1 = new ElementoCb(80, 9, 43, Orientacao.Vertical, TipoCodigoBarra.Code128, 1, "B" + lblCodBarra.Text, CodigoBarra.Numerico);
+                ElementoCb elementoCodigoBarras1 = new ElementoCb(80, 9, 43, Orientacao.ZeroGraus, TipoCodigoBarra.Code128, 1, "B" + lblCodBarra.Text, CodigoBarra.Numerico);
 
-                Texto elementoTextoVariedade = new Texto(37, 54, 9, 28, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "01", txbVariedade.Text, true);
-                Texto elementoTextoEmbalagem = new Texto(37, 61, 13, 194, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte, "02", lblEmbalagem.Text, false);
+                Texto elementoTextoVariedade = new Texto(37, 54, 9, 28, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "01", txbVariedade.Text, true);
+                Texto elementoTextoEmbalagem = new Texto(37, 61, 13, 194, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "02", lblEmbalagem.Text, false);
 
-                Texto elementoTextoCor = new Texto(36, 84, 9, 31, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "03", txbCor.Text, true);
-                Texto elementoTextoCalibre1 = new Texto(76, 76, 9, 12, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "04", txbCalibre1.Text, true);
-                Texto elementoTextoCalibre2 = new Texto(71, 84, 9, 21, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "05", txbCalibre2.Text, true);
-                Texto elementoTextoSacola = new Texto(100, 84, 9, 19, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "06", txbSacola.Text, true);
-                Texto elementoTextoQtdDias = new Texto(132, 84, 9, 10, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "07", txbQtdDias.Text, true);
-                Texto elementoTextoAno = new Texto(149, 84, 9, 18, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "08", txbAno.Text, true);
+                Texto elementoTextoCor = new Texto(36, 84, 9, 31, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "03", txbCor.Text, true);
+                Texto elementoTextoCalibre1 = new Texto(76, 76, 9, 12, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "04", txbCalibre1.Text, true);
+                Texto elementoTextoCalibre2 = new Texto(71, 84, 9, 21, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "05", txbCalibre2.Text, true);
+                Texto elementoTextoSacola = new Texto(100, 84, 9, 19, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "06", txbSacola.Text, true);
+                Texto elementoTextoQtdDias = new Texto(132, 84, 9, 10, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "07", txbQtdDias.Text, true);
+                Texto elementoTextoAno = new Texto(149, 84, 9, 18, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", txbAno.Text, true);
 
-                Texto elementoTextoXCor = new Texto(48, 93, 11, 6, 7, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "09", lblSiglaCor.Text, false);
-                Texto elementoTextoXCalibre = new Texto(75, 93, 11, 13, 7, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "10", lblSiglaCalibre.Text, false);
-                Texto elementoTextoXSacola = new Texto(94, 93, 11, 33, 7, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "11", lblSiglaSacola.Text, false);
-                Texto elementoTextoXQtdDias = new Texto(131, 93, 11, 16, 7, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "12", lblQtdDias.Text, false);
-                Texto elementoTextoXAno = new Texto(150, 93, 11, 21, 7, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "13", lblAno.Text, false);
+                Texto elementoTextoXCor = new Texto(48, 93, 11, 6, 7, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "09", lblSiglaCor.Text, false);
+                Texto elementoTextoXCalibre = new Texto(75, 93, 11, 13, 7, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblSiglaCalibre.Text, false);
+                Texto elementoTextoXSacola = new Texto(94, 93, 11, 33, 7, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "11", lblSiglaSacola.Text, false);
+                Texto elementoTextoXQtdDias = new Texto(131, 93, 11, 16, 7, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "12", lblQtdDias.Text, false);
+                Texto elementoTextoXAno = new Texto(150, 93, 11, 21, 7, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblAno.Text, false);
 
-                Texto elementoTextoArea = new Texto(63, 111, 9, 72, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "14", txbArea.Text, true);
-                Texto elementoTextoXArea = new Texto(92, 121, 11, 21, 7, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "15", lblArea.Text, false);
+                Texto elementoTextoArea = new Texto(63, 111, 9, 72, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "14", txbArea.Text, true);
+                Texto elementoTextoXArea = new Texto(92, 121, 11, 21, 7, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "15", lblArea.Text, false);
 
-                Texto elementoTextoProdutor = new Texto(203, 83, 9, 33, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "16", txbProdutor.Text, true);
-                Texto elementoTextoExportador = new Texto(246, 83, 9, 39, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "17", txbExportador.Text, true);
+                Texto elementoTextoProdutor = new Texto(203, 83, 9, 33, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "16", txbProdutor.Text, true);
+                Texto elementoTextoExportador = new Texto(246, 83, 9, 39, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "17", txbExportador.Text, true);
 
-                Texto elementoTextoXProdutor = new Texto(209, 92, 17, 23, 10, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "18", lblCodProdutor.Text, false);
-                Texto elementoTextoXExportador = new Texto(241, 93, 14, 51, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "19", lblExportador.Text, true);
+                Texto elementoTextoXProdutor = new Texto(209, 92, 17, 23, 10, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "18", lblCodProdutor.Text, false);
+                Texto elementoTextoXExportador = new Texto(241, 93, 14, 51, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", lblExportador.Text, true);
 
-                Texto elementoTextoADabAdaro = new Texto(202, 120, 9, 12, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "20", txbAdabAdagro.Text, true);
-                Texto elementoTextoXADabAdaro = new Texto(217, 120, 9, 67, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "22", lblCodAdabAdagro.Text, false);
+                Texto elementoTextoADabAdaro = new Texto(202, 120, 9, 12, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "20", txbAdabAdagro.Text, true);
+                Texto elementoTextoXADabAdaro = new Texto(217, 120, 9, 67, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "22", lblCodAdabAdagro.Text, false);
 
-                Texto elementoTextoGgn = new Texto(200, 130, 9, 18, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "23", txbGgn.Text, true);
-                Texto elementoTextoXGgn = new Texto(217, 130, 9, 54, 5, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "25", lblGgn.Text, false);
+                Texto elementoTextoGgn = new Texto(200, 130, 9, 18, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "23", txbGgn.Text, true);
+                Texto elementoTextoXGgn = new Texto(217, 130, 9, 54, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "25", lblGgn.Text, false);
 
-                Texto elementoTextoClass1 = new Texto(217, 173, 14, 51, 9, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "26", txbClass1.Text, true);
+                Texto elementoTextoClass1 = new Texto(217, 173, 14, 51, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "26", txbClass1.Text, true);
 
-                Texto elementoTextoXCodProduto = new Texto(38, 170, 21, 64, 14, Orientacao.Vertical, FonteNomes.A, FonteEstilo.Negrito, "27", lblCodProduto.Text, false);
+                Texto elementoTextoXCodProduto = new Texto(38, 170, 21, 64, 14, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "27", lblCodProduto.Text, false);
 
-                Texto elementoTextoXSigVariedade = new Texto(119, 164, 33, 39, 21, Orientacao.Vertical, FonteNomes.A, FonteEstilo.NegritoForte2, "28", lblSiglaVariedade.Text, false);
+                Texto elementoTextoXSigVariedade = new Texto(119, 164, 33, 39, 21, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "28", lblSiglaVariedade.Text, false);
 
-                elementoTextoXCalibre.Alinhar(elementoTextoCalibre2, Alinhamento.Medio);
-                elementoTextoXSacola.Alinhar(elementoTextoSacola, Alinhamento.Medio);
-                elementoTextoXExportador.Alinhar(elementoTextoExportador, Alinhamento.Medio);
+                elementoTextoXCalibre.Alinhar(elementoTextoCalibre2, Alinhamento.CentroV);
+                elementoTextoXSacola.Alinhar(elementoTextoSacola, Alinhamento.CentroV);
+                elementoTextoXExportador.Alinhar(elementoTextoExportador, Alinhamento.CentroV);
 
                 // Thinner lines than the normal layout, at positions scaled down to fit the mini
                 // label.

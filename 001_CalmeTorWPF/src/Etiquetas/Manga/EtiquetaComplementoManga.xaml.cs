@@ -115,7 +115,7 @@ namespace CalmeTor.WPF.Etiquetas.Manga
 
         private void ImprimirLayout()
         {
-            etiqueta = new Etiqueta(400, 50, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.mm);
+            etiqueta = new Etiqueta(400, 50, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             ImpressoraPorta impressoraPorta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
@@ -126,11 +126,11 @@ namespace CalmeTor.WPF.Etiquetas.Manga
                 switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":
-                        impressora = new ImpressoraPpla(etiqueta, impressoraPorta, false, 10, Unidade.mm);
+                        impressora = new ImpressoraPpla(etiqueta, impressoraPorta, false, 10, Unidade.Milimetros);
                         break;
 
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Nenhuma, false, 10, Unidade.mm);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.Nenhuma, false, 10, Unidade.Milimetros);
                         break;
                 }
 
@@ -139,8 +139,8 @@ namespace CalmeTor.WPF.Etiquetas.Manga
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                impressora.Unidade = Unidade.mm;
-                impressora.SetarUnidade(Unidade.mm);
+                impressora.Unidade = Unidade.Milimetros;
+                impressora.SetarUnidade(Unidade.Milimetros);
 
                 impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
 
@@ -156,12 +156,12 @@ namespace CalmeTor.WPF.Etiquetas.Manga
                 // Each label holds three identical columns rotated 90 degrees, with the GGN at y
                 // 45 and the lot code at y 18. The columns start at x 15 and are spaced 133 apart,
                 // giving 15, 148 and 281. Ids 01 to 06 keep every element distinct.
-                var t = new Impressora.Elementos.Texto(15, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.rotate90, FonteNomes.SansSerifBold, FonteEstilo.SemiNegrito, "01", lblGgn.Text);
-                var t1 = new Impressora.Elementos.Texto(148, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.rotate90, FonteNomes.SansSerifBold, FonteEstilo.SemiNegrito, "02", lblGgn.Text);
-                var t2 = new Impressora.Elementos.Texto(281, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.rotate90, FonteNomes.SansSerifBold, FonteEstilo.SemiNegrito, "03", lblGgn.Text);
-                var t3 = new Impressora.Elementos.Texto(15, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.rotate90, FonteNomes.SansSerifBold, FonteEstilo.SemiNegrito, "04", lblCodeL.Text);
-                var t4 = new Impressora.Elementos.Texto(148, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.rotate90, FonteNomes.SansSerifBold, FonteEstilo.SemiNegrito, "05", lblCodeL.Text);
-                var t5 = new Impressora.Elementos.Texto(281, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.rotate90, FonteNomes.SansSerifBold, FonteEstilo.SemiNegrito, "06", lblCodeL.Text);
+                var t = new Impressora.Elementos.Texto(15, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "01", lblGgn.Text);
+                var t1 = new Impressora.Elementos.Texto(148, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "02", lblGgn.Text);
+                var t2 = new Impressora.Elementos.Texto(281, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "03", lblGgn.Text);
+                var t3 = new Impressora.Elementos.Texto(15, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.HorarioDegrees90, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "04", lblCodeL.Text);
+                var t4 = new Impressora.Elementos.Texto(148, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.HorarioDegrees90, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "05", lblCodeL.Text);
+                var t5 = new Impressora.Elementos.Texto(281, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.HorarioDegrees90, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "06", lblCodeL.Text);
 
                 impressora.ImprimirTexto(t);
                 impressora.ImprimirTexto(t1);

@@ -34,7 +34,7 @@ namespace CalmeTor.WPF.Etiquetas.Manga
         {
             // The margin is read from the text bound to the slider. The slider snaps to whole
             // ticks, so the text is an integer.
-            etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.en);
+            etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Polegadas);
             // The setting must name an ImpressoraPorta member. This runs before the try, so a
             // parse failure is not caught below.
             ImpressoraPorta _porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
@@ -46,9 +46,9 @@ namespace CalmeTor.WPF.Etiquetas.Manga
                         impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, _porta);
                         break;
                     // Any method other than "PPLA" still gets the PPLA builder, but on
-                    // ImpressoraPorta.nul instead of the configured port.
+                    // ImpressoraPorta.Nenhuma instead of the configured port.
                     default:
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, ImpressoraPorta.nul);
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, ImpressoraPorta.Nenhuma);
                         break;
                 }
 
@@ -57,8 +57,8 @@ namespace CalmeTor.WPF.Etiquetas.Manga
                 impressora.Backfeed(420);
                 impressora.VerticalCenter(etiqueta.Altura);
                 impressora.Syssetting(2, 0, 0, 0, 0);
-                impressora.Unidade = Unidade.en;
-                impressora.SetarUnidade(Unidade.en);
+                impressora.Unidade = Unidade.Polegadas;
+                impressora.SetarUnidade(Unidade.Polegadas);
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
@@ -69,27 +69,27 @@ namespace CalmeTor.WPF.Etiquetas.Manga
                 // apart, and each optional line pushes what follows down by 20.
                 int count = 0, count2 = 0;
 
-                impressora.ImprimirTexto(10, 150, 10, 12, FonteNomes.universal_bold, Orientacao.rotacao_0, FonteEstilo.normal, 0, 0, 0, "04", lblSigla.Content.ToString());
-                impressora.ImprimirTexto(10, 135, 10, 12, FonteNomes.universal_bold, Orientacao.rotacao_0, FonteEstilo.normal, 0, 0, 0, "03", lblNome.Content.ToString());
+                impressora.ImprimirTexto(10, 150, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "04", lblSigla.Content.ToString());
+                impressora.ImprimirTexto(10, 135, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "03", lblNome.Content.ToString());
 
                 if (!String.IsNullOrEmpty(txtNomeCont.Text))
                 {
                     count = 20;
-                    impressora.ImprimirTexto(10, 120, 10, 12, FonteNomes.universal_bold, Orientacao.rotacao_0, FonteEstilo.normal, 0, 0, 0, "05", lblNomeCont.Content.ToString());
+                    impressora.ImprimirTexto(10, 120, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "05", lblNomeCont.Content.ToString());
                 }
 
                 // With both optional lines, the address prints at y 100, the extra address at 85,
                 // email at 65 and phone at 50. With neither, they print at 120, 105 and 90.
-                impressora.ImprimirTexto(10, 120 - count, 10, 12, FonteNomes.universal_bold, Orientacao.rotacao_0, FonteEstilo.normal, 0, 0, 0, "02", lblEndereco.Content.ToString());
+                impressora.ImprimirTexto(10, 120 - count, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "02", lblEndereco.Content.ToString());
 
                 if (!String.IsNullOrEmpty(txtEnderecoCont.Text))
                 {
                     count2 = 20;
-                    impressora.ImprimirTexto(10, 105 - count, 10, 12, FonteNomes.universal_bold, Orientacao.rotacao_0, FonteEstilo.normal, 0, 0, 0, "06", lblEnderecoCont.Content.ToString());
+                    impressora.ImprimirTexto(10, 105 - count, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "06", lblEnderecoCont.Content.ToString());
                 }
 
-                impressora.ImprimirTexto(10, 105 - count - count2, 10, 12, FonteNomes.universal_bold, Orientacao.rotacao_0, FonteEstilo.normal, 0, 0, 0, "01", lblEmail.Content.ToString());
-                impressora.ImprimirTexto(10, 90 - count - count2, 10, 12, FonteNomes.universal_bold, Orientacao.rotacao_0, FonteEstilo.normal, 0, 0, 0, "00", lblTelefax.Content.ToString());
+                impressora.ImprimirTexto(10, 105 - count - count2, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "01", lblEmail.Content.ToString());
+                impressora.ImprimirTexto(10, 90 - count - count2, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "00", lblTelefax.Content.ToString());
                 impressora.Imprimir();
             }
             catch(Exception ex)

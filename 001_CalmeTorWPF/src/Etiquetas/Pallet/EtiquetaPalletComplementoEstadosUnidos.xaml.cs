@@ -232,11 +232,11 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                         impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB1, true, 10, Unidade.Milimetros);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB, true, 10, Unidade.Milimetros);
                         break;
                 }
 
-                impressora.SensorTipo(ImpressoraSensor.Reflexivo);
+                impressora.SensorTipo(ImpressoraSensor.ReflexivoNaoTransmitivo);
 
                 impressora.TamanhoGap(3);
 
@@ -257,16 +257,16 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.SetarLogica(2);
-                Texto txbExportador = new Texto(354, 130, 25, 115, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "01", this.txbExportador.Text, true, Dpi.ALTO);
-                Texto lblExportador = new Texto(284, 70, 62, 106, 40, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "02", this.lblExportador.Text, false, Dpi.ALTO);
-                Texto txbProduceOfBrazil = new Texto(251, 160, 23, 147, 14, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "03", this.txbProduceOfBrazil.Text, true, Dpi.ALTO);
-                Texto txbProduitDuBresil = new Texto(226, 160, 23, 147, 14, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "04", this.txbProduitDuBresil.Text, true, Dpi.ALTO);
-                Texto lblCaixa = new Texto(148, 115, 46, 170, 30, Orientacao.Horizontal, FonteNomes.R2, FonteEstilo.Bold, "05", this.lblCaixa.Text, false, Dpi.ALTO);
-                Texto txbBags = new Texto(87, 120, 25, 58, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "06", this.txbBags.Text, true, Dpi.ALTO);
-                Texto lblSacola = new Texto(36, 17, 23, 266, 14, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "07", this.lblSacola.Text, false, Dpi.ALTO);
-                Texto lblImportador = new Texto(270, 340, 62, 108, 55, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "08", this.lblImportador.Text, false, Dpi.ALTO);
-                Texto lblVariedade = new Texto(183, 359, 25, 196, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "09", this.lblVariedade.Text, false, Dpi.ALTO);
-                Texto lblCalibre = new Texto(52, 350, 78, 111, 50, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "10", this.lblCalibre.Text, false, Dpi.ALTO);
+                Texto txbExportador = new Texto(354, 130, 25, 115, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", this.txbExportador.Text, true, Dpi.Dpi300);
+                Texto lblExportador = new Texto(284, 70, 62, 106, 40, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "02", this.lblExportador.Text, false, Dpi.Dpi300);
+                Texto txbProduceOfBrazil = new Texto(251, 160, 23, 147, 14, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "03", this.txbProduceOfBrazil.Text, true, Dpi.Dpi300);
+                Texto txbProduitDuBresil = new Texto(226, 160, 23, 147, 14, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "04", this.txbProduitDuBresil.Text, true, Dpi.Dpi300);
+                Texto lblCaixa = new Texto(148, 115, 46, 170, 30, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "05", this.lblCaixa.Text, false, Dpi.Dpi300);
+                Texto txbBags = new Texto(87, 120, 25, 58, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "06", this.txbBags.Text, true, Dpi.Dpi300);
+                Texto lblSacola = new Texto(36, 17, 23, 266, 14, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "07", this.lblSacola.Text, false, Dpi.Dpi300);
+                Texto lblImportador = new Texto(270, 340, 62, 108, 55, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", this.lblImportador.Text, false, Dpi.Dpi300);
+                Texto lblVariedade = new Texto(183, 359, 25, 196, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "09", this.lblVariedade.Text, false, Dpi.Dpi300);
+                Texto lblCalibre = new Texto(52, 350, 78, 111, 50, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "10", this.lblCalibre.Text, false, Dpi.Dpi300);
                 Impressora.Elementos.Caixa caixaQualidade = new Impressora.Elementos.Caixa(388, 600, 385, 620, 2, 2);
                 Impressora.Elementos.Caixa caixaCaixa = new Impressora.Elementos.Caixa(145, 540, 107, 181, 2, 2);
                 Linha linhaHorizontal1 = new Linha(210, 296, 2, 315, 'N');
@@ -345,11 +345,11 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                         impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
                         break;
                     default:
-                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB1, true, 10, Unidade.Milimetros);
+                        impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB, true, 10, Unidade.Milimetros);
                         break;
                 }
 
-                impressora.SensorTipo(ImpressoraSensor.Reflexivo);
+                impressora.SensorTipo(ImpressoraSensor.ReflexivoNaoTransmitivo);
 
                 impressora.TamanhoGap(3);
 
@@ -369,16 +369,16 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.SetarLogica(2);
-                Texto txbExportador = new Texto(354, 130, 25, 115, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "01", this.txbExportador.Text, true, Dpi.ALTO);
-                Texto lblExportador = new Texto(284, 70, 62, 106, 40, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "02", this.lblExportador.Text, false, Dpi.ALTO);
-                Texto txbProduceOfBrazil = new Texto(251, 160, 23, 147, 14, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "03", this.txbProduceOfBrazil.Text, true, Dpi.ALTO);
-                Texto txbProduitDuBresil = new Texto(226, 160, 23, 147, 14, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "04", this.txbProduitDuBresil.Text, true, Dpi.ALTO);
-                Texto lblCaixa = new Texto(148, 115, 46, 170, 30, Orientacao.Horizontal, FonteNomes.R2, FonteEstilo.Bold, "05", this.lblCaixa.Text, false, Dpi.ALTO);
-                Texto txbBags = new Texto(87, 120, 25, 58, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "06", this.txbBags.Text, true, Dpi.ALTO);
-                Texto lblSacola = new Texto(36, 17, 23, 266, 14, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "07", this.lblSacola.Text, false, Dpi.ALTO);
-                Texto lblImportador = new Texto(270, 300, 62, 108, 55, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "08", this.lblImportador.Text, false, Dpi.ALTO);
-                Texto lblVariedade = new Texto(183, 329, 25, 196, 16, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Bold, "09", this.lblVariedade.Text, false, Dpi.ALTO);
-                Texto lblCalibre = new Texto(52, 320, 78, 111, 50, Orientacao.Horizontal, FonteNomes.R, FonteEstilo.Regular, "10", this.lblCalibre.Text, false, Dpi.ALTO);
+                Texto txbExportador = new Texto(354, 130, 25, 115, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", this.txbExportador.Text, true, Dpi.Dpi300);
+                Texto lblExportador = new Texto(284, 70, 62, 106, 40, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "02", this.lblExportador.Text, false, Dpi.Dpi300);
+                Texto txbProduceOfBrazil = new Texto(251, 160, 23, 147, 14, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "03", this.txbProduceOfBrazil.Text, true, Dpi.Dpi300);
+                Texto txbProduitDuBresil = new Texto(226, 160, 23, 147, 14, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "04", this.txbProduitDuBresil.Text, true, Dpi.Dpi300);
+                Texto lblCaixa = new Texto(148, 115, 46, 170, 30, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "05", this.lblCaixa.Text, false, Dpi.Dpi300);
+                Texto txbBags = new Texto(87, 120, 25, 58, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "06", this.txbBags.Text, true, Dpi.Dpi300);
+                Texto lblSacola = new Texto(36, 17, 23, 266, 14, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "07", this.lblSacola.Text, false, Dpi.Dpi300);
+                Texto lblImportador = new Texto(270, 300, 62, 108, 55, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", this.lblImportador.Text, false, Dpi.Dpi300);
+                Texto lblVariedade = new Texto(183, 329, 25, 196, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "09", this.lblVariedade.Text, false, Dpi.Dpi300);
+                Texto lblCalibre = new Texto(52, 320, 78, 111, 50, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "10", this.lblCalibre.Text, false, Dpi.Dpi300);
                 Impressora.Elementos.Caixa caixaQualidade = new Impressora.Elementos.Caixa(390, 540, 385, 530, 2, 2);
                 Impressora.Elementos.Caixa caixaCaixa = new Impressora.Elementos.Caixa(145, 510, 107, 181, 2, 2);
                 Linha linhaHorizontal1 = new Linha(209, 294, 2, 283, 'N');

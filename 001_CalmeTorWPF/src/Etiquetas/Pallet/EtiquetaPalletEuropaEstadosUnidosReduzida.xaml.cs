@@ -154,7 +154,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                             impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
                             break;
                         default:
-                            impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.PPLA, true, 10, Unidade.Milimetros);
+                            impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB, true, 10, Unidade.Milimetros);
                             break;
                     }
 
@@ -179,12 +179,12 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     impressora.LimparMemoria();
                     impressora.SetarLogica(2);
 
-                    impressora.ImprimirTexto(Convert.ToInt32(txtCodX.Text), Convert.ToInt32(txtCodY.Text), 472, Convert.ToInt32(txtCodTamanho.Text), FonteNomes.Fonte2, Orientacao.Cima, FonteEstilo.Regular, 0, 0, 0, "AA", numero.ToString("D8"), false);
-                    impressora.ImprimirTexto(Convert.ToInt32(txtExportadorX.Text), Convert.ToInt32(txtExportadorY.Text), 205, Convert.ToInt32(txtExportadorTamanho.Text), FonteNomes.Fonte2, Orientacao.Cima, FonteEstilo.Regular, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
+                    impressora.ImprimirTexto(Convert.ToInt32(txtCodX.Text), Convert.ToInt32(txtCodY.Text), 472, Convert.ToInt32(txtCodTamanho.Text), FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AA", numero.ToString("D8"), false);
+                    impressora.ImprimirTexto(Convert.ToInt32(txtExportadorX.Text), Convert.ToInt32(txtExportadorY.Text), 205, Convert.ToInt32(txtExportadorTamanho.Text), FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
                     
                     // The barcode data is "B", then the exporter abbreviation, then the
                     // eight-digit number.
-                    impressora.ImprimirBarras(Orientacao.Cima,TipoCodigoBarra.Code_39,Convert.ToInt32(txtcbX.Text),Convert.ToInt32(txtcbY.Text),Convert.ToInt32(txtcbLargura.Text),Convert.ToInt32(txtcbLargura.Text),Convert.ToInt32(txtcbALtura.Text),("B" + lblExportadorInicial.Text + numero.ToString("D8")), CodigoBarra.Code_39);
+                    impressora.ImprimirBarras(Orientacao.ZeroGraus,TipoCodigoBarra.Code39,Convert.ToInt32(txtcbX.Text),Convert.ToInt32(txtcbY.Text),Convert.ToInt32(txtcbLargura.Text),Convert.ToInt32(txtcbLargura.Text),Convert.ToInt32(txtcbALtura.Text),("B" + lblExportadorInicial.Text + numero.ToString("D8")), CodigoBarra.Normal);
                        
                     impressora.Imprimir();
 

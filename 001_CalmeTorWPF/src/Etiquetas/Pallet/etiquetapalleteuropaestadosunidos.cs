@@ -215,7 +215,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 var pallet = Convert.ToInt32(lblCodBarraInicial.Text) + i - 1;
 
                 //Criando etiqueta
-                etiqueta = new Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetro);
+                etiqueta = new Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
                 //Definindo porta da impressora
                 var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
@@ -229,11 +229,11 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     switch (Configuracoes.Default.ImpressoraMetodo)
                     {
                         case "PPLA":
-                            impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetro);
+                            impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
                             break;
 
                         default:
-                            impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB, true, 10, Unidade.Milimetro);
+                            impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB, true, 10, Unidade.Milimetros);
                             break;
                     }
                     impressora.SensorTipo(ImpressoraSensor.Gap, 0);
@@ -250,9 +250,9 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     impressora.VerticalCenter(400);
                     impressora.Syssetting(2, 0, 0, 0, 0);
 
-                    impressora.Unidade = Unidade.Milimetro;
+                    impressora.Unidade = Unidade.Milimetros;
 
-                    impressora.SetarUnidade(Unidade.Milimetro);
+                    impressora.SetarUnidade(Unidade.Milimetros);
 
                     impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
 
@@ -266,11 +266,11 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
 
                     impressora.SetarLogica(2);
 
-                    impressora.ImprimirTexto(9, 65, 472, 90, FonteNomes.SwissSimplificadaMedio, Orientacao.Horizontal, FonteEstilo.Normal, 0, 0, 0, "AA", pallet.ToString("D8"), false);
-                    impressora.ImprimirTexto(100, 178, 205, 120, FonteNomes.SwissSimplificadaMedio, Orientacao.Horizontal, FonteEstilo.Normal, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
+                    impressora.ImprimirTexto(9, 65, 472, 90, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AA", pallet.ToString("D8"), false);
+                    impressora.ImprimirTexto(100, 178, 205, 120, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
                     // The barcode content is "B", then the exporter Sigla, then the eight-digit
                     // pallet number.
-                    impressora.ImprimirBarras(Orientacao.Horizontal, TipoCodigoBarra.Code128, 264, 582, 7, 7, 108, "B" + lblExportadorInicial.Text + pallet.ToString("D8"), CodigoBarra.Ascii);
+                    impressora.ImprimirBarras(Orientacao.ZeroGraus, TipoCodigoBarra.Code128, 264, 582, 7, 7, 108, "B" + lblExportadorInicial.Text + pallet.ToString("D8"), CodigoBarra.Caractere);
                     impressora.Imprimir();
                 }
                 catch (Exception ex)
@@ -290,7 +290,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 var pallet = Convert.ToInt32(lblCodBarraInicial.Text) + i - 1;
 
                 //Criando etiqueta
-                etiqueta = new Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetro);
+                etiqueta = new Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
                 //Definindo porta da impressora
                 var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
@@ -300,11 +300,11 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     switch (Configuracoes.Default.ImpressoraMetodo)
                     {
                         case "PPLA":
-                            impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetro);
+                            impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
                             break;
 
                         default:
-                            impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB, true, 10, Unidade.Milimetro);
+                            impressora = new ImpressoraPpla(etiqueta, ImpressoraPorta.USB, true, 10, Unidade.Milimetros);
                             break;
                     }
 
@@ -321,9 +321,9 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     impressora.VerticalCenter(400);
                     impressora.Syssetting(2, 0, 0, 0, 0);
 
-                    impressora.Unidade = Unidade.Milimetro;
+                    impressora.Unidade = Unidade.Milimetros;
 
-                    impressora.SetarUnidade(Unidade.Milimetro);
+                    impressora.SetarUnidade(Unidade.Milimetros);
 
                     impressora.Temperatura = Configuracoes.Default.ImpressoraDensidade;
 
@@ -334,9 +334,9 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     impressora.LimparMemoria();
 
                     impressora.SetarLogica(2);
-                    impressora.ImprimirTexto(9, 65, 472, 80, FonteNomes.SwissSimplificadaMedio, Orientacao.Horizontal, FonteEstilo.Normal, 0, 0, 0, "AA", pallet.ToString("D8"), false);
-                    impressora.ImprimirTexto(100, 168, 205, 110, FonteNomes.SwissSimplificadaMedio, Orientacao.Horizontal, FonteEstilo.Normal, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
-                    impressora.ImprimirBarras(Orientacao.Horizontal, TipoCodigoBarra.Code128, 264, 495, 6, 6, 108, "B" + lblExportadorFinal.Text + pallet.ToString("D8"), CodigoBarra.Ascii);
+                    impressora.ImprimirTexto(9, 65, 472, 80, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AA", pallet.ToString("D8"), false);
+                    impressora.ImprimirTexto(100, 168, 205, 110, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
+                    impressora.ImprimirBarras(Orientacao.ZeroGraus, TipoCodigoBarra.Code128, 264, 495, 6, 6, 108, "B" + lblExportadorFinal.Text + pallet.ToString("D8"), CodigoBarra.Caractere);
                     impressora.Imprimir();
                 }
                 catch (Exception ex)
