@@ -233,6 +233,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 else
                 {
                     MessageBox.Show("Data inválida para esta versão", "CalmeTor");
+                    dtEmbalamento.SelectedDate = null;
                 }
             }
         }

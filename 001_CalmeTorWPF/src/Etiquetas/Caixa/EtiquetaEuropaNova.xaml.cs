@@ -419,7 +419,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
             try
             {
                 // Every method uses the PPLA driver. Only "PPLA" uses the configured port, and any
-                // other value sends the job to Cups.
+                // other value sends the job to ApiDriverDefault.
                 switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":

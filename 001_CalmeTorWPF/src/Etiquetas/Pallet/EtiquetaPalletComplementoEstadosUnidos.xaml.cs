@@ -225,7 +225,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             try
             {
                 // Only "PPLA" uses the configured port. Any other method value still builds an
-                // ImpressoraPpla, but always on USB1.
+                // ImpressoraPpla, but always on USB.
                 switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":
