@@ -11,6 +11,17 @@ namespace CalmeTor.Impressora.Argox
     {
         public static readonly string Caminho = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "impressora.txt");
 
+        /// <summary>The one USB printer the stand-in reports: this file.</summary>
+        public static readonly byte[] Dispositivo = System.Text.Encoding.ASCII.GetBytes("impressora.txt");
+
+        /// <summary>Copies the device's name into a caller's buffer and gives its length.</summary>
+        public static int Nomear(byte[] destino)
+        {
+            var tamanho = Math.Min(Dispositivo.Length, destino.Length);
+            Array.Copy(Dispositivo, destino, tamanho);
+            return tamanho;
+        }
+
         /// <summary>Writes "nome(arg, arg, ...)" and returns 0, the libraries' success code.</summary>
         public static int Escrever(string nome, params object[] argumentos)
         {

@@ -5,15 +5,15 @@ namespace CalmeTor.Impressora.Argox
 {
     public static class Ppla
     {
-        /// <summary>0: no USB printer is reported.</summary>
-        public static int A_GetUSBBufferLen() { return ImpressoraArquivo.Escrever("A_GetUSBBufferLen"); }
+        /// <summary>One USB printer is reported, the stand-in itself: the length of its name.</summary>
+        public static int A_GetUSBBufferLen() { return ImpressoraArquivo.Escrever("A_GetUSBBufferLen") + ImpressoraArquivo.Dispositivo.Length; }
 
-        public static int A_EnumUSB(byte[] buffer) { return ImpressoraArquivo.Escrever("A_EnumUSB", buffer); }
+        public static int A_EnumUSB(byte[] buffer) { ImpressoraArquivo.Nomear(buffer); return ImpressoraArquivo.Escrever("A_EnumUSB", buffer); }
 
         public static int A_GetUSBDeviceInfo(int dispositivo, byte[] nomeUsb, out int nomeUsbLen, byte[] nomeImpressora, out int nomeImpressoraLen)
         {
-            nomeUsbLen = 0;
-            nomeImpressoraLen = 0;
+            nomeUsbLen = ImpressoraArquivo.Nomear(nomeUsb);
+            nomeImpressoraLen = ImpressoraArquivo.Nomear(nomeImpressora);
             return ImpressoraArquivo.Escrever("A_GetUSBDeviceInfo", dispositivo, nomeUsb, nomeImpressora);
         }
 

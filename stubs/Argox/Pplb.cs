@@ -7,15 +7,15 @@ namespace CalmeTor.Impressora.Argox
     {
         public static int B_Set_DebugDialog(int ativo) { return ImpressoraArquivo.Escrever("B_Set_DebugDialog", ativo); }
 
-        /// <summary>0: no USB printer is reported.</summary>
-        public static int B_GetUSBBufferLen() { return ImpressoraArquivo.Escrever("B_GetUSBBufferLen"); }
+        /// <summary>One USB printer is reported, the stand-in itself: the length of its name.</summary>
+        public static int B_GetUSBBufferLen() { return ImpressoraArquivo.Escrever("B_GetUSBBufferLen") + ImpressoraArquivo.Dispositivo.Length; }
 
-        public static int B_EnumUSB(byte[] buffer) { return ImpressoraArquivo.Escrever("B_EnumUSB", buffer); }
+        public static int B_EnumUSB(byte[] buffer) { ImpressoraArquivo.Nomear(buffer); return ImpressoraArquivo.Escrever("B_EnumUSB", buffer); }
 
         public static int B_GetUSBDeviceInfo(int dispositivo, byte[] nomeUsb, out int nomeUsbLen, byte[] nomeImpressora, out int nomeImpressoraLen)
         {
-            nomeUsbLen = 0;
-            nomeImpressoraLen = 0;
+            nomeUsbLen = ImpressoraArquivo.Nomear(nomeUsb);
+            nomeImpressoraLen = ImpressoraArquivo.Nomear(nomeImpressora);
             return ImpressoraArquivo.Escrever("B_GetUSBDeviceInfo", dispositivo, nomeUsb, nomeImpressora);
         }
 

@@ -12,11 +12,11 @@ namespace CalmeTor.Tests
     {
         static readonly string Arquivo = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "impressora.txt");
 
-        static string[] Chamadas(Action<ImpressoraPpla> imprimir, int margem = 5)
+        static string[] Chamadas(Action<ImpressoraPpla> imprimir, int margem = 5, ImpressoraPorta porta = ImpressoraPorta.LPT1)
         {
             File.Delete(Arquivo);
             var etiqueta = new Etiqueta(300, 200, margem, 2, 3, Unidade.Milimetros);
-            imprimir(new ImpressoraPpla(etiqueta, ImpressoraPorta.LPT1, true, 10, Unidade.Milimetros));
+            imprimir(new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros));
             return File.ReadAllLines(Arquivo);
         }
 
@@ -41,11 +41,14 @@ namespace CalmeTor.Tests
                 impressora.ImprimirBarras(new ElementoCb(298, 50, 68, Orientacao.ZeroGraus, TipoCodigoBarra.EAN13, 3, "789123456789", CodigoBarra.Numerico));
                 impressora.ImprimirLinha(34, 58, 1, 180, 'A');
                 impressora.Imprimir();
-            });
+            }, 5, ImpressoraPorta.USB);
 
             Assert.Equal(new[]
             {
-                "A_CreatePrn(1, null)",
+                "A_GetUSBBufferLen()",
+                "A_EnumUSB(byte[128])",
+                "A_GetUSBDeviceInfo(1, byte[128], byte[128])",
+                "A_CreatePrn(12, impressora.txt)",
                 "A_Set_Sensor_Mode(e, 0)",
                 "A_Set_Gap(3)",
                 "A_Set_Backfeed(420)",
