@@ -282,9 +282,9 @@ namespace CalmeTor.WPF
 
         private void MontarDados()
         {
-            // _embalagem is reused across saves. Resetting the id to 0 keeps an insert from
-            // carrying the id of the previous save.
-            _embalagem.EmbalagemId = 0;
+            // Each save starts from a new packaging, so an insert carries neither the id nor the
+            // links and Pridatro data of the previous save.
+            _embalagem = new Embalagem();
 
             if (_isUpdate && EmbalagemSelecionada != null)
             {

@@ -218,9 +218,9 @@ namespace CalmeTor.WPF.Cadastros
         /// </summary>
         private void MontarDados()
         {
-            // _exportador is reused for every save, so the id is reset first and an insert always
-            // sends 0.
-            this._exportador.ExportadorId = 0;
+            // Each save starts from a new exporter, so an insert sends id 0 and carries no producer
+            // list from an earlier update.
+            this._exportador = new Exportador();
             if (this._isUpdate && this.ExportadorSelecionado != null)
             {
                 this._exportador.ExportadorId = this.ExportadorSelecionado.ExportadorId;

@@ -154,6 +154,7 @@ namespace CalmeTor.WPF.Cadastros
 
             // A new producer is edited through the same reference the area and GGN buttons use.
             // Their additions therefore land on _produtor, the object that will be saved.
+            _produtor = new Produtor();
             ProdutorSelecionado = _produtor;
         }
 
