@@ -95,7 +95,7 @@ namespace CalmeTor.WPF
                     txtCodigoSscc.IsReadOnly = false;
                     cbxEmbalagemIsCaixaCumbuca.IsEnabled = true;
                     cbxAtivo.IsEnabled = true;
-                    btnPridatro.IsEnabled = true;
+                    btnPridatro.IsEnabled = false;
 
                     txtCodigo.Text = "";
                     txtDescricao.Text = "";

@@ -201,7 +201,6 @@ namespace CalmeTor.WPF.Cadastros
                     ListarProdutos();
                 }
             }
-            EstadoTela(Data.Enumeradores.State.Delete);
         }
 
         private void ListarProdutos()

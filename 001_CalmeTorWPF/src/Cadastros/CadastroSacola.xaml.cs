@@ -151,9 +151,6 @@ namespace CalmeTor.WPF.Cadastros
         {
             _sacolas = Fachada.Fachada.ObterTodasSacolas();
             dgSacolas.ItemsSource = _sacolas;
-            // On load this fires SelectionChanged with the grid enabled and fills the fields.
-            // After a save, the grid is disabled here and the selection is ignored.
-            dgSacolas.SelectedIndex = 0;
         }
         private void btnFechar_Click(object sender, RoutedEventArgs e)
         {

@@ -225,30 +225,30 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.SetarLogica(2);
 
                 // The barcode data is the preview code with "B" in front.
-                var elementoCodBarra = new ElementoCb(85, 15, 72, Orientacao.HorarioDegrees90, TipoCodigoBarra.Code39, 3, "B" + lblCodBarra.Text, CodigoBarra.Normal);
+                var elementoCodBarra = new ElementoCb(85, 15, 72, Orientacao.ZeroGraus, TipoCodigoBarra.Code39, 3, "B" + lblCodBarra.Text, CodigoBarra.Normal);
                 // Each element takes its text from the matching preview control, so the label
                 // shows what the preview shows.
-                var elementoVariedade = new Texto(29, 84, 22, 48, 16, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", txbVariedade.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoEmbalagem = new Texto(29, 104, 22, 324, 16, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", lblEmbalagem.Text, false, Dpi.Dpi203, false, false, false, false);
-                var elementoCor = new Texto(28, 140, 15, 52, 9, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "03", txbCor.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoCalibre1 = new Texto(144, 128, 15, 21, 9, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "04", txbCalibre1.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoCalibre2 = new Texto(136, 140, 15, 35, 9, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "05", txbCalibre2.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoQtdDias = new Texto(237, 140, 15, 18, 9, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "07", txbQtdDias.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoAno = new Texto(347, 140, 15, 31, 9, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", txbAno.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoSiglaCor = new Texto(47, 156, 19, 11, 13, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "09", lblSiglaCor.Text, false, Dpi.Dpi203, false, false, false, false);
-                var elementoSiglaCalibre = new Texto(142, 156, 19, 22, 13, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblSiglaCalibre.Text, false, Dpi.Dpi203, false, false, false, false);
-                var elementoSiglaQtdDias = new Texto(235, 156, 19, 27, 13, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "12", lblQtdDias.Text, false, Dpi.Dpi203, false, false, false, false);
-                var elementoSiglaAno = new Texto(347, 156, 19, 36, 13, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblAno.Text, false, Dpi.Dpi203, false, false, false, false);
-                var elementoTxbProdutor = new Texto(28, 186, 15, 55, 9, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "16", txbProdutor.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoTxbExportador = new Texto(119, 186, 15, 65, 9, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "17", txbExportador.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoNumeroProdutor = new Texto(35, 196, 29, 39, 18, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "18", lblCodProdutor.Text, false, Dpi.Dpi203, false, false, false, false);
-                var elementoNumeroExportador = new Texto(190, 200, 24, 85, 16, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", lblExportador.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoTxbGgn = new Texto(29, 227, 15, 30, 9, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "23", txbGgn.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoGgn = new Texto(60, 227, 15, 91, 9, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "25", lblGgn.Text, false, Dpi.Dpi203, false, false, false, false);
-                var elementoNumeroVariedade = new Texto(30, 250, 36, 108, 24, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "27", lblCodProduto.Text, false, Dpi.Dpi203, false, false, false, false);
-                var elementoSiglaVar = new Texto(166, 240, 56, 66, 36, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "28", lblSiglaVariedade.Text, false, Dpi.Dpi203, false, false, false, false);
-                var elementoRodaPe = new Texto(50, 255, 24, 86, 6, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "29", txbRodaPe.Text, true, Dpi.Dpi203, false, false, false, false);
-                var elementoPosicao = new Texto(340, 240, 0, 0, 44, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "30", lblPosicao.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoVariedade = new Texto(29, 84, 22, 48, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", txbVariedade.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoEmbalagem = new Texto(29, 104, 22, 324, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", lblEmbalagem.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoCor = new Texto(28, 140, 15, 52, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "03", txbCor.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoCalibre1 = new Texto(144, 128, 15, 21, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "04", txbCalibre1.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoCalibre2 = new Texto(136, 140, 15, 35, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "05", txbCalibre2.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoQtdDias = new Texto(237, 140, 15, 18, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "07", txbQtdDias.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoAno = new Texto(347, 140, 15, 31, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", txbAno.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaCor = new Texto(47, 156, 19, 11, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "09", lblSiglaCor.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaCalibre = new Texto(142, 156, 19, 22, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblSiglaCalibre.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaQtdDias = new Texto(235, 156, 19, 27, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "12", lblQtdDias.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaAno = new Texto(347, 156, 19, 36, 13, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblAno.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoTxbProdutor = new Texto(28, 186, 15, 55, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "16", txbProdutor.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoTxbExportador = new Texto(119, 186, 15, 65, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "17", txbExportador.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoNumeroProdutor = new Texto(35, 196, 29, 39, 18, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "18", lblCodProdutor.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoNumeroExportador = new Texto(190, 200, 24, 85, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", lblExportador.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoTxbGgn = new Texto(29, 227, 15, 30, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "23", txbGgn.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoGgn = new Texto(60, 227, 15, 91, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "25", lblGgn.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoNumeroVariedade = new Texto(30, 250, 36, 108, 24, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "27", lblCodProduto.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoSiglaVar = new Texto(166, 240, 56, 66, 36, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "28", lblSiglaVariedade.Text, false, Dpi.Dpi203, false, false, false, false);
+                var elementoRodaPe = new Texto(50, 255, 24, 86, 6, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "29", txbRodaPe.Text, true, Dpi.Dpi203, false, false, false, false);
+                var elementoPosicao = new Texto(340, 240, 0, 0, 44, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "30", lblPosicao.Text, true, Dpi.Dpi203, false, false, false, false);
 
                 elementoSiglaCalibre.Alinhar(elementoCalibre2, Alinhamento.CentroV);
                 elementoNumeroExportador.Alinhar(elementoTxbExportador, Alinhamento.CentroV);

@@ -72,6 +72,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 {
                     txbGgn.Visibility = Visibility.Hidden;
                     cbGgn.Visibility = Visibility.Hidden;
+                    cbGgn.SelectedIndex = -1;
                 }
 
                 lblSiglaImportador.Text = importadorSelecionado.Sigla;
@@ -179,6 +180,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 // A producer change lists all of its areas in name order. Picking a packaging
                 // afterwards narrows them to that packaging's variety.
                 cbArea.ItemsSource = _produtor.Areas.OrderBy(x => x.Nome);
+                cbGgn.ItemsSource = _produtor.Ggns;
             }
             else
             {
@@ -190,6 +192,14 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
         private void cbGgn_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            var ggn = cbGgn.SelectedItem as Ggn;
+
+            if (ggn != null)
+            {
+                textBlock28.Text = ggn.Numero;
+            }
+            else
+                textBlock28.Text = "";
         }
 
         private void cbArea_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -421,6 +431,8 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
                 var ElementoAdaga = new Texto(271, 199, 15, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "11", txbAdabAdagro.Text, true);
                 var ElementoVarCodAdabAdagro = new Texto(295, 199, 15, 112, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblCodAdabAdagro.Text, false);
+                var ElementoGgn = new Texto(271, 215, 15, 25, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "20", txbGgn.Text, true);
+                var ElementoNumeroGgn = new Texto(297, 215, 15, 90, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "21", textBlock28.Text, false);
 
                 var ElementoFinalCodProduto = new Texto(30, 250, 36, 108, 24, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "14", lblCodProduto.Text, false);
                 var ElementoSiglaImportador = new Texto(150, 240, 56, 99, 36, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "15", lblSiglaImportador.Text, false);
@@ -457,6 +469,13 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
                 impressora.ImprimirTexto(ElementoAdaga);
                 impressora.ImprimirTexto(ElementoVarCodAdabAdagro);
+
+                // The GGN caption and number are printed only when a GGN is chosen.
+                if (!string.IsNullOrEmpty(textBlock28.Text))
+                {
+                    impressora.ImprimirTexto(ElementoGgn);
+                    impressora.ImprimirTexto(ElementoNumeroGgn);
+                }
 
                 impressora.ImprimirTexto(ElementoFinalCodProduto);
                 impressora.ImprimirTexto(ElementoSiglaImportador);

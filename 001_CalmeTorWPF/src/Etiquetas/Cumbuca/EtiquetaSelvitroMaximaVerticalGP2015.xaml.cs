@@ -343,32 +343,32 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
 
-                var ti1 = new Texto(20, 20, 0, 0, 6, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
-                var ti2 = new Texto(27, 20, 0, 0, 6, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
+                var ti1 = new Texto(20, 20, 0, 0, 6, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
+                var ti2 = new Texto(27, 20, 0, 0, 6, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
                 var ls1 = new Linha(39, 18, 1, 178);
-                var ti3 = new Texto(40, 6, 0, 0, 6, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true);
+                var ti3 = new Texto(40, 6, 0, 0, 6, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true);
 
                 // Content is filled only from an Ean of 12 or more characters. A shorter value, or
                 // Content never set, throws here and the catch reports it.
-                var cb = new ElementoCb(65, 205, 60, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), Impressora.Enumeradores.CodigoBarra.Desabilitado);
+                var cb = new ElementoCb(65, 205, 60, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), Impressora.Enumeradores.CodigoBarra.Desabilitado);
 
-                var tiL1 = new Texto(65, 93, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "09", "L", true);
-                var tiL2 = new Texto(65, 20, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "10", lblCodeL.Text, true);
-                var tiGGN1 = new Texto(76, 78, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN", true);
-                var tiGGN2 = new Texto(76, 5, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "08", lblGgn.Text, true);
+                var tiL1 = new Texto(65, 93, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "09", "L", true);
+                var tiL2 = new Texto(65, 20, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "10", lblCodeL.Text, true);
+                var tiGGN1 = new Texto(76, 78, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN", true);
+                var tiGGN2 = new Texto(76, 5, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "08", lblGgn.Text, true);
 
-                var ti4 = new Texto(87, 40, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE", true);
-                var ti5 = new Texto(84, 29, 0, 0, 22, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
-                var ti6 = new Texto(99, 38, 0, 0, 22, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "04", "500g", true);
+                var ti4 = new Texto(87, 40, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE", true);
+                var ti5 = new Texto(84, 29, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
+                var ti6 = new Texto(99, 38, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "04", "500g", true);
 
-                var ifrance1 = new Texto(147, 37, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
-                var ifrance2 = new Texto(147, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
+                var ifrance1 = new Texto(147, 37, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
+                var ifrance2 = new Texto(147, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
 
-                var iholanda1 = new Texto(159, 33, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
-                var iholanda2 = new Texto(159, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
+                var iholanda1 = new Texto(159, 33, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
+                var iholanda2 = new Texto(159, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
 
-                var iportugal1 = new Texto(171, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
-                var iportugal2 = new Texto(171, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
+                var iportugal1 = new Texto(171, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
+                var iportugal2 = new Texto(171, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
 
                 impressora.ImprimirTexto(ti1);
                 impressora.ImprimirTexto(ti2);
@@ -412,24 +412,24 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     // a name of 19 or more characters starts at 0.
                     for (int i = (lblEmbalagem.Text.Length); i > ini; i--)
                     { if (val <= 4) { val = 0; } else { val -= 5; } }
-                    var gp = new Texto(205, val, 0, 0, 14, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "17", lblEmbalagem.Text, true);
+                    var gp = new Texto(205, val, 0, 0, 14, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "17", lblEmbalagem.Text, true);
                     impressora.ImprimirTexto(gp);
                 }
                 else
                 {
                     string[] nome = lblEmbalagem.Text.Split('/');
 
-                    var tit = new Texto(201, 35, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "18", nome[1], false);
+                    var tit = new Texto(201, 35, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "18", nome[1], false);
                     Texto tdc = null;
                     // A first part of exactly 17 characters starts 9 lower on the second
                     // coordinate.
                     if (nome[0].Length == 17)
                     {
-                        tdc = new Texto(219, 23, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "19", nome[0] + " /", true);
+                        tdc = new Texto(219, 23, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "19", nome[0] + " /", true);
                     }
                     else
                     {
-                        tdc = new Texto(219, 32, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "19", nome[0] + " /", true);
+                        tdc = new Texto(219, 32, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "19", nome[0] + " /", true);
                     }
 
                     impressora.ImprimirTexto(tit);
@@ -483,31 +483,31 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
 
-                var ti1 = new Texto(18, 20, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
-                var ti2 = new Texto(27, 23, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
+                var ti1 = new Texto(18, 20, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
+                var ti2 = new Texto(27, 23, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
                 var ls1 = new Linha(39, 20, 1, 168);
-                var ti3 = new Texto(40, 6, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true);
+                var ti3 = new Texto(40, 6, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true);
 
                 // Needs at least 12 characters in lblCodBarras.Content, as above.
-                var cb = new ElementoCb(65, 205, 65, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), Impressora.Enumeradores.CodigoBarra.Desabilitado);
+                var cb = new ElementoCb(65, 205, 65, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), Impressora.Enumeradores.CodigoBarra.Desabilitado);
 
-                var tiL1 = new Texto(65, 93, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "09", "L", true);
-                var tiL2 = new Texto(65, 20, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "10", lblCodeL.Text, true);
-                var tiGGN1 = new Texto(76, 78, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN", true);
-                var tiGGN2 = new Texto(76, 5, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "08", lblGgn.Text, true);
+                var tiL1 = new Texto(65, 93, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "09", "L", true);
+                var tiL2 = new Texto(65, 20, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "10", lblCodeL.Text, true);
+                var tiGGN1 = new Texto(76, 78, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN", true);
+                var tiGGN2 = new Texto(76, 5, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "08", lblGgn.Text, true);
 
-                var ti4 = new Texto(87, 40, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE", true);
-                var ti5 = new Texto(84, 29, 0, 0, 22, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
-                var ti6 = new Texto(96, 38, 0, 0, 26, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g", true);
+                var ti4 = new Texto(87, 40, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE", true);
+                var ti5 = new Texto(84, 29, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
+                var ti6 = new Texto(96, 38, 0, 0, 26, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g", true);
 
-                var ifrance1 = new Texto(151, 37, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
-                var ifrance2 = new Texto(151, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
+                var ifrance1 = new Texto(151, 37, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
+                var ifrance2 = new Texto(151, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
 
-                var iholanda1 = new Texto(163, 33, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
-                var iholanda2 = new Texto(163, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
+                var iholanda1 = new Texto(163, 33, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
+                var iholanda2 = new Texto(163, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
 
-                var iportugal1 = new Texto(175, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
-                var iportugal2 = new Texto(175, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
+                var iportugal1 = new Texto(175, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
+                var iportugal2 = new Texto(175, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
 
                 impressora.ImprimirTexto(ti1);
                 impressora.ImprimirTexto(ti2);
@@ -558,7 +558,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     // characters at 2, and one of 21 or more at 0.
                     for (int i = (lblEmbalagem.Text.Length); i > ini; i--)
                     { if (val <= 4) { val = 0; } else { val -= 5; } }
-                    var gp = new Texto(203 - valorMargem, val, 0, 0, 20, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text, true);
+                    var gp = new Texto(203 - valorMargem, val, 0, 0, 20, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text, true);
                     impressora.ImprimirTexto(gp);
                 }
                 else
@@ -566,16 +566,16 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     /* se chegar aqui, significa que é uma embalagem composta (preenchida ou nao) */
                     string[] nome = lblEmbalagem.Text.Split('/');
 
-                    var tit = new Texto(200 - valorMargem, 55, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "18", nome[1], false);
+                    var tit = new Texto(200 - valorMargem, 55, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "18", nome[1], false);
                     Texto tdc = null;
                     // A first part of exactly 17 characters starts at 43 instead of 52.
                     if (nome[0].Length == 17)
                     {
-                        tdc = new Texto(218 - valorMargem, 43, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
+                        tdc = new Texto(218 - valorMargem, 43, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
                     }
                     else
                     {
-                        tdc = new Texto(218 - valorMargem, 52, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
+                        tdc = new Texto(218 - valorMargem, 52, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
                     }
 
                     impressora.ImprimirTexto(tit);
@@ -628,10 +628,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
 
-                var ti1 = new Texto(8, 15, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
-                var ti2 = new Texto(17, 18, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
+                var ti1 = new Texto(8, 15, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
+                var ti2 = new Texto(17, 18, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
                 var ls1 = new Linha(32, 15, 1, 168);
-                var ti3 = new Texto(43, 41, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien . Product of Brazil", true);
+                var ti3 = new Texto(43, 41, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien . Product of Brazil", true);
 
                 // empresa responsável pelo produtor
                 var exportador = (_produtorSelecionado.Exportador.Sigla.Equals("EBF")
@@ -641,29 +641,29 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 // Sigla "EBF" selects the first address and any other Sigla selects the second.
                 // _produtorSelecionado holds the last non-null producer chosen, and a producer
                 // without an Exportador throws, which ends in the catch below.
-                var ti3_1 = new Texto(33, 9, 0, 0, 6, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "40", string.Format("Exported by: {0}", exportador), true);
+                var ti3_1 = new Texto(33, 9, 0, 0, 6, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "40", string.Format("Exported by: {0}", exportador), true);
 
                 // Needs at least 12 characters in lblCodBarras.Content; otherwise the catch below
                 // reports the error.
-                var cb = new ElementoCb(65, 200, 65, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), Impressora.Enumeradores.CodigoBarra.Desabilitado);
+                var cb = new ElementoCb(65, 200, 65, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), Impressora.Enumeradores.CodigoBarra.Desabilitado);
 
-                var tiL1 = new Texto(65, 88, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "09", "L", true);
-                var tiL2 = new Texto(65, 15, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "10", lblCodeL.Text, true);
-                var tiGGN1 = new Texto(76, 73, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN", true);
-                var tiGGN2 = new Texto(76, 1, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "08", lblGgn.Text, true);
+                var tiL1 = new Texto(65, 88, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "09", "L", true);
+                var tiL2 = new Texto(65, 15, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "10", lblCodeL.Text, true);
+                var tiGGN1 = new Texto(76, 73, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN", true);
+                var tiGGN2 = new Texto(76, 1, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "08", lblGgn.Text, true);
 
-                var ti4 = new Texto(87, 35, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE", true);
-                var ti5 = new Texto(84, 24, 0, 0, 22, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
-                var ti6 = new Texto(96, 33, 0, 0, 26, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g", true);
+                var ti4 = new Texto(87, 35, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE", true);
+                var ti5 = new Texto(84, 24, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
+                var ti6 = new Texto(96, 33, 0, 0, 26, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g", true);
 
-                var ifrance1 = new Texto(151, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
-                var ifrance2 = new Texto(151, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
+                var ifrance1 = new Texto(151, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
+                var ifrance2 = new Texto(151, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
 
-                var iholanda1 = new Texto(163, 28, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
-                var iholanda2 = new Texto(163, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
+                var iholanda1 = new Texto(163, 28, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
+                var iholanda2 = new Texto(163, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
 
-                var iportugal1 = new Texto(175, 29, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
-                var iportugal2 = new Texto(175, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
+                var iportugal1 = new Texto(175, 29, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
+                var iportugal2 = new Texto(175, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
 
                 impressora.ImprimirTexto(ti1);
                 impressora.ImprimirTexto(ti2);
@@ -722,23 +722,23 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     // 12-character name starts at 31.
                     for (int i = (lblEmbalagem.Text.Length); i > ini; i--)
                     { if (val <= 4) { val = 0; } else { val -= 5; } }
-                    var gp = new Texto(203 - valorMargem, val, 0, 0, 20, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text, true);
+                    var gp = new Texto(203 - valorMargem, val, 0, 0, 20, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text, true);
                     impressora.ImprimirTexto(gp);
                 }
                 else
                 {
                     string[] nome = lblEmbalagem.Text.Split('/');
 
-                    var tit = new Texto(200 - valorMargem, 50, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "18", nome[1], false);
+                    var tit = new Texto(200 - valorMargem, 50, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "18", nome[1], false);
                     Texto tdc = null;
                     // A first part of exactly 17 characters starts at 38 instead of 47.
                     if (nome[0].Length == 17)
                     {
-                        tdc = new Texto(218 - valorMargem, 38, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
+                        tdc = new Texto(218 - valorMargem, 38, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
                     }
                     else
                     {
-                        tdc = new Texto(218 - valorMargem, 47, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
+                        tdc = new Texto(218 - valorMargem, 47, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
                     }
 
                     impressora.ImprimirTexto(tit);
@@ -799,33 +799,33 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
 
-                var ti1 = new Texto(8, 15, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
-                var ti2 = new Texto(17, 18, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
+                var ti1 = new Texto(8, 15, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
+                var ti2 = new Texto(17, 18, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
                 var ls1 = new Linha(30, 15, 1, 168);
-                var ti3 = new Texto(43, 37, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien . Oprindelsesland Brasilien", true);
-                var ti3_1 = new Texto(33, 37, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "40", "Product of Brazil . Kraj pochodzenia Brazylia", true);
+                var ti3 = new Texto(43, 37, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien . Oprindelsesland Brasilien", true);
+                var ti3_1 = new Texto(33, 37, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "40", "Product of Brazil . Kraj pochodzenia Brazylia", true);
 
                 // Needs at least 12 characters in lblCodBarras.Content; otherwise the catch below
                 // reports the error.
-                var cb = new ElementoCb(62, 200, 65, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), Impressora.Enumeradores.CodigoBarra.Desabilitado);
+                var cb = new ElementoCb(62, 200, 65, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), Impressora.Enumeradores.CodigoBarra.Desabilitado);
 
-                var tiL1 = new Texto(65, 88, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "09", "L", true);
-                var tiL2 = new Texto(65, 20, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "10", lblCodeL.Text, true);
-                var tiGGN1 = new Texto(76, 73, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN", true);
-                var tiGGN2 = new Texto(78, 1, 0, 0, 7, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "08", lblGgn.Text, true);
+                var tiL1 = new Texto(65, 88, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "09", "L", true);
+                var tiL2 = new Texto(65, 20, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "10", lblCodeL.Text, true);
+                var tiGGN1 = new Texto(76, 73, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN", true);
+                var tiGGN2 = new Texto(78, 1, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "08", lblGgn.Text, true);
 
-                var ti4 = new Texto(87, 35, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE", true);
-                var ti5 = new Texto(84, 24, 0, 0, 22, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
-                var ti6 = new Texto(96, 33, 0, 0, 26, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g", true);
+                var ti4 = new Texto(87, 35, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE", true);
+                var ti5 = new Texto(84, 24, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
+                var ti6 = new Texto(96, 33, 0, 0, 26, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g", true);
 
-                var ifrance1 = new Texto(151, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
-                var ifrance2 = new Texto(151, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
+                var ifrance1 = new Texto(151, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
+                var ifrance2 = new Texto(151, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
 
-                var iholanda1 = new Texto(163, 28, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
-                var iholanda2 = new Texto(163, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
+                var iholanda1 = new Texto(163, 28, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
+                var iholanda2 = new Texto(163, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
 
-                var iportugal1 = new Texto(175, 29, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
-                var iportugal2 = new Texto(175, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
+                var iportugal1 = new Texto(175, 29, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
+                var iportugal2 = new Texto(175, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
 
 
 
@@ -865,23 +865,23 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                     for (int i = (lblEmbalagem.Text.Length); i > ini; i--)
                     { if (val <= 4) { val = 0; } else { val -= 5; } }
-                    var gp = new Texto(197 - valorMargem, val, 0, 0, 20, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text, true);
+                    var gp = new Texto(197 - valorMargem, val, 0, 0, 20, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "17", lblEmbalagem.Text, true);
                     impressora.ImprimirTexto(gp);
                 }
                 else
                 {
                     string[] nome = lblEmbalagem.Text.Split('/');
 
-                    var tit = new Texto(197 - valorMargem, 50, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "18", nome[1], false);
+                    var tit = new Texto(197 - valorMargem, 50, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "18", nome[1], false);
                     Texto tdc = null;
                     // A first part of exactly 17 characters starts at 38 instead of 47.
                     if (nome[0].Length == 17)
                     {
-                        tdc = new Texto(213 - valorMargem, 38, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
+                        tdc = new Texto(213 - valorMargem, 38, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
                     }
                     else
                     {
-                        tdc = new Texto(213 - valorMargem, 47, 0, 0, 11, Impressora.Enumeradores.Orientacao.ZeroGraus, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
+                        tdc = new Texto(213 - valorMargem, 47, 0, 0, 11, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "19", nome[0] + " /", true);
                     }
 
                     impressora.ImprimirTexto(tit);

@@ -54,14 +54,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.LimparMemoria();
                 impressora.SetarLogica(2);
 
-                var oberhafen = new Texto(15, Convert.ToInt32(sldOberhafenstr.Value), 0, 0, 7, Orientacao.Inverso180, FonteNomes.Encased24, FonteEstilo.Normal, "01", "Musterstrasse 1, 00000 Beispielstadt, Germany.", true, Dpi.Dpi203, false, false, false, false);
+                var oberhafen = new Texto(15, Convert.ToInt32(sldOberhafenstr.Value), 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "01", "Musterstrasse 1, 00000 Beispielstadt, Germany.", true, Dpi.Dpi203, false, false, false, false);
 
-                var packedFor = new Texto(24, Convert.ToInt32(sldPackedFor.Value), 0, 0, 7, Orientacao.Inverso180, FonteNomes.Encased24, FonteEstilo.Normal, "02", "Packed for: Exemplo Importadora GmbH.", true, Dpi.Dpi203, false, false, false, false);
+                var packedFor = new Texto(24, Convert.ToInt32(sldPackedFor.Value), 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "02", "Packed for: Exemplo Importadora GmbH.", true, Dpi.Dpi203, false, false, false, false);
 
                 var linha = new Linha(30, 15, 1, 168, 'N');
 
-                var ursbra = new Texto(43, 37, 0, 0, 7, Orientacao.Inverso180, FonteNomes.Encased24, FonteEstilo.Normal, "03", "Ursprung Brasilien . Oprindelsesland Brasilien", true, Dpi.Dpi203, false, false, false, false);
-                var prodbra = new Texto(33, 37, 0, 0, 7, Orientacao.Inverso180, FonteNomes.Encased24, FonteEstilo.Normal, "40", "Product of Brazil . Kraj pochodzenia Brazylia", true, Dpi.Dpi203, false, false, false, false);
+                var ursbra = new Texto(43, 37, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "03", "Ursprung Brasilien . Oprindelsesland Brasilien", true, Dpi.Dpi203, false, false, false, false);
+                var prodbra = new Texto(33, 37, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "40", "Product of Brazil . Kraj pochodzenia Brazylia", true, Dpi.Dpi203, false, false, false, false);
 
                 // The slider is inverted. Slider 3 gives margem -3, putting the lot code at Y 19
                 // and the GGN at Y -2.
@@ -91,15 +91,15 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     endereco = "Exportadora Exemplo B - Rua Exemplo, S/N - Distrito Industrial, Cidade Exemplo - PE";
                 }
 
-                var end = new Texto(esquerdaEnd, Convert.ToInt32(nmDistY.Value), 0, 0, Convert.ToInt32(nmEndTam.Value), Orientacao.Inverso180, FonteNomes.Encased24, FonteEstilo.Normal, "40", String.Format("Exported by: {0}", endereco), true, Dpi.Dpi203, false, false, false, false);
+                var end = new Texto(esquerdaEnd, Convert.ToInt32(nmDistY.Value), 0, 0, Convert.ToInt32(nmEndTam.Value), Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "40", String.Format("Exported by: {0}", endereco), true, Dpi.Dpi203, false, false, false, false);
 
                 var linha1 = new Linha(36, 19, 1, 166, 'N');
                 // Only the first 12 characters of the EAN are passed. Empty or null content throws
                 // here and is reported by the catch below.
-                var codBarras = new ElementoCb(esquerdaGgn, 203, 65, Orientacao.Inverso180, TipoCodigoBarra.Ean13Plus2, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Normal);
+                var codBarras = new ElementoCb(esquerdaGgn, 203, 65, Orientacao.HorarioDegrees90, TipoCodigoBarra.Ean13Plus2, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Normal);
 
-                var codeL = new Texto(esquerdaCodBarr, 22 + margem, 0, 0, 7, Orientacao.Inverso180, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true, Dpi.Dpi203, false, false, false, false);
-                var ggn = new Texto(esquerdaCodeL, 1 + margem, 0, 0, 7, Orientacao.Inverso180, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", lblGgn.Text, true, Dpi.Dpi203, false, false, false, false);
+                var codeL = new Texto(esquerdaCodBarr, 22 + margem, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true, Dpi.Dpi203, false, false, false, false);
+                var ggn = new Texto(esquerdaCodeL, 1 + margem, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", lblGgn.Text, true, Dpi.Dpi203, false, false, false, false);
 
                 impressora.ImprimirTexto(oberhafen);
                 impressora.ImprimirTexto(packedFor);
@@ -145,7 +145,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                             embalagemTopoY -= 5;
                     }
 
-                    var embalagem = new Texto(199 - guiasOffset, embalagemTopoY, 0, 0, 20, Orientacao.Inverso180, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "17", lblEmbalagem.Text, true, Dpi.Dpi203, false, false, false, false);
+                    var embalagem = new Texto(199 - guiasOffset, embalagemTopoY, 0, 0, 20, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "17", lblEmbalagem.Text, true, Dpi.Dpi203, false, false, false, false);
                     impressora.ImprimirTexto(embalagem);
                 }
                 else
@@ -154,14 +154,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     // sits above the right part.
                     string[] embalagens = lblEmbalagem.Text.Split(new[]{'/'});
 
-                    var embalagem1 = new Texto(197 - guiasOffset, 50, 0, 0, 11, Orientacao.Inverso180, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "18", embalagens[1], false, Dpi.Dpi203, false, false, false, false);
+                    var embalagem1 = new Texto(197 - guiasOffset, 50, 0, 0, 11, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "18", embalagens[1], false, Dpi.Dpi203, false, false, false, false);
 
                     Texto embalagem2 = null;
                     // A left part of exactly 17 characters is placed at Y 38 instead of 47.
                     if (embalagens[0].Length == 17)
-                        embalagem2 = new Texto(213 - guiasOffset, 38, 0, 0, 11, Orientacao.Inverso180, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "19", embalagens[0] + " /", true, Dpi.Dpi203, false, false, false, false);
+                        embalagem2 = new Texto(213 - guiasOffset, 38, 0, 0, 11, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "19", embalagens[0] + " /", true, Dpi.Dpi203, false, false, false, false);
                     else
-                        embalagem2 = new Texto(213 - guiasOffset, 47, 0, 0, 11, Orientacao.Inverso180, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "19", embalagens[0] + " /", true, Dpi.Dpi203, false, false, false, false);
+                        embalagem2 = new Texto(213 - guiasOffset, 47, 0, 0, 11, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "19", embalagens[0] + " /", true, Dpi.Dpi203, false, false, false, false);
 
                     impressora.ImprimirTexto(embalagem1);
                     impressora.ImprimirTexto(embalagem2);
