@@ -11,12 +11,12 @@ namespace CalmeTor.Fachada
 
         public static bool Validates(string login, string senha)
         {
-            CalmeTor.Crypt.Criptografia crip = new Criptografia(login);
-            string senhaC = crip.Encrypt(senha);
+            CalmeTor.Crypt.Criptografia crip = new Criptografia();
 
             Usuario user = Crud<Usuario>.ObterPor("Login", login);
 
-            if (user != null && senha.Equals(crip.Decrypt(user.Senha)))
+            // An inactive user is refused like a wrong password.
+            if (user != null && user.Ativo && crip.Confere(senha, user.Senha))
             {
                 Fachada.UsuarioLogado = user;
                 return true;

@@ -1,47 +1,48 @@
 using System;
-using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
-using System.Text;
 
 namespace CalmeTor.Crypt
 {
     /// <summary>
-    /// Reversible cipher for user passwords: AES with a key and IV derived from the user's login,
-    /// text in and Base64 text out.
+    /// One-way hash for user passwords: PBKDF2 (SHA-256) with a random salt for each password, kept as
+    /// Base64 text of the salt followed by the hash. A stored password cannot be turned back into its
+    /// text; Confere checks a typed one against it.
     /// </summary>
     public class Criptografia
     {
-        private static readonly byte[] Sal = Encoding.UTF8.GetBytes("CalmeTor.Usuario");
-
-        private readonly byte[] _chave;
-        private readonly byte[] _vetor;
-
-        public Criptografia(string login)
-        {
-            using (var derivador = new Rfc2898DeriveBytes(login ?? "", Sal, 1000))
-            {
-                _chave = derivador.GetBytes(32);
-                _vetor = derivador.GetBytes(16);
-            }
-        }
+        private const int TamanhoSal = 16;
+        private const int TamanhoHash = 32;
+        private const int Iteracoes = 10000;
 
         public string Encrypt(string texto)
         {
-            using (var aes = Aes.Create())
-            using (var cifrador = aes.CreateEncryptor(_chave, _vetor))
+            var sal = new byte[TamanhoSal];
+            using (var gerador = RandomNumberGenerator.Create())
             {
-                var dados = Encoding.UTF8.GetBytes(texto);
-                return Convert.ToBase64String(cifrador.TransformFinalBlock(dados, 0, dados.Length));
+                gerador.GetBytes(sal);
             }
+            return Convert.ToBase64String(sal.Concat(Hash(texto, sal)).ToArray());
         }
 
-        public string Decrypt(string texto)
+        public bool Confere(string texto, string guardado)
         {
-            using (var aes = Aes.Create())
-            using (var decifrador = aes.CreateDecryptor(_chave, _vetor))
+            var dados = Convert.FromBase64String(guardado);
+            if (dados.Length != TamanhoSal + TamanhoHash)
+                return false;
+
+            var hash = Hash(texto, dados.Take(TamanhoSal).ToArray());
+            var diferenca = 0;
+            for (var i = 0; i < TamanhoHash; i++)
+                diferenca |= hash[i] ^ dados[TamanhoSal + i];
+            return diferenca == 0;
+        }
+
+        private static byte[] Hash(string texto, byte[] sal)
+        {
+            using (var derivador = new Rfc2898DeriveBytes(texto, sal, Iteracoes, HashAlgorithmName.SHA256))
             {
-                var dados = Convert.FromBase64String(texto);
-                return Encoding.UTF8.GetString(decifrador.TransformFinalBlock(dados, 0, dados.Length));
+                return derivador.GetBytes(TamanhoHash);
             }
         }
     }

@@ -1516,7 +1516,7 @@ namespace CalmeTor.Fachada
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                var crypt = new Criptografia(usuario.Login);
+                var crypt = new Criptografia();
                 usuario.Senha = crypt.Encrypt(usuario.Senha);
                 usuarioInserido = Crud<Usuario>.Inserir(usuario);
                 GerenciadorBD.Instance.ConfirmarTransacao();
@@ -1544,8 +1544,16 @@ namespace CalmeTor.Fachada
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                var crypt = new Criptografia(usuario.Login);
-                usuario.Senha = crypt.Encrypt(usuario.Senha);
+                var crypt = new Criptografia();
+                // An empty password keeps the stored hash, which the register window cannot show.
+                if (string.IsNullOrEmpty(usuario.Senha))
+                {
+                    var guardado = Crud<Usuario>.ObterPorId(usuario.UsuarioId);
+                    GerenciadorBD.Instance.SessaoAtual().Evict(guardado);
+                    usuario.Senha = guardado.Senha;
+                }
+                else
+                    usuario.Senha = crypt.Encrypt(usuario.Senha);
                 usuarioInserido = Crud<Usuario>.Atualizar(usuario);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
@@ -1613,14 +1621,8 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna uma lista de Usuarios existente na base de dados</returns>
         public static IList<Usuario> ObterTodosUsuarios()
         {
+            // Each password stays the hash that is stored.
             IList<Usuario> list = Crud<Usuario>.ObterTodos();
-            foreach (var item in list)
-            {
-                if (string.IsNullOrEmpty(item.Login)) continue;
-                Criptografia crypt = new Criptografia(item.Login);
-                GerenciadorBD.Instance.SessaoAtual().Evict(item);
-                item.Senha = crypt.Decrypt(item.Senha);
-            }
             return list;
         }
 
@@ -1733,6 +1735,8 @@ namespace CalmeTor.Fachada
         public static bool ImportaProdutos(string filename, IList<int> posicoes)
         {
             Produto produto = null;
+            // Set by any line that fails to insert, so a later line's success does not hide it.
+            bool falhou = false;
             System.Text.Encoding TextEncoding = System.Text.Encoding.Default;
             string texto = string.Empty;
 
@@ -1773,6 +1777,7 @@ namespace CalmeTor.Fachada
                         catch (Exception)
                         {
                             produto = null;
+                            falhou = true;
                             GerenciadorBD.Instance.CancelarTransacao();
                         }
                     }
@@ -1783,7 +1788,7 @@ namespace CalmeTor.Fachada
                 throw;
             }
 
-            return produto != null;
+            return produto != null && !falhou;
         }
 
         /// <summary>

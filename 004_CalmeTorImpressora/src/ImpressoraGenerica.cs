@@ -59,10 +59,10 @@ namespace CalmeTor.Impressora
 
                 switch (_unidade)
                 {
-                    // Millimetre input is in tenths and inch input in hundredths; the division is
-                    // integer, so 125 tenths becomes 12 mm before conversion.
-                    case Unidade.Milimetros: vEntrada = valor / 10; break;
-                    case Unidade.Polegadas: vEntrada = valor / 100; break;
+                    // Millimetre input is in tenths and inch input in hundredths, so 125 tenths
+                    // becomes 12.5 mm before conversion.
+                    case Unidade.Milimetros: vEntrada = valor / 10.0; break;
+                    case Unidade.Polegadas: vEntrada = valor / 100.0; break;
                 }
                 switch (unidadeSaida)
                 {
@@ -81,7 +81,7 @@ namespace CalmeTor.Impressora
                     case Unidade.Dots:
                         switch (_unidade)
                         {
-                            // e.g. at 203 dpi, 125 tenths of a millimetre gives 12 * 8 = 96 dots.
+                            // e.g. at 203 dpi, 125 tenths of a millimetre gives 12.5 * 8 = 100 dots.
                             case Unidade.Milimetros: vSaida = vEntrada * densidade; break;
                             case Unidade.Polegadas: vSaida = vEntrada * resolucao; break;
                         }; break;

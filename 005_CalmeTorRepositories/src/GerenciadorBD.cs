@@ -147,14 +147,21 @@ namespace CalmeTor.Repositories
         public void FecharSessao()
         {
             var session = ContextSession;
+            // Dropped first, so a session whose flush fails is neither kept nor reused.
+            ContextSession = null;
             if (session != null && session.IsOpen)
             {
                 // Flushing before Close writes pending changes; outside a transaction they are not
-                // rolled back.
-                session.Flush();
-                session.Close();
+                // rolled back. The session is closed even when the flush fails.
+                try
+                {
+                    session.Flush();
+                }
+                finally
+                {
+                    session.Close();
+                }
             }
-            ContextSession = null;
         }
 
         #endregion

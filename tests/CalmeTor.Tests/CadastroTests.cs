@@ -220,6 +220,17 @@ namespace CalmeTor.Tests
             Assert.Empty(F.ObterEmbalagemPorId(embalagemId).Caixas);
             Assert.Single(F.ObterEmbalagemPorId(embalagemId).Calibres);
             Assert.Empty(F.ObterCaixaPorId(caixaId).Embalagens);
+
+            // a packaging made in memory takes its links before its first save
+            var nova = new Embalagem { Nome = "Emb Nova" + U, Peso = 4, Variedade = embalagem.Variedade, TipoEmbalagem = embalagem.TipoEmbalagem, Ativo = true };
+            nova.Calibres.Add(calibre);
+            nova.Cores.Add(cor);
+            nova.Sacolas.Add(sacola);
+            Assert.NotNull(F.InserirEmbalagem(nova));
+            NovaSessao();
+            var novaLida = F.ObterEmbalagemPorId(nova.EmbalagemId);
+            Assert.Equal(new[] { calibreId, corId, sacolaId },
+                new[] { novaLida.Calibres.Single().CalibreId, novaLida.Cores.Single().CorId, novaLida.Sacolas.Single().SacolaId });
         }
 
         [Fact]
@@ -331,21 +342,28 @@ namespace CalmeTor.Tests
         }
 
         [Fact]
-        public void UsuarioGuardaSenhaCifradaLeDecifradaAlteraEExclui()
+        public void UsuarioGuardaSoOHashDaSenhaAlteraEExclui()
         {
             var login = "usr" + U;
             var usuario = new Usuario { Login = login, Nome = "Usuario", Senha = "abc123", DataCadastro = DateTime.Today, Ativo = true };
             Assert.NotNull(F.InserirUsuario(usuario));
+            var outro = new Usuario { Login = "ou" + login, Nome = "Outro", Senha = "abc123", DataCadastro = DateTime.Today, Ativo = true };
+            Assert.NotNull(F.InserirUsuario(outro));
 
             NovaSessao();
             var gravado = F.ObterUsuarioPorId(usuario.UsuarioId).Senha;
-            Assert.NotEqual("abc123", gravado);
-            Assert.Equal("abc123", new Criptografia(login).Decrypt(gravado));
+            Assert.DoesNotContain("abc123", gravado);
+            Assert.NotEqual(gravado, F.ObterUsuarioPorId(outro.UsuarioId).Senha);
+            Assert.True(new Criptografia().Confere("abc123", gravado));
             NovaSessao();
             var selecionado = F.ObterTodosUsuarios().Single(x => x.Login == login);
-            Assert.Equal("abc123", selecionado.Senha);
+            Assert.Equal(gravado, selecionado.Senha);
 
-            var alterado = new Usuario { UsuarioId = selecionado.UsuarioId, Login = login, Nome = "Usuario 2", Senha = "xyz789", Ativo = true, MudaProdutor = true };
+            // the window sends an empty password when the user leaves it untyped on Alterar
+            var alterado = new Usuario { UsuarioId = selecionado.UsuarioId, Login = login, Nome = "Usuario 2", Senha = "", Ativo = true, MudaProdutor = true };
+            Assert.NotNull(F.AtualizarUsuario(alterado));
+            Assert.True(AuthManager.Validates(login, "abc123"));
+            alterado.Senha = "xyz789";
             Assert.NotNull(F.AtualizarUsuario(alterado));
             Assert.True(AuthManager.Validates(login, "xyz789"));
             Assert.False(AuthManager.Validates(login, "abc123"));
@@ -366,12 +384,25 @@ namespace CalmeTor.Tests
             // Config and the user register list the users again in the same session
             Assert.True(AuthManager.Validates(login, "s3cr3t"));
             var usuario = F.ObterTodosUsuarios().Single(x => x.Login == login);
-            Assert.Equal("s3cr3t", usuario.Senha);
             Assert.Equal(exportador.ExportadorId, usuario.Produtor.Exportador.ExportadorId);
-            Assert.Equal("s3cr3t", F.ObterTodosUsuarios().Single(x => x.Login == login).Senha);
+            Assert.Equal(usuario.Senha, F.ObterTodosUsuarios().Single(x => x.Login == login).Senha);
             Assert.True(AuthManager.Validates(login, "s3cr3t"));
             GerenciadorBD.Instance.FecharSessao();
             Assert.True(AuthManager.Validates(login, "s3cr3t"));
+        }
+
+        [Fact]
+        public void FecharSessaoCujoFlushFalhaNaoAGuarda()
+        {
+            var cor = F.InserirCor(new Cor { Nome = "Cor Flush" + U, Sigla = "FL", Ativo = true });
+            NovaSessao();
+            var sessao = GerenciadorBD.Instance.SessaoAtual();
+            Crud<Cor>.ObterPorId(cor.CorId).Nome = null; // Nome is NOT NULL
+
+            Assert.ThrowsAny<Exception>(() => GerenciadorBD.Instance.FecharSessao());
+            Assert.False(sessao.IsOpen);
+            Assert.NotSame(sessao, GerenciadorBD.Instance.SessaoAtual());
+            Assert.Equal("Cor Flush" + U, F.ObterCorPorId(cor.CorId).Nome);
         }
     }
 }

@@ -48,6 +48,23 @@ namespace CalmeTor.Tests
             var p2 = F.ObterProdutoPorId(830002);
             Assert.Equal(new object[] { "UVA CRIMSON", 5000, "CR", "10", "CB", "RX", "SB" },
                 new object[] { p2.Nome, p2.Peso, p2.Variedade, p2.Calibre, p2.Caixa, p2.Cor, p2.Sacola });
+
+            // a line whose id is already stored fails, even when the last line is imported
+            File.WriteAllLines(arquivo, new[]
+            {
+                "01830001UVA THOMPSON 4,5TH08CXVDSC",
+                "01830003UVA ITALIA   5,0IT10CBRXSB",
+            });
+            try
+            {
+                Assert.False(F.ImportaProdutos(arquivo, pos));
+            }
+            finally
+            {
+                File.Delete(arquivo);
+            }
+            GerenciadorBD.Instance.LimparSessao();
+            Assert.Equal("UVA ITALIA", F.ObterProdutoPorId(830003).Nome);
         }
     }
 }

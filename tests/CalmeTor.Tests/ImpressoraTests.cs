@@ -75,9 +75,9 @@ namespace CalmeTor.Tests
             var impressora = new ImpressoraPpla(new Etiqueta(300, 200, 0, 1), ImpressoraPorta.LPT1, true, 10, Unidade.Milimetros);
 
             Assert.Equal(125, impressora.ConverterUnidade(Unidade.Milimetros, 125));
-            Assert.Equal(96, impressora.ConverterUnidade(Unidade.Dots, 125));
+            Assert.Equal(100, impressora.ConverterUnidade(Unidade.Dots, 125));
             impressora.Dpi = Dpi.Dpi300;
-            Assert.Equal(144, impressora.ConverterUnidade(Unidade.Dots, 125));
+            Assert.Equal(150, impressora.ConverterUnidade(Unidade.Dots, 125));
         }
 
         [Fact]
@@ -117,6 +117,20 @@ namespace CalmeTor.Tests
 
             var linhas = Chamadas(i => i.ImprimirImagem(imagem));
             Assert.Equal("A_Get_Graphic_ColorBMP(23, 110, 1, b, " + imagem.CaminhoCompleto + ")", linhas[1]);
+
+            // another label image, collected meanwhile, leaves this one's file alone
+            OutraImagemSalvaEDescartada();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Assert.True(File.Exists(imagem.CaminhoCompleto));
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void OutraImagemSalvaEDescartada()
+        {
+            var outra = new Imagem();
+            outra.CriarTexto("Pitlose Druiven", new System.Drawing.Font("Arial", 14), 1, 1);
+            outra.SalvarImagem();
         }
     }
 }

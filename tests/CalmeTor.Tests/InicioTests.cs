@@ -24,6 +24,10 @@ namespace CalmeTor.Tests
             Assert.True(AuthManager.Validates("maria", "s3nha"));
             Assert.False(AuthManager.Validates("maria", "outra"));
             Assert.False(AuthManager.Validates("joao", "s3nha"));
+
+            var inativo = new Usuario { Login = "ana", Nome = "Ana", Senha = "s3nha", DataCadastro = DateTime.Today, Ativo = false };
+            Assert.NotNull(Fachada.Fachada.InserirUsuario(inativo));
+            Assert.False(AuthManager.Validates("ana", "s3nha"));
         }
 
         [Fact]

@@ -61,7 +61,7 @@ namespace CalmeTor.WPF.Cadastros
                     txtCodigo.IsReadOnly = true;
                     txtNome.IsReadOnly = true;
                     txtLogin.IsReadOnly = true;
-                    txtSenha.IsReadOnly = true;
+                    txtSenha.IsEnabled = false;
                     cbxAtivo.IsEnabled = false;
                     chkProdutores.IsEnabled = false;
                     chkMudarProdutor.IsEnabled = false;
@@ -81,12 +81,13 @@ namespace CalmeTor.WPF.Cadastros
                     EstadoCrud(estado);
                     dgUsuarios.IsEnabled = false;
                     txtCodigo.IsReadOnly = true;
-                    txtNome.IsReadOnly = txtLogin.IsReadOnly = txtSenha.IsReadOnly = false;
+                    txtNome.IsReadOnly = txtLogin.IsReadOnly = false;
+                    txtSenha.IsEnabled = true;
                     cbxAtivo.IsEnabled = true;
                     chkProdutores.IsEnabled = true;
                     chkMudarProdutor.IsEnabled = true;
                     cbCarregarProdutor.IsHitTestVisible = cbCarregarProdutor.Focusable = true;
-                    txtCodigo.Text = txtNome.Text = txtLogin.Text = txtSenha.Text = "";
+                    txtCodigo.Text = txtNome.Text = txtLogin.Text = txtSenha.Password = "";
                     txtLogin.Focus();
                     _isUpdate = false;
                     break;
@@ -94,7 +95,8 @@ namespace CalmeTor.WPF.Cadastros
                     EstadoCrud(estado);
                     dgUsuarios.IsEnabled = false;
                     txtCodigo.IsReadOnly = true;
-                    txtNome.IsReadOnly = txtLogin.IsReadOnly = txtSenha.IsReadOnly = false;
+                    txtNome.IsReadOnly = txtLogin.IsReadOnly = false;
+                    txtSenha.IsEnabled = true;
                     cbxAtivo.IsEnabled = true;
                     chkProdutores.IsEnabled = true;
                     chkMudarProdutor.IsEnabled = true;
@@ -103,7 +105,7 @@ namespace CalmeTor.WPF.Cadastros
                     _isUpdate = true;
                     break;
                 case State.Delete:
-                    txtCodigo.Text = txtNome.Text = txtLogin.Text = txtSenha.Text = "";
+                    txtCodigo.Text = txtNome.Text = txtLogin.Text = txtSenha.Password = "";
                     EstadoTela(State.Browser);
                     _isUpdate = false;
                     break;
@@ -126,7 +128,7 @@ namespace CalmeTor.WPF.Cadastros
         }
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Update);
+            Alterar();
         }
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
         {
@@ -148,6 +150,7 @@ namespace CalmeTor.WPF.Cadastros
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
             EstadoTela(State.Browser);
+            CarregarDados();
         }
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
         {
@@ -184,7 +187,8 @@ namespace CalmeTor.WPF.Cadastros
                 txtCodigo.Text = UsuarioSelecionado.UsuarioId.ToString();
                 txtNome.Text = UsuarioSelecionado.Nome;
                 txtLogin.Text = UsuarioSelecionado.Login;
-                txtSenha.Text = UsuarioSelecionado.Senha;
+                // The stored password is a one-way hash and is not shown; left empty, Alterar keeps it.
+                txtSenha.Password = "";
                 cbxAtivo.IsChecked = UsuarioSelecionado.Ativo;
                 chkProdutores.IsChecked = UsuarioSelecionado.Produtor != null;
                 cbCarregarProdutor.SelectedItem = UsuarioSelecionado.Produtor;
@@ -200,7 +204,7 @@ namespace CalmeTor.WPF.Cadastros
             }
             _usuario.Nome = txtNome.Text.Trim();
             _usuario.Login = txtLogin.Text;
-            _usuario.Senha = txtSenha.Text;
+            _usuario.Senha = txtSenha.Password;
             _produtorSelecionado = cbCarregarProdutor.SelectedItem as Produtor;
             _usuario.Produtor = _produtorSelecionado;
             _usuario.MudaProdutor = chkMudarProdutor.IsChecked.Value;
@@ -247,7 +251,7 @@ namespace CalmeTor.WPF.Cadastros
                 return false;
             }
 
-            if (string.IsNullOrEmpty(txtSenha.Text))
+            if (string.IsNullOrEmpty(txtSenha.Password) && !_isUpdate)
             {
                 txtSenha.Focus();
                 return false;

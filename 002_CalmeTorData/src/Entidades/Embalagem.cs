@@ -42,6 +42,9 @@ namespace CalmeTor.Data.Entidades
         public Embalagem()
         {
             _caixas = new List<Caixa>();
+            _calibres = new List<Calibre>();
+            _cores = new List<Cor>();
+            _sacolas = new List<Sacola>();
         }
 
         public virtual int MargemEtqEuropaPplb

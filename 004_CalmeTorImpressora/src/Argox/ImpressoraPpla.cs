@@ -57,6 +57,10 @@ namespace CalmeTor.Impressora.Argox
             else
             {
                 ret = Ppla.A_CreatePrn(System.Convert.ToInt32(porta), null);
+                if (ret != 0)
+                {
+                    throw new Exception("Falha ao abrir porta " + porta);
+                }
             }
         }
 

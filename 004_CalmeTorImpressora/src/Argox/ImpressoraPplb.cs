@@ -70,9 +70,12 @@ namespace CalmeTor.Impressora.Argox
             }
             else
             {
-                // The port enum's integer value is passed directly to B_CreatePrn, and the return
-                // code on this path is not checked.
+                // The port enum's integer value is passed directly to B_CreatePrn.
                 ret = Pplb.B_CreatePrn(System.Convert.ToInt32(porta), null);
+                if (ret != 0)
+                {
+                    throw new Exception("Falha ao abrir porta " + porta);
+                }
             }
         }
 

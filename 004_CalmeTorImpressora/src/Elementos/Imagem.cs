@@ -29,11 +29,12 @@ namespace CalmeTor.Impressora.Elementos
 
         /// <summary>
         /// Only this constructor sets ArquivoNome; the text constructors leave it null, so the
-        /// finalizer skips deleting a file and SalvarImagem cannot build a path for them.
+        /// finalizer skips deleting a file and SalvarImagem cannot build a path for them. Each image
+        /// gets a file of its own, so one image's finalizer never deletes another's saved file.
         /// </summary>
         public Imagem()
         {
-            ArquivoNome = "imagemTMP.bmp";
+            ArquivoNome = "imagemTMP" + Guid.NewGuid().ToString("N") + ".bmp";
         }
 
         public Imagem(string texto, Font fonte, int width = 1, int height = 1)
@@ -78,7 +79,10 @@ namespace CalmeTor.Impressora.Elementos
 
             // Resizes the scratch bitmap to the measured size, e.g. a measured 120.7 x 18.3 gives
             // 120 x 18, so a fractional edge can be cut off.
+            var rascunho = imagem;
             imagem = new Bitmap(imagem, new Size(newWidth, newHeight));
+            drawing.Dispose();
+            rascunho.Dispose();
             drawing = Graphics.FromImage(imagem);
 
             //paint the background
@@ -96,6 +100,8 @@ namespace CalmeTor.Impressora.Elementos
             drawing.DrawString(texto, _fonte, textBrush, 0, 0);
 
             drawing.Flush();
+            textBrush.Dispose();
+            drawing.Dispose();
             Bitmap = imagem;
         }
 
@@ -124,7 +130,10 @@ namespace CalmeTor.Impressora.Elementos
             // The taller of the two texts sets the height, and both are drawn from y = 0, so the
             // shorter one lines up at the top.
             Altura = (height1 > height2) ? height1 : height2;
+            var rascunho = imagem;
             imagem = new Bitmap(imagem, new Size(Largura, Altura));
+            drawing.Dispose();
+            rascunho.Dispose();
             drawing = Graphics.FromImage(imagem);
 
             //paint the background
@@ -140,6 +149,8 @@ namespace CalmeTor.Impressora.Elementos
             drawing.DrawString(texto, _fonte, textBrush, 0, 0);
             drawing.DrawString(segundoTexto, segundaFonte, textBrush, width1 + 1, 0);
             drawing.Flush();
+            textBrush.Dispose();
+            drawing.Dispose();
             Bitmap = imagem;
         }
 
@@ -237,8 +248,10 @@ namespace CalmeTor.Impressora.Elementos
             }
 
 
-            // The old bitmap is replaced without being disposed.
+            // The old bitmap is disposed once it is drawn into the new one.
             g.DrawImage(Bitmap, new Point(0, 0));
+            g.Dispose();
+            Bitmap.Dispose();
             Bitmap = returnBitmap;
         }
     
