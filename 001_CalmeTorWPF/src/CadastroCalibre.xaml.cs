@@ -123,7 +123,7 @@ namespace CalmeTor.WPF
 
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            this.EstadoTela(State.Update);
+            this.Alterar();
         }
 
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
@@ -152,6 +152,9 @@ namespace CalmeTor.WPF
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
             this.EstadoTela(State.Browser);
+            // The same grade is reselected without a SelectionChanged, so its stored values are
+            // reloaded over the blank or edited fields.
+            this.CarregarDados();
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -200,10 +203,9 @@ namespace CalmeTor.WPF
 
         private void MontarDados()
         {
-            // _calibre is one instance reused across saves, so the id is reset each time. An
-            // insert sends 0, and only an update with a selection carries the existing id and
-            // Embalagens.
-            this._calibre.CalibreId = 0;
+            // Each save starts from a new grade, so an insert sends id 0 and no Embalagens; only
+            // an update with a selection carries the existing id and Embalagens.
+            this._calibre = new Calibre();
             if (this._isUpdate)
             {
                 if (this._calibreSelecionado != null)

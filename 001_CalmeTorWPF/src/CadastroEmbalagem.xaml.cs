@@ -174,7 +174,7 @@ namespace CalmeTor.WPF
 
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            this.EstadoTela(State.Update);
+            this.Alterar();
         }
 
         /// <summary>
@@ -199,11 +199,13 @@ namespace CalmeTor.WPF
 
         /// <summary>
         /// Returns to browsing without going through State.Delete, so the fields are not cleared
-        /// here.
+        /// here. The same row is reselected without a SelectionChanged, so the selection's stored
+        /// values are reloaded over the blank or edited fields.
         /// </summary>
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
             this.EstadoTela(State.Browser);
+            CarregarDados();
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -303,10 +305,12 @@ namespace CalmeTor.WPF
             _embalagem.Nome = this.txtDescricao.Text;
             _embalagem.Sscc = this.txtCodigoSscc.Text;
             _embalagem.Ean = this.txtCodigoEan.Text;
-            // This overwrites the previous line, so Ean always comes from txtEan.
-            _embalagem.Ean =txtEan.Text;
-            // Throws FormatException on non-numeric text and OverflowException beyond the int
-            // range. ValidarDados only checks that the text is not empty.
+            // Both EAN boxes are loaded with the same EAN (Insert clears both), and a box (CAIXA)
+            // shows only txtEan. txtEan replaces the line above only when the user changed it.
+            string eanCarregado = _isUpdate && EmbalagemSelecionada != null ? EmbalagemSelecionada.Ean ?? "" : "";
+            if (txtEan.Text != eanCarregado)
+                _embalagem.Ean =txtEan.Text;
+            // ValidarDados has already refused a weight that is not a whole number in the int range.
             _embalagem.Peso = Convert.ToInt32(this.txtPeso.Text);
             _embalagem.Variedade = cbVariedade.SelectedItem as Variedade;
             // IsChecked is nullable. Value relies on these checkboxes never being left in the
@@ -357,7 +361,7 @@ namespace CalmeTor.WPF
 
         /// <summary>
         /// Fields are checked in a fixed order and focus stops at the first missing one, without a
-        /// message. The weight is only checked for non-empty text.
+        /// message. The weight must be a whole number, since MontarDados converts it to int.
         /// </summary>
         private bool ValidarDados()
         {
@@ -379,7 +383,8 @@ namespace CalmeTor.WPF
                 return false;
             }
 
-            if (String.IsNullOrEmpty(this.txtPeso.Text))
+            int peso;
+            if (String.IsNullOrEmpty(this.txtPeso.Text) || !int.TryParse(this.txtPeso.Text, out peso))
             {
                 this.txtPeso.Focus();
                 return false;

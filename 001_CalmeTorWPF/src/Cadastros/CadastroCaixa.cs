@@ -143,7 +143,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Update);
+            Alterar();
         }
 
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
@@ -168,6 +168,9 @@ namespace CalmeTor.WPF.Cadastros
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
             EstadoTela(State.Browser);
+            // The same box is reselected without a SelectionChanged, so its stored values are
+            // reloaded over the blank or edited fields.
+            CarregarDados();
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -211,8 +214,9 @@ namespace CalmeTor.WPF.Cadastros
 
         private void MontarDados()
         {
-            // _caixa is reused across saves, so the id is reset; 0 marks an insert.
-            _caixa.CaixaId = 0;
+            // Each save starts from a new box, so an insert sends id 0 (which marks it) and no
+            // package links from an earlier update.
+            _caixa = new Caixa();
             //caso seja update, adiciono o caixa id para atualizacao
             if (_isUpdate && CaixaSelecionada != null)
             {

@@ -20,8 +20,7 @@ namespace CalmeTor.WPF.Cadastros
         private bool _isUpdate;
         private IList<Cor> _cores;
         /// <summary>
-        /// One instance is reused for every save, so MontarDados must reset every field it relies
-        /// on.
+        /// Replaced by a new instance at the start of every save in MontarDados.
         /// </summary>
         private Cor _cor;
         private Cor _corSelecionada;
@@ -128,7 +127,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnAlterar_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            EstadoTela(State.Update);
+            Alterar();
         }
 
         private void btnSalvar_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -156,6 +155,9 @@ namespace CalmeTor.WPF.Cadastros
         private void btnCancelar_Click(object sender, System.Windows.RoutedEventArgs e)
         {
             EstadoTela(State.Browser);
+            // The same colour is reselected without a SelectionChanged, so its stored values are
+            // reloaded over the blank or edited fields.
+            CarregarDados();
         }
 
         private void btnExcluir_Click(object sender, System.Windows.RoutedEventArgs e)
@@ -198,8 +200,9 @@ namespace CalmeTor.WPF.Cadastros
 
         private void MontarDados()
         {
-            // Zero on every call so an insert never carries the id of an earlier update.
-            _cor.CorId = 0;
+            // Each save starts from a new colour, so an insert never carries the id or the
+            // Embalagens of an earlier update.
+            _cor = new Cor();
             if (_isUpdate && CorSelecionada != null)
             {
                 _cor.CorId = CorSelecionada.CorId;

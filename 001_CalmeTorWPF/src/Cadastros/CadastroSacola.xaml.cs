@@ -17,7 +17,7 @@ namespace CalmeTor.WPF.Cadastros
         bool _isUpdate;
         IList<Sacola> _sacolas;
         /// <summary>
-        /// This one instance is reused and refilled by MontarDados on every save.
+        /// Replaced by a new instance and filled by MontarDados on every save.
         /// </summary>
         Sacola _sacola;
         public Sacola SacolaSelecionada { get; set; }
@@ -112,7 +112,7 @@ namespace CalmeTor.WPF.Cadastros
         }
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Update);
+            Alterar();
         }
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
         {
@@ -132,6 +132,9 @@ namespace CalmeTor.WPF.Cadastros
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
             EstadoTela(State.Browser);
+            // The same row is reselected without a SelectionChanged, so its stored values are
+            // reloaded over the blank or edited fields.
+            CarregarDados();
         }
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
         {
@@ -171,12 +174,12 @@ namespace CalmeTor.WPF.Cadastros
             }
         }
         /// <summary>
-        /// On insert the id is sent as 0. An update also carries over the selected row's
-        /// Embalagens, so the update goes out with that collection.
+        /// Each save starts from a new bag, so an insert sends id 0 and no Embalagens. An update
+        /// carries over the selected row's Embalagens, so the update goes out with that collection.
         /// </summary>
         private void MontarDados()
         {
-            _sacola.SacolaId = 0;
+            _sacola = new Sacola();
             if (_isUpdate && SacolaSelecionada != null)
             {
                 _sacola.SacolaId = SacolaSelecionada.SacolaId;
