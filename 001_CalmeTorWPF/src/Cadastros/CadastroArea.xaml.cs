@@ -65,11 +65,9 @@ namespace CalmeTor.WPF.Cadastros
             // produtor must not be null; its ToString is what the read-only field shows.
             txtProdutor.Text = produtor.ToString();
 
-            if (area == null)
-            {
-                _area = new Area();
-            }
-            else
+            // A new area is made only by MontarDados on save, so closing the window without saving
+            // (Cancelar or the title bar) leaves Area null.
+            if (area != null)
             {
                 // An existing area is edited in place: saving writes into the caller's instance.
                 _area = area;
@@ -110,6 +108,11 @@ namespace CalmeTor.WPF.Cadastros
 
         private void MontarDados()
         {
+            if (_area == null)
+            {
+                _area = new Area();
+            }
+
             _area.Produtor = Produtor;
             _area.Nome = txtNome.Text;
             // Never null here, because ValidarDados rejects an empty selection.

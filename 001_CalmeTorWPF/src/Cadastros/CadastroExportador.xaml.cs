@@ -12,7 +12,7 @@ namespace CalmeTor.WPF.Cadastros
         private bool _isUpdate;
         private IList<Exportador> _exportadores;
         /// <summary>
-        /// A single instance that MontarDados refills on every save.
+        /// Made new by MontarDados for every save.
         /// </summary>
         private Exportador _exportador;
         private Exportador _exportadorSelecionado;
@@ -130,7 +130,7 @@ namespace CalmeTor.WPF.Cadastros
         // Botão Alterar
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            this.EstadoTela(State.Update);
+            this.Alterar();
         }
 
         // Botão Salvar

@@ -48,11 +48,9 @@ namespace CalmeTor.WPF.Cadastros
             _variedades = Fachada.Fachada.ObterTodasVariedades();
             _produtor = produtor;
             txtProdutor.Text = produtor.ToString();
-            if (ggn == null)
-            {
-                _ggn = new Ggn();
-            }
-            else
+            // A new GGN is made only by MontarDados on save, so closing the window without saving
+            // (Cancelar or the title bar) leaves Ggn null.
+            if (ggn != null)
             {
                 _ggn = ggn;
                 CarregarDados(_ggn);
@@ -86,6 +84,10 @@ namespace CalmeTor.WPF.Cadastros
         }
         private void MontarDados()
         {
+            if (_ggn == null)
+            {
+                _ggn = new Ggn();
+            }
             _ggn.Produtor = Produtor;
             _ggn.Descricao = txtDescricao.Text;
             _ggn.Numero = txtGgn.Text;

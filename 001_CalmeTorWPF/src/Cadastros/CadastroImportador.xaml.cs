@@ -173,7 +173,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Update);
+            Alterar();
         }
 
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
@@ -202,7 +202,10 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
+            // The same row may be reselected without SelectionChanged, so the fields are reloaded
+            // here to discard the edits.
             EstadoTela(State.Browser);
+            CarregarDados();
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)

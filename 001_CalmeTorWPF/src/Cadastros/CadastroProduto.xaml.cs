@@ -15,8 +15,7 @@ namespace CalmeTor.WPF.Cadastros
         private bool _isUpdate;
         private IList<Produto> _produtos;
         /// <summary>
-        /// One instance, created once, is reused for every save, so a property that MontarDados
-        /// leaves unset keeps the value from the previous save.
+        /// Made new by MontarDados for every save, so nothing carries over from a previous save.
         /// </summary>
         private Produto _produto;
         public Produto ProdutoSelecionado { get; set; }
@@ -157,7 +156,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(Data.Enumeradores.State.Update);
+            Alterar();
         }
 
         /// <summary>
@@ -166,6 +165,14 @@ namespace CalmeTor.WPF.Cadastros
         /// </summary>
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
         {
+            int numero;
+            // MontarDados converts the code, and the weight when one is typed, to Int32.
+            if (!int.TryParse(txtCodigo.Text, out numero) || (!string.IsNullOrEmpty(txtPeso.Text) && !int.TryParse(txtPeso.Text, out numero)))
+            {
+                MessageBox.Show("Verifique se todos os campos estão preenchidos!", "Produto");
+                return;
+            }
+
             MontarDados();
 
             if (_isUpdate)
@@ -182,7 +189,9 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
+            // The selection did not change, so the fields are reloaded here to discard the edits.
             EstadoTela(Data.Enumeradores.State.Browser);
+            CarregarDados();
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -234,8 +243,8 @@ namespace CalmeTor.WPF.Cadastros
 
         private void MontarDados()
         {
-            // txtCodigo must hold an integer even in update mode, or Convert.ToInt32 throws before
-            // anything is saved.
+            _produto = new Produto();
+            // txtCodigo must hold an integer even in update mode; btnSalvar_Click checks it first.
             _produto.ProdutoId = Convert.ToInt32(txtCodigo.Text);
             // When updating, the id of the selected row replaces the typed code, so editing the
             // code field does not change which record is updated.
@@ -245,8 +254,7 @@ namespace CalmeTor.WPF.Cadastros
             }
             _produto.Nome = txtDescricao.Text;
 
-            // An empty weight leaves Peso as it was on the reused _produto instead of setting it
-            // to zero.
+            // An empty weight leaves Peso at zero.
             if (!string.IsNullOrEmpty(txtPeso.Text))
             {
                 _produto.Peso = Convert.ToInt32(txtPeso.Text);

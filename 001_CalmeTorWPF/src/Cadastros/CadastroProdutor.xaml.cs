@@ -18,8 +18,9 @@ namespace CalmeTor.WPF.Cadastros
         private bool _isUpdate;
         private IList<Produtor> _produtores;
         /// <summary>
-        /// Created once and refilled by MontarDados on every save, so no fields are reset between
-        /// saves.
+        /// Made new by btnNovo_Click, so an insert carries no earlier producer's Id or lists.
+        /// MontarDados refills it on every save; an update copies the selected record's Id and
+        /// lists into it.
         /// </summary>
         private Produtor _produtor;
         private Produtor _produtorSelecionado;
@@ -160,7 +161,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnAlterar_Click(object sender, RoutedEventArgs e)
         {
-            EstadoTela(State.Update);
+            Alterar();
         }
 
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
@@ -190,7 +191,14 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
+            // Area and GGN edits change the selected producer in place, so the list is read again
+            // from the facade before Browsing reselects the row. The same row may be reselected
+            // without SelectionChanged, so the selection is taken from the grid and the fields are
+            // reloaded here. After a cancelled insert no row matches and nothing is selected.
+            ListarProdutores();
             EstadoTela(State.Browser);
+            ProdutorSelecionado = dgProdutores.SelectedItem as Produtor;
+            CarregarDados();
         }
 
         private void btnExcluir_Click(object sender, RoutedEventArgs e)
@@ -272,7 +280,8 @@ namespace CalmeTor.WPF.Cadastros
         }
 
         /// <summary>
-        /// Reached by double-clicking a row. Editing is refused when no producer is selected.
+        /// Reached by the Alterar button and by double-clicking a row. Editing is refused when no
+        /// producer is selected.
         /// </summary>
         private void Alterar()
         {
@@ -463,11 +472,13 @@ namespace CalmeTor.WPF.Cadastros
         #region Validações
 
         /// <summary>
-        /// Stops at the first missing field and focuses it without showing a message.
+        /// Stops at the first missing or invalid field and focuses it without showing a message.
         /// </summary>
         private bool ValidarDados()
         {
-            if (string.IsNullOrEmpty(txtCodigo.Text))
+            int codigo;
+            // MontarDados converts the code to Int32, so "12a" or "3000000000" fail here.
+            if (string.IsNullOrEmpty(txtCodigo.Text) || !int.TryParse(txtCodigo.Text, out codigo))
             {
                 txtCodigo.Focus();
                 return false;
