@@ -183,15 +183,15 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
         private void ImprimirLayout()
         {
-            // The slider value, read through the bound lblMargem text, is saved as the offset
-            // minus 10, so a slider at 15 gives 5. The copy count comes from txtQuantidade.
-            var etiqueta = new Etiqueta(400, 300, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
-
             var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
             ImpressoraPpla impressora;
 
             try
             {
+                // The slider value, read through the bound lblMargem text, is saved as the offset
+                // minus 10, so a slider at 15 gives 5. The copy count comes from txtQuantidade.
+                var etiqueta = new Etiqueta(400, 300, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
+
                 var impressoraA = Configuracoes.Default.ImpressoraMetodo;
 
                 // Only "PPLA" uses the configured port. Any other method value falls back to LPT

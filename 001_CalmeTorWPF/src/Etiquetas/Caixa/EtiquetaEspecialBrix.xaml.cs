@@ -58,15 +58,16 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
         private void ImprimirLayout()
         {
-            // The margin is read from the label bound to the slider, whose ticks of 1 keep it a
-            // whole number from 0 to 100.
-            etiqueta = new Etiqueta(400, 50, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
             // Enum.Parse throws if the saved port name matches no member, and this runs before the
             // try block.
             CalmeTor.Impressora.Enumeradores.ImpressoraPorta porta = (CalmeTor.Impressora.Enumeradores.ImpressoraPorta)Enum.Parse(typeof(CalmeTor.Impressora.Enumeradores.ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
+                // The margin is read from the label bound to the slider, whose ticks of 1 keep it a
+                // whole number from 0 to 100.
+                etiqueta = new Etiqueta(400, 50, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
+
                 // Any method other than "PPLA" prints over the network, and the parsed port is
                 // then not used.
                 switch (Configuracoes.Default.ImpressoraMetodo)

@@ -282,7 +282,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
             var caixa = cbCaixa.SelectedItem as CalmeTor.Data.Entidades.Caixa;
 
             // All five selections are required. With any of them missing, the product code and
-            // barcode are blanked.
+            // barcode are blanked and _produto is cleared.
             if (embalagem != null && calibre != null && sacola != null && caixa != null && cor != null)
             {
                 // The product is looked up by packaging weight and the variety, color, size, box
@@ -325,6 +325,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
             {
                 lblCodProduto.Text = "";
                 lblCodBarra.Text = "";
+                _produto = null;
             }
         }
 
@@ -341,9 +342,18 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                     Margens.Default.CaixaEstadosUnidos = Convert.ToInt32(sldMargem.Value);
                     Margens.Default.Save();
                     // Rebuilds the product code and barcode labels from the current selections,
-                    // because ImprimirLayout prints whatever those labels hold.
+                    // because ImprimirLayout prints whatever those labels hold. When the current
+                    // selections give no product, the rebuild clears _produto and nothing is
+                    // printed.
                     MontarCodBarras();
-                    ImprimirLayout();
+                    if (_produto != null)
+                    {
+                        ImprimirLayout();
+                    }
+                    else
+                    {
+                        MessageBox.Show("Combinação inválida!", "CalmeTor");
+                    }
                 }
                 else
                 {
@@ -368,14 +378,14 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
         private void ImprimirLayout()
         {                        
-            // Width and height match the preview border. lblMargem mirrors the slider, which snaps
-            // to whole numbers from 0 to 100, so the margin passed ranges from -10 to 90; a slider
-            // at 25 gives 15. The quantity control has a minimum of 1.
-            etiqueta = new Etiqueta(400, 300, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text));
             ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
+                // Width and height match the preview border. lblMargem mirrors the slider, which
+                // snaps to whole numbers from 0 to 100, so the margin passed ranges from -10 to 90;
+                // a slider at 25 gives 15. The quantity control has a minimum of 1.
+                etiqueta = new Etiqueta(400, 300, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text));
                 string metodo = Configuracoes.Default.ImpressoraMetodo;
 
                 switch (metodo)

@@ -346,6 +346,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
             {
                 lblCodProduto.Text = "";
                 lblCodBarra.Text = "";
+                _produto = null;
             }
         }
 
@@ -374,8 +375,15 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
                 // Rebuilt right before printing, so the barcode and the product number match the
                 // current selections and date. The print layouts read their values from these
-                // on-screen fields.
+                // on-screen fields. When the current selections give no product, the rebuild
+                // clears _produto and nothing is printed.
                 this.MontarCodBarras();
+
+                if (_produto == null)
+                {
+                    MessageBox.Show("Combinação inválida!", "CalmeTor");
+                    return;
+                }
 
                 if (rdbNormal.IsChecked == true)
                 {
@@ -408,16 +416,17 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
         private void ImprimirLayout()
         {
-            // Normal label size is 400 by 300. The slider value is shifted down by 10, so the 0 to
-            // 100 slider gives -10 to 90, e.g. 25 gives 15. Snapping to whole ticks keeps the
-            // bound text an integer, which Convert.ToInt32 requires.
-            etiqueta = new Etiqueta(400, 300, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
             // Parsed before the try block, so a configured port name that is not an
             // ImpressoraPorta member raises ArgumentException here instead of reaching the message
             // box below.
             ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
             try
             {
+                // Normal label size is 400 by 300. The slider value is shifted down by 10, so the
+                // 0 to 100 slider gives -10 to 90, e.g. 25 gives 15. Snapping to whole ticks keeps
+                // the bound text an integer, which Convert.ToInt32 requires.
+                etiqueta = new Etiqueta(400, 300, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
+
                 // Every method uses the PPLA driver. Only "PPLA" uses the configured port, and any
                 // other value sends the job to ApiDriverDefault.
                 switch (Configuracoes.Default.ImpressoraMetodo)
@@ -559,12 +568,12 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
         private void ImprimirMiniLayout()
         {
-            // Mini label is 300 by 200 and uses the same margin shift, quantity, sensor and setup
-            // as the normal layout. Only sizes and positions differ.
-            etiqueta = new Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
             ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
             try
             {
+                // Mini label is 300 by 200 and uses the same margin shift, quantity, sensor and
+                // setup as the normal layout. Only sizes and positions differ.
+                etiqueta = new Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
                 switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":

@@ -61,9 +61,12 @@ namespace CalmeTor.WPF.Etiquetas.Manga
 
         private void cbGgn_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // A cleared selection leaves lblGgn as it is, so btnLimpar empties that text itself.
+            // A cleared selection, as when another producer's GGN list replaces this one, empties
+            // lblGgn.
             if (cbGgn.SelectedItem != null)
                 lblGgn.Text = string.Format("GGN {0}", (cbGgn.SelectedItem as Ggn).Numero);
+            else
+                lblGgn.Text = "";
         }
 
         private void dtColheita_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
@@ -81,13 +84,15 @@ namespace CalmeTor.WPF.Etiquetas.Manga
                     {
                         MessageBox.Show("Data inválida para esta versão", "CalmeTor");
                         // Clearing the date raises this handler again with null, and that pass
-                        // leaves lblCodeL untouched.
+                        // empties lblCodeL.
                         dtColheita.SelectedDate = null;
                     }
                 }
                 else
                     MessageBox.Show("Selecione um produtor!");
             }
+            else
+                lblCodeL.Text = "";
         }
 
         private void btnLimpar_Click(object sender, RoutedEventArgs e)
@@ -101,8 +106,8 @@ namespace CalmeTor.WPF.Etiquetas.Manga
         private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
             // Printing needs both a lot code and a GGN on screen, which means a valid date with a
-            // producer and a chosen GGN.
-            if (!string.IsNullOrEmpty(lblCodeL.Text) && !string.IsNullOrEmpty(lblGgn.Text))
+            // producer and a chosen GGN, and a quantity.
+            if (!string.IsNullOrEmpty(lblCodeL.Text) && !string.IsNullOrEmpty(lblGgn.Text) && txtQuantidade.Value != null)
             {
                 // The margin is saved before printing, so it is kept even if printing fails.
                 Margens.Default.MangaComplemento = Convert.ToInt32(sldMargem.Value);
@@ -117,10 +122,10 @@ namespace CalmeTor.WPF.Etiquetas.Manga
         {
             etiqueta = new Etiqueta(400, 50, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
-            ImpressoraPorta impressoraPorta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
-
             try
             {
+                ImpressoraPorta impressoraPorta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
+
                 // Any method other than "PPLA" still builds a PPLA printer, but on
                 // ImpressoraPorta.Nenhuma instead of the configured port.
                 switch (Configuracoes.Default.ImpressoraMetodo)
@@ -199,6 +204,9 @@ namespace CalmeTor.WPF.Etiquetas.Manga
             _produtor = cbProdutor.SelectedItem as Produtor;
             if (_produtor != null)
                 cbGgn.ItemsSource = _produtor.Ggns;
+
+            // The lot code carries the producer, so it is recomputed for the new one.
+            dtColheita_SelectedDateChanged(sender, null);
         }
     }
 }

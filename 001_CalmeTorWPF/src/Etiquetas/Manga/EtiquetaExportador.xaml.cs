@@ -154,12 +154,12 @@ namespace CalmeTor.WPF.Etiquetas.Manga
         }
 
         /// <summary>
-        /// Only address, email and phone are required. Acronym, name and the extra lines may be
-        /// empty.
+        /// Only address, email, phone and the quantity are required. Acronym, name and the extra
+        /// lines may be empty.
         /// </summary>
         private bool ChecarDados()
         {
-            if(String.IsNullOrEmpty(txtEndereco.Text) || String.IsNullOrEmpty(txtEmail.Text) || String.IsNullOrEmpty(txtTelefax.Text))
+            if(String.IsNullOrEmpty(txtEndereco.Text) || String.IsNullOrEmpty(txtEmail.Text) || String.IsNullOrEmpty(txtTelefax.Text) || txtQuantidade.Value == null)
                 return false;
             return true;
         }

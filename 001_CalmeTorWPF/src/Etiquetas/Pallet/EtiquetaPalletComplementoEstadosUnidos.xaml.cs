@@ -183,8 +183,9 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             Margens.Default.PalletComplementoUSA = Convert.ToInt32(sldMargem.Value);
             Margens.Default.Save();
 
-            // Exporter id 18 gets its own layout, and every other exporter uses ImprimirLayout.
-            if (produtor.Exportador.ExportadorId.Equals(18))
+            // Exporter id 18 gets its own layout, and every other exporter, or no producer at all,
+            // uses ImprimirLayout.
+            if (produtor != null && produtor.Exportador.ExportadorId.Equals(18))
             {
                 ImprimirLayoutElrevik();
             }
@@ -214,16 +215,17 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
         private void ImprimirLayout()
         {
 
-            // The margin comes from lblMargem.Text, which is bound to the slider. Snapping keeps
-            // it a whole number such as "12", so Convert.ToInt32 parses it. Quantity has a minimum
-            // of 1 in the XAML.
-            etiqueta = new Etiqueta(400, 600, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, Unidade.Milimetros);
             // This runs before the try. A port setting that names no ImpressoraPorta member throws
             // here instead of reaching the message box below.
             ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
+                // The margin comes from lblMargem.Text, which is bound to the slider. Snapping keeps
+                // it a whole number such as "12", so Convert.ToInt32 parses it. Quantity has a
+                // minimum of 1 in the XAML.
+                etiqueta = new Etiqueta(400, 600, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, Unidade.Milimetros);
+
                 // Only "PPLA" uses the configured port. Any other method value still builds an
                 // ImpressoraPpla, but always on USB.
                 switch (Configuracoes.Default.ImpressoraMetodo)
@@ -334,11 +336,12 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             // The setup, text elements and Y offsets match ImprimirLayout. Only the 550 second
             // argument and some numbers for importador, variedade, calibre, the boxes and the
             // lines differ.
-            etiqueta = new Etiqueta(400, 550, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, Unidade.Milimetros);
             ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
             {
+                etiqueta = new Etiqueta(400, 550, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(this.txtQuantidade.Text), 3, Unidade.Milimetros);
+
                 switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":

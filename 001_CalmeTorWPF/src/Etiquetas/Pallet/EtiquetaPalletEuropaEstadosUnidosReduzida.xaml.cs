@@ -83,7 +83,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
         }
         private void txtNumeroPallets_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            if (_exportador != null)
+            if (_exportador != null && txtNumeroPallets.Value != null)
             {
                 // An empty pallet field defaults to 1 so the previews can still be computed.
                 if (String.IsNullOrEmpty(txtProximoPallet.Text))
@@ -96,6 +96,12 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
 
         private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
+            if (txtNumeroPallets.Value == null)
+            {
+                MessageBox.Show("Verifique se todos os campos estão preenchidos!", "CalmeTor");
+                return;
+            }
+
             // The margin is saved before printing so the next load restores it.
             Margens.Default.PalletEuropaUSAreduzida = Convert.ToInt32(sldMargem.Value);
             Margens.Default.Save();
@@ -137,17 +143,18 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             // Each pallet gets its own label and printer setup and is printed on its own.
             for (int i = 1; i <= qntPallet; i++)
             {
-                // The start label holds the two-digit exporter code plus the six-digit pallet, so
-                // code 7 and pallet 42 give "07000042", parsed as 7000042. Adding i - 1 steps
-                // through the pallets, and D8 puts the leading zero back.
-                Int32 numero = Convert.ToInt32(this.lblCodBarraInicial.Text) + i - 1;
-                // The margin comes from lblMargem's bound slider text. The slider snaps to whole
-                // ticks, so the text parses as an integer.
-                etiqueta = new Elemento.Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
                 // The configured port name must match an ImpressoraPorta member.
                 var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
                 try
                 {
+                    // The start label holds the two-digit exporter code plus the six-digit pallet,
+                    // so code 7 and pallet 42 give "07000042", parsed as 7000042. Adding i - 1 steps
+                    // through the pallets, and D8 puts the leading zero back.
+                    Int32 numero = Convert.ToInt32(this.lblCodBarraInicial.Text) + i - 1;
+                    // The margin comes from lblMargem's bound slider text. The slider snaps to whole
+                    // ticks, so the text parses as an integer.
+                    etiqueta = new Elemento.Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
+
                     switch (Configuracoes.Default.ImpressoraMetodo)
                     {
                         case "PPLA":

@@ -115,7 +115,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
 
         private void txtNumeroPallets_ValueChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
         {
-            if (_exportador != null)
+            if (_exportador != null && txtNumeroPallets.Value != null)
             {
                 // An empty start is set to 1 so the preview can still be computed when the count
                 // changes.
@@ -134,6 +134,12 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
 
         private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
+            if (txtNumeroPallets.Value == null)
+            {
+                MessageBox.Show("Verifique se todos os campos estão preenchidos!", @"CalmeTor");
+                return;
+            }
+
             // The margin is saved before printing so that Window_Loaded restores it the next time
             // the screen opens.
             Margens.Default.PalletEuropaUSA = Convert.ToInt32(sldMargem.Value);
@@ -141,7 +147,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
 
             // This exporter gets a layout with its text 10 units higher, the barcode at 495
             // instead of 582 and narrower bars (6 instead of 7).
-            if (_exportador.ExportadorId.Equals(18))
+            if (_exportador != null && _exportador.ExportadorId.Equals(18))
             {
                 ImprimirLayoutElrevik(Convert.ToInt32(txtNumeroPallets.Text));
                 return;
@@ -209,14 +215,6 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
             // each label are printed.
             for (int i = 1; i <= qntPallet; i++)
             {
-                // The start label holds the two-digit exporter code plus six pallet digits, so
-                // converting it drops leading zeros and D8 puts them back. For example, "07000123"
-                // gives 7000123, and with i = 2 that becomes 7000124, printed as "07000124".
-                var pallet = Convert.ToInt32(lblCodBarraInicial.Text) + i - 1;
-
-                //Criando etiqueta
-                etiqueta = new Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
-
                 //Definindo porta da impressora
                 var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
@@ -224,6 +222,15 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 // were already sent are not undone.
                 try
                 {
+                    // The start label holds the two-digit exporter code plus six pallet digits, so
+                    // converting it drops leading zeros and D8 puts them back. For example,
+                    // "07000123" gives 7000123, and with i = 2 that becomes 7000124, printed as
+                    // "07000124".
+                    var pallet = Convert.ToInt32(lblCodBarraInicial.Text) + i - 1;
+
+                    //Criando etiqueta
+                    etiqueta = new Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
+
                     // Only the "PPLA" method uses the configured port. Any other value prints
                     // through USB.
                     switch (Configuracoes.Default.ImpressoraMetodo)
@@ -285,18 +292,18 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
         {
             for (int i = 1; i <= qntPallet; i++)
             {
-                // The pallet number is built the same way as in ImprimirLayout, so both layouts
-                // number pallets identically.
-                var pallet = Convert.ToInt32(lblCodBarraInicial.Text) + i - 1;
-
-                //Criando etiqueta
-                etiqueta = new Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
-
                 //Definindo porta da impressora
                 var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
                 try
                 {
+                    // The pallet number is built the same way as in ImprimirLayout, so both layouts
+                    // number pallets identically.
+                    var pallet = Convert.ToInt32(lblCodBarraInicial.Text) + i - 1;
+
+                    //Criando etiqueta
+                    etiqueta = new Etiqueta(400, 500, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
+
                     switch (Configuracoes.Default.ImpressoraMetodo)
                     {
                         case "PPLA":
