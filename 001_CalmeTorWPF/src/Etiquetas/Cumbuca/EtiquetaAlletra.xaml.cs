@@ -139,6 +139,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         }
 
+        private void cbProdutor_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // The lot code depends on the producer too, so it is recomputed for the new one.
+            dtColheita_SelectedDateChanged(sender, null);
+        }
+
         private void dtColheita_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
             var prod = cbProdutor.SelectedItem as Produtor;
@@ -152,8 +158,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                     if (Trava.DataValida(dtColheita.SelectedDate.Value.Date))
                     {
-                        // The lot code is computed only when the date changes, using the producer
-                        // selected at that moment.
+                        // The lot code is computed when the date or the producer changes.
                         lblCodeL.Text = "L" + (CodigoL.Calcula(dtColheita.SelectedDate.Value, prod.Exportador.Sigla, prod.Codigo));
 
                     }
@@ -181,8 +186,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
-            // Both the lot code and the variety are required, and Limpar empties both.
-            if (!string.IsNullOrEmpty(lblCodeL.Text) && !string.IsNullOrEmpty(lblVariedade.Text))
+            // The lot code, the variety and a numeric quantity are required, and Limpar empties
+            // the first two.
+            if (!string.IsNullOrEmpty(lblCodeL.Text) && !string.IsNullOrEmpty(lblVariedade.Text) && txtQuantidade.Value != null)
             {
                 // The margin is saved before printing, so it persists even if the print fails.
                 Margens.Default.CumbucaAlletra = Convert.ToInt32(sldMargem.Value);

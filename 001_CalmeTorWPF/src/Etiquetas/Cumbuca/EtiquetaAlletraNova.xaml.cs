@@ -100,8 +100,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
             // The lot code label is set only after a valid date and a producer are chosen. Both
-            // labels start as empty strings, so ToString is safe here.
-            if (!string.IsNullOrEmpty(lblCodeL.Content.ToString()) && !string.IsNullOrEmpty(lblVariedade.Content.ToString()))
+            // labels start as empty strings, so ToString is safe here. The quantity must be a
+            // number, since both layouts convert it before their try.
+            if (!string.IsNullOrEmpty(lblCodeL.Content.ToString()) && !string.IsNullOrEmpty(lblVariedade.Content.ToString()) && txtQuantidade.Value != null)
             {
                 
                 // The margin is saved before printing and stays saved even if printing fails.
@@ -185,7 +186,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             // This and the port parse run outside the try below, so their exceptions are not shown
             // by its message box. lblMargem shows the slider value, and snapping to whole ticks
-            // keeps it parseable as an integer.
+            // keeps it parseable as an integer; btnImprimir_Click refuses a non-numeric quantity.
             etiqueta = new Etiqueta(300, 520, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             // The enum name must match the configured string exactly, or Enum.Parse throws.

@@ -64,6 +64,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             }
         }
 
+        private void cbProdutor_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // The lot code depends on the producer too, so it is recomputed for the new one.
+            this.dtColheita_SelectedDateChanged(sender, null);
+        }
+
         private void dtColheita_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
             Produtor produtorSelecionado = cbProdutor.SelectedItem as Produtor;
@@ -75,7 +81,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     if (Trava.DataValida(dtColheita.SelectedDate.Value.Date))
                     {
                         // The lot code depends on the date, the exporter's Sigla and the
-                        // producer's code. Changing the producer alone does not run this.
+                        // producer's code. Changing the producer runs this too.
                         this.lblCodeL.Text = "L" + WPF.Utils.CodigoL.Calcula(dtColheita.SelectedDate.Value, produtorSelecionado.Exportador.Sigla, produtorSelecionado.Codigo);
                     }
                     else
@@ -103,8 +109,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
-            // The two preview labels are the data that gets printed, so both must be filled.
-            if (!string.IsNullOrEmpty(this.lblCodeL.Text) && !string.IsNullOrEmpty(this.lblVariedade.Text))
+            // The two preview labels are the data that gets printed, so both must be filled, and
+            // the quantity must be a number.
+            if (!string.IsNullOrEmpty(this.lblCodeL.Text) && !string.IsNullOrEmpty(this.lblVariedade.Text) && this.txtQuantidade.Value != null)
             {
                 // The margin is saved before printing, so it is kept even if the print fails.
                 Margens.Default.CumbucaComplementoAlletra = Convert.ToInt32(sldMargem.Value);

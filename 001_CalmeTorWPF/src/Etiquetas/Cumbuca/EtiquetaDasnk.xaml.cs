@@ -65,6 +65,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             Close();
         }
 
+        private void cbProdutor_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            // The lot code depends on the producer too, so it is recomputed for the new one.
+            dtColheita_SelectedDateChanged(sender, null);
+        }
+
         private void dtColheita_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
             // The lot code is computed only while a producer is selected. With no producer, a
@@ -114,14 +120,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private void ImprimirLayout()
         {
-            // The margin is read from lblMargem, the bound text of the slider, and the quantity
-            // from the text of the up-down control.
-            etiqueta = new Etiqueta(380, 150, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
-
-            ImpressoraPorta impressoraPorta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
-
             try
             {
+                // The margin is read from lblMargem, the bound text of the slider, and the quantity
+                // from the text of the up-down control.
+                etiqueta = new Etiqueta(380, 150, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
+
+                ImpressoraPorta impressoraPorta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
+
                 // Any method other than "PPLA" still builds a PPLA printer, but on
                 // ImpressoraPorta.Nenhuma instead of the configured port.
                 switch (Configuracoes.Default.ImpressoraMetodo)

@@ -28,8 +28,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void ImprimirLayout()
         {
             // The margin text comes from the slider, which snaps to whole steps between -50 and
-            // 50, so it always parses as an integer. This line and the next run before the try, so
-            // a parse failure here does not reach the message box below.
+            // 50, so it always parses as an integer, and ChecarDados has refused an empty or
+            // non-numeric quantity. This line and the next run before the try, so a parse failure
+            // here does not reach the message box below.
             etiqueta = new Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
             // Enum.Parse throws unless the setting exactly matches an ImpressoraPorta name, letter
             // case included.
@@ -132,8 +133,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             }
             catch (Exception ex)
             {
-                // Any failure after the printer is created ends up here, including the Substring
-                // on an empty barcode text.
+                // Any failure after the printer is created ends up here.
                 MessageBox.Show(ex.Message, "CalmeTor");
             }
 
@@ -189,6 +189,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 cbGgn.ItemsSource = null;
                 lblGgn.Text = "";
             }
+            // The L code depends on the producer too, so it is recomputed for the new one.
+            dtColheita_SelectedDateChanged(sender, null);
         }
 
         private void cbGgn_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -242,10 +244,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 lblPesoEmbalagem.Text = embalagem.Peso + "g";
 
                 // Printing takes the first 12 characters of this text as the EAN-13 data. Shorter
-                // codes are not copied here.
+                // codes are not copied here, and the previous packaging's code is cleared.
                 if (embalagem.Ean != null & embalagem.Ean.Length >= 12)
                 {
                     lblCodBarras.Text = embalagem.Ean;
+                }
+                else
+                {
+                    lblCodBarras.Text = "";
                 }
             }
             else
@@ -277,8 +283,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private bool ChecarDados()
         {
             // No producer check is needed, because a GGN implies one. The L code can still be
-            // empty when that producer has no exporter.
-            if (cbEmbalagem.SelectedItem != null && cbGgn.SelectedItem != null && dtColheita.SelectedDate != null)
+            // empty when that producer has no exporter. The bar code needs 12 characters.
+            if (cbEmbalagem.SelectedItem != null && cbGgn.SelectedItem != null && dtColheita.SelectedDate != null && txtQuantidade.Value != null && lblCodBarras.Text.Length >= 12)
             {
                 return true;
             }

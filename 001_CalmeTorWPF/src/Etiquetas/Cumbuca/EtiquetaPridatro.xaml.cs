@@ -31,7 +31,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             // These two conversions run before the try block, so a failure here is not caught by
             // the message box below. The margin text comes from the slider binding, which snaps to
-            // whole steps of 1.
+            // whole steps of 1, and btnImprimir_Click refuses a non-numeric quantity.
             etiqueta = new Etiqueta(280, 300, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             // The setting must hold the exact name of an ImpressoraPorta member, or Enum.Parse
@@ -154,6 +154,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 lblGgn.Text = "";
                 lblCodeL.Text = "";
             }
+            // The L code depends on the producer too, so it is recomputed for the new one.
+            dtColheita_SelectedDateChanged(sender, null);
         }
 
         private void cbGgn_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -203,7 +205,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private void btnImprimir_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            if (!string.IsNullOrEmpty(lblCodeL.Text) && !string.IsNullOrEmpty(lblGgn.Text) && _embalagemSelecionada != null)
+            if (!string.IsNullOrEmpty(lblCodeL.Text) && !string.IsNullOrEmpty(lblGgn.Text) && _embalagemSelecionada != null && txtQuantidade.Value != null)
             {
                 // The length check protects the 7-character substring taken for the barcode.
                 if (string.IsNullOrEmpty(_embalagemSelecionada.DescricaoPridatro) || string.IsNullOrEmpty(_embalagemSelecionada.EanPridatro) || _embalagemSelecionada.EanPridatro.Length < 7)

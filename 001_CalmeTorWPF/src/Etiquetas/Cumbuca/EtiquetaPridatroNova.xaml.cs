@@ -80,6 +80,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 lblGgn.Text = "";
                 lblCodeL.Text = "";
             }
+            // The lot code depends on the producer too, so it is recomputed for the new one.
+            dtColheita_SelectedDateChanged(sender, null);
         }
 
         private void cbGgn_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -100,7 +102,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     if (produtor != null)
                     {
                         // The lot code depends on the harvest date, the exporter's Sigla and the
-                        // producer code. It is computed only when the date changes.
+                        // producer code. It is computed when the date or the producer changes.
                         lblCodeL.Text = Utils.CodigoL.Calcula(dtColheita.SelectedDate.Value, produtor.Exportador.Sigla, produtor.Codigo);
                     }
                     else
@@ -126,7 +128,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
             if (!string.IsNullOrEmpty(lblCodeL.Text) && !string.IsNullOrEmpty(lblGgn.Text) &&
-                _embalagemSelecionada != null)
+                _embalagemSelecionada != null && txtQuantidade.Value != null)
             {
                 // At least 7 characters are required because the barcode uses the first 7 of
                 // EanPridatro.
@@ -180,7 +182,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void ImprimirLayout()
         {
             // lblMargem is bound to the slider, which snaps to whole ticks, so its text converts
-            // to an integer. The quantity comes from the integer box, whose minimum is 1.
+            // to an integer. The quantity comes from the integer box, whose minimum is 1, and
+            // btnImprimir_Click refuses it empty or non-numeric.
             etiqueta = new Etiqueta(280, 300, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3,
                 Unidade.Milimetros);
             var imprPorta =
@@ -222,8 +225,6 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 Marshal.Copy(fonteTimes, 0, fontPtrTimes, fonteTimes.Length);
                 fontes.AddMemoryFont(fontPtrBold, fonteBold.Length);
                 fontes.AddMemoryFont(fontPtrTimes, fonteTimes.Length);
-                Marshal.FreeCoTaskMem(fontPtrBold);
-                Marshal.FreeCoTaskMem(fontPtrTimes);
                 var imgCompleta = new Imagem();
                 var imgObjeto = new Imagem();
                 // Product description, fill weight and class are stacked into one bitmap and then
@@ -243,6 +244,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 var imgInfoOrigem = new Imagem(string.Format("Ursprung: Brasilien, GGN {0}, L {1}", lblGgn.Text, lblCodeL.Text),
                                               new Font(fontes.Families[0], 9, System.Drawing.FontStyle.Regular),imgCompleta.Largura,1);
                 imgCompleta.AdicionaVerticalmente(imgInfoOrigem, 8);
+                // The font memory is freed only here, after the last text drawn with these fonts.
+                Marshal.FreeCoTaskMem(fontPtrBold);
+                Marshal.FreeCoTaskMem(fontPtrTimes);
                 imgCompleta.rotacionarImagem(90);
                 imgCompleta.SalvarImagem();
                 impressora.ImprimirImagem(imgCompleta);

@@ -69,6 +69,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 cbGgn.ItemsSource = null;
                 lblGgn.Text = "";
             }
+            // Code L depends on the producer too, so it is recomputed for the new one.
+            dtColheita_SelectedDateChanged(sender, null);
         }
         private void cbGgn_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
         {
@@ -127,11 +129,15 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 }
                 lblPesoEmbalagem.Text = embalagem.Peso + "g";
 
-                // The barcode text only changes for EANs of at least 12 characters, the length the
-                // barcode needs.
+                // The barcode text only holds EANs of at least 12 characters, the length the
+                // barcode needs; a shorter one clears it.
                 if (embalagem.Ean != null && embalagem.Ean.Length >= 12)
                 {
                     lblCodBarras.Text = embalagem.Ean;
+                }
+                else
+                {
+                    lblCodBarras.Text = "";
                 }
             }
             else
@@ -171,6 +177,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 returnValue = false;
 
             if (dtColheita.SelectedDate == null)
+                returnValue = false;
+
+            if (txtQuantidade.Value == null)
+                returnValue = false;
+
+            if (lblCodBarras.Text.Length < 12)
                 returnValue = false;
 
             return returnValue;

@@ -33,14 +33,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         /// <summary>
         /// Prints the layout for the logo at the bottom (radBaixo), with every element in
         /// MirroredRotate270, the orientation stored for "Baixo". lblCodBarras must hold at least
-        /// 12 characters: the bar code element takes the first 12, and a shorter or empty text
-        /// throws ArgumentOutOfRangeException, which the catch below reports.
+        /// 12 characters, as ChecarDados requires: the bar code element takes the first 12.
         /// </summary>
         private void ImprimirLayoutInferior()
         {
             // This runs before the try, so a margin or quantity text that is not an integer throws
             // out of this method and never reaches the message box. lblMargem follows the slider,
-            // which snaps to whole values from 0 to 50.
+            // which snaps to whole values from 0 to 50, and ChecarDados refuses an empty or
+            // non-numeric quantity.
             etiqueta = new Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                         
             // Enum.Parse throws ArgumentException for a port name that isn't a member of
@@ -208,7 +208,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void ImprimirLayoutSuperior()
         {
             // Outside the try, as in the bottom layout. A non-integer margin or quantity throws
-            // out of this method.
+            // out of this method; ChecarDados refuses such a quantity first.
             etiqueta = new Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, CalmeTor.Impressora.Enumeradores.Unidade.Milimetros);
                         
             ImpressoraPorta imPorta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
@@ -350,7 +350,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             catch(Exception erro)
             {
                 // Only the message is shown. Failures come from anything between building the
-                // printer and Imprimir, including the bar code Substring.
+                // printer and Imprimir.
                 MessageBox.Show(erro.Message, "CalmeTor");
             }
 
@@ -386,7 +386,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             // Inactive producers are left out of the list.
             _listProdutores = Fachada.Fachada.ObterTodosProdutores().Where(x => x.Ativo).ToList();
             // Only active 500 g packages with a non-empty Ean are listed. The Ean can still be
-            // shorter than 12 characters, and then cbEmbalagem_SelectionChanged does not copy it.
+            // shorter than 12 characters, and then cbEmbalagem_SelectionChanged clears the bar code.
             _embalagens = Fachada.Fachada.ObterTodasEmbalagens().Where(x => x.Peso == 500 && x.Ativo && !string.IsNullOrEmpty(x.Ean)).OrderBy(x => x.Variedade.Nome).ToList();
 
             cbProdutor.ItemsSource = _listProdutores;
@@ -436,6 +436,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 cbGgn.ItemsSource = null;
                 lblGgn.Text = "";
             }
+            // The L code depends on the producer too, so it is recomputed for the new one.
+            dtColheita_SelectedDateChanged(sender, null);
         }
 
         private void cbGgn_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -509,11 +511,15 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 // Given the 500 g filter in Window_Loaded, this is always "500g".
                 lblPesoEmbalagem.Text = embalagem.Peso + "g";
 
-                // Only an Ean of 12 or more characters is copied. The bar code element takes the
-                // first 12.
+                // Only an Ean of 12 or more characters is copied; a shorter one clears the bar
+                // code. The bar code element takes the first 12.
                 if (embalagem.Ean != null && embalagem.Ean.Length >= 12)
                 {
                     lblCodBarras.Text = embalagem.Ean;
+                }
+                else
+                {
+                    lblCodBarras.Text = "";
                 }
 
             }
@@ -555,8 +561,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private bool ChecarDados()
         {
             // The producer is not checked separately. A GGN can only be chosen from the selected
-            // producer's list.
-            if (cbEmbalagem.SelectedItem != null && cbGgn.SelectedItem != null && dtColheita.SelectedDate != null)
+            // producer's list. The bar code needs 12 characters.
+            if (cbEmbalagem.SelectedItem != null && cbGgn.SelectedItem != null && dtColheita.SelectedDate != null && txtQuantidade.Value != null && lblCodBarras.Text.Length >= 12)
             {
                 return true;
             }
