@@ -295,9 +295,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void ImprimirLayoutElrevik()
         {
             // Margin and quantity come from the display controls. lblMargem shows the slider
-            // value, which snaps to whole numbers from 0 to 100, and the quantity box has a
-            // minimum of 1. Both conversions happen before the try, so a failure here does not end
-            // in the message box below.
+            // value, which snaps to whole numbers from 0 to 100, and validaDados has checked that
+            // the quantity box holds a number. Both conversions happen before the try, so a
+            // failure here does not end in the message box below.
             etiqueta = new Impressora.Elementos.Etiqueta((int)320, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
             // The port setting is parsed before the try for every method, so it must name an
             // ImpressoraPorta member. Only the "PPLA" method uses it; any other method prints over
@@ -335,9 +335,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 Impressora.Elementos.Linha linha = new Impressora.Elementos.Linha(39, 15, 1, 168, 'N');
                 Impressora.Elementos.Texto lbl = new Impressora.Elementos.Texto(40, 1, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "03", "Ursprung Brasilien. Oprindelsesland Brasilien. Product of Brazil", true, Dpi.Dpi203);
 
-                // Only the first 12 characters of the barcode text are encoded. A missing or
-                // shorter value throws here, inside the try, so the user sees the message and
-                // Imprimir is not reached.
+                // Only the first 12 characters of the barcode text are encoded. validaDados
+                // refuses a shorter value; one that got here would throw inside the try, so the
+                // user sees the message and Imprimir is not reached.
                 Impressora.Elementos.ElementoCb c1 = new Impressora.Elementos.ElementoCb(65, 200, 65, Orientacao.MirroredRotate270, TipoCodigoBarra.EAN128, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Grande);
 
                 Impressora.Elementos.Texto T1 = new Impressora.Elementos.Texto(65, 88, 0, 0, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "09", "L", true, Dpi.Dpi203);
@@ -485,8 +485,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             // last login matches the fixed account name.
             cbProdutor.IsHitTestVisible = cbProdutor.Focusable = (Configuracoes.Default.PodeMudarProdutor || Configuracoes.Default.LoginUltimo.Equals("usuario.exemplo"));
             cbEmbalagem.ItemsSource = _embalagens;
-            // This must come after the grower is set. It fires dtColheita_SelectedDateChanged,
-            // which builds the lot code only when a grower with an exporter is already selected.
+            // This comes after the grower is set. It fires dtColheita_SelectedDateChanged,
+            // which builds the lot code only when a grower with an exporter is selected.
             dtColheita.SelectedDate = DateTime.Today;
 
             // Restores the margin saved by the last print that passed validation.
@@ -520,8 +520,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         }
 
         /// <summary>
-        /// Changing the grower swaps the GGN list but does not rebuild the lot code. The lot code
-        /// is rebuilt only when the harvest date changes.
+        /// Changing the grower swaps the GGN list and rebuilds the lot code for the current
+        /// harvest date.
         /// </summary>
         private void cbProdutor_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
@@ -536,6 +536,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 cbGgn.ItemsSource = null;
                 lblGgn.Text = "";
             }
+            dtColheita_SelectedDateChanged(sender, null);
         }
 
         private void cbEmbalagem_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -556,10 +557,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 }
                 lblEmbalagem.Text = em.Variedade.Nome.ToUpper();
                 // Printing takes the first 12 characters of this text, so only codes at least that
-                // long are shown.
+                // long are shown. A shorter one empties it, and validaDados refuses it.
                 if (em.Ean != null && em.Ean.Length >= 12)
                 {
                     lblCodBarras.Content = em.Ean;
+                }
+                else
+                {
+                    lblCodBarras.Content = "";
                 }
             }
             else
@@ -633,8 +638,18 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             bool bRetorno = true;
             string mensagem = null;
 
-            // Both checks always run. When both fail, the date message is the one shown, because
-            // it is assigned last.
+            // All checks always run. When several fail, the date message is the one shown,
+            // because it is assigned last.
+            if (txtQuantidade.Value == null)
+            {
+                mensagem = "Informe a quantidade";
+                bRetorno = false;
+            }
+            if (Convert.ToString(lblCodBarras.Content).Length < 12)
+            {
+                mensagem = "Selecione uma embalagem com código de barras";
+                bRetorno = false;
+            }
             if (lblEmbalagem.Text.Equals(""))
             {
                 mensagem = "Selecione uma embalagem";

@@ -422,8 +422,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 CalmeTor.Impressora.Elementos.Texto texto3 = new CalmeTor.Impressora.Elementos.Texto(43, 37, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Encased24, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "03", "Ursprung Brasilien . Oprindelsesland Brasilien");
                 CalmeTor.Impressora.Elementos.Texto texto1 = new CalmeTor.Impressora.Elementos.Texto(33, 37, 0, 0, 07, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.Encased24, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "40", "Product of Brazil . Kraj pochodzenia Brazylia");
                 // Only the first 12 characters of lblCodBarras are encoded. The selection handler
-                // fills it only from an EAN of 12 or more characters. A shorter or null value
-                // throws here, and the catch below shows it as a message.
+                // fills it only from an EAN of 12 or more characters, and validaDados refuses a
+                // shorter value. One that got here would throw, and the catch would show it.
                 CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 200, 65, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal);
                 CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 88, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
                 CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 15, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "10", this.lblCodeL.Text);
@@ -606,9 +606,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
             this.cbProdutor.IsHitTestVisible = this.cbProdutor.Focusable = Configuracoes.Default.PodeMudarProdutor || Configuracoes.Default.LoginUltimo.Equals("usuario");
             cbEmbalagem.ItemsSource = _embalagens;
            
-            // Set after the producer on purpose. The resulting SelectedDateChanged needs a
-            // producer to compute lblCodeL; the reverse order would leave the lot code empty until
-            // the date is picked again.
+            // Set after the producer. The resulting SelectedDateChanged needs a producer to
+            // compute lblCodeL, and the producer's SelectionChanged recomputes it as well.
             dtColheita.SelectedDate = DateTime.Today;
             sldMargem.Value = Margens.Default.CumbucaCopacana;
         }
@@ -652,6 +651,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 this.cbGgn.ItemsSource = null;
                 lblGgn.Text = "";
             }
+            // The lot code follows the producer, so it is recomputed for the current date.
+            dtColheita_SelectedDateChanged(sender, null);
         }
 
         private void cbEmbalagem_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -674,12 +675,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                     // picked again.
                     if (chkPreenchida.IsChecked == true)
                     {
-                        // Slashes become spaces and the first and third words are kept: "AAA/BBB
-                        // CCC" gives "AAA + CCC". A name with fewer than three words throws
-                        // IndexOutOfRangeException.
+                        // Slashes become spaces and the first and third words are kept: "AAA
+                        // BBB/CCC DDD" gives "AAA + CCC". A name of only two words, "AAA/BBB",
+                        // keeps both: "AAA + BBB".
                         string split = string.Join(" ", embalagem.Nome.Split('/'));
                         split1 = split.Split(' ');
-                        this.lblEmbalagem.Text = split1[0] + " + " + split1[2];
+                        this.lblEmbalagem.Text = split1[0] + " + " + split1[split1.Length > 2 ? 2 : 1];
                     }
                     else
                     {
@@ -689,11 +690,15 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                     }
                 }
 
-                // An EAN shorter than 12 characters leaves lblCodBarras unchanged, because
-                // printing takes its first 12 characters.
+                // Printing takes the first 12 characters, so an EAN shorter than 12 characters
+                // empties lblCodBarras and validaDados refuses it.
                 if (embalagem.Ean != null && embalagem.Ean.Length >= 12)
                 {
                     lblCodBarras.Content = embalagem.Ean;                    
+                }
+                else
+                {
+                    lblCodBarras.Content = "";
                 }
             }
             else
@@ -719,8 +724,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
 
         private void dtColheita_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
         {
-            // This runs only when the date changes. Choosing another producer keeps the lot code
-            // computed for the previous one until the date is set again.
+            // This runs when the date changes and when the producer changes.
             var produtor = this.cbProdutor.SelectedItem as CalmeTor.Data.Entidades.Produtor;
 
             // Cleared first, so every path that computes no code leaves it empty. validaDados
@@ -777,8 +781,18 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
         {
             bool bEcritaSucesso = true;
             string mensagemRetorno = null;
-            // Both checks run. When both fail, only the last message, the date one, is shown. The
-            // barcode is not checked here.
+            // All checks run. When several fail, only the last message is shown, so the date
+            // one wins.
+            if (txtQuantidade.Value == null)
+            {
+                mensagemRetorno = "Informe a quantidade";
+                bEcritaSucesso = false;
+            }
+            if (Convert.ToString(lblCodBarras.Content).Length < 12)
+            {
+                mensagemRetorno = "Selecione uma embalagem com código de barras";
+                bEcritaSucesso = false;
+            }
             if (lblEmbalagem.Text.Equals(""))
             {
                 mensagemRetorno = "Selecione uma embalagem";

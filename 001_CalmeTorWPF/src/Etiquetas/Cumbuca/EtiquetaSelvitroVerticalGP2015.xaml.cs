@@ -89,7 +89,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void ImprimirLayoutPreenchido()
         {
             // lblMargem shows the slider value, which snaps to whole ticks, so it parses as an
-            // integer.
+            // integer. validaDados has checked that the quantity box holds a number.
             etiqueta = new Etiqueta(320, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
             // This is parsed outside the try, so a configured name that is not an ImpressoraPorta
@@ -160,8 +160,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 Texto lblTextoExportador = new Texto(ax, Convert.ToInt32(nmDistY.Value), 0, 0, Convert.ToInt32(nmEndTam.Value), Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "40", "Exported by: " + ebftExport, true);
                 Linha barra4 = new Linha(36, 19, 1, 166, 'N');
 
-                // The barcode encodes only the first 12 characters of the EAN. With no package
-                // selected the content is empty, and Substring throws, which the catch reports.
+                // The barcode encodes only the first 12 characters of the EAN. validaDados refuses
+                // a shorter content; one that got here would make Substring throw, which the
+                // catch reports.
                 ElementoCb cb = new ElementoCb(cbx, 203, 65, Orientacao.HorarioDegrees90, TipoCodigoBarra.Code128, 2, lblCodBarras.Content.ToString().Substring(0,12), CodigoBarra.Caractere);
 
                 Texto lblTextoCodL = new Texto(cby, 20 + delta, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true);
@@ -269,12 +270,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
             //Carrega Combos
             cbProdutor.ItemsSource = _listProdutores;
-            // The producer must be selected before the date is set below, because the code L is
+            // The producer is selected before the date is set below, because the code L is
             // computed from its exporter.
             cbProdutor.SelectedItem = Fachada.Fachada.ObterProdutorPorId(Configuracoes.Default.ProdutorId);
 
-            // _ebft is fixed from the initial producer, and choosing another producer later does
-            // not change it. It throws if no producer ends up selected.
+            // _ebft starts from the initial producer, and cbProdutor_SelectionChanged follows
+            // later changes. It throws if no producer ends up selected.
             _ebft = ((Produtor)cbProdutor.SelectedItem).Exportador.Sigla.Equals("EBF");
 
             // The producer list is locked unless the setting allows changes or the last login
@@ -321,15 +322,16 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         {
             if (cbProdutor.SelectedItem is Produtor produtor)
             {
-                // Only the GGN list follows the producer; code L is recomputed only when the date
-                // changes.
+                // The GGN list, the exporter's address and code L follow the producer.
                 cbGgn.ItemsSource = produtor.Ggns;
+                _ebft = produtor.Exportador != null && produtor.Exportador.Sigla.Equals("EBF");
             }
             else
             {
                 cbGgn.ItemsSource = null;
                 lblGgn.Text = "";
             }
+            dtColheita_SelectedDateChanged(sender, null);
         }
 
         private void cbEmbalagem_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -353,11 +355,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     if (chkPreenchida.IsChecked ?? false)
                     {
                         // This replaces '/' with spaces and joins the first and third tokens, so
-                        // "A/B C" gives "A + C". Fewer than three tokens throws
-                        // IndexOutOfRangeException.
+                        // "A B/C D" gives "A + C". With only two tokens, "A/B" gives "A + B".
                         string temp = string.Join(" ", embalagem.Nome.Split('/'));
                         var split = temp.Split(' ');
-                        lblEmbalagem.Text = split[0] + " + " + split[2];
+                        lblEmbalagem.Text = split[0] + " + " + split[split.Length > 2 ? 2 : 1];
                     }
                     else
                     {
@@ -367,10 +368,15 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     }
                 }
 
-                // An EAN shorter than 12 characters leaves the previous barcode text in place.
+                // An EAN shorter than 12 characters empties the barcode text, and validaDados
+                // refuses it.
                 if (embalagem.Ean != null && embalagem.Ean.Length >= 12)
                 {
                     lblCodBarras.Content = embalagem.Ean;
+                }
+                else
+                {
+                    lblCodBarras.Content = "";
                 }
             }
             else
@@ -433,12 +439,22 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private bool validaDados()
         {
-            // Both checks run and the last failing one sets the message, so a missing date is
-            // reported over a missing package. The GGN is not required.
+            // All checks run and the last failing one sets the message, so a missing date is
+            // reported over the others. The GGN is not required.
             bool valido = true;
 
             string msg = null;
 
+            if (txtQuantidade.Value == null)
+            {
+                msg = "Informe a quantidade";
+                valido = false;
+            }
+            if (Convert.ToString(lblCodBarras.Content).Length < 12)
+            {
+                msg = "Selecione uma embalagem com código de barras";
+                valido = false;
+            }
             if (lblEmbalagem.Text.Equals(""))
             {
                 msg = "Selecione uma embalagem";

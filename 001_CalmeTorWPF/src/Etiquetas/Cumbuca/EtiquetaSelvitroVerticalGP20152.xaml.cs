@@ -94,8 +94,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 var end = new Texto(esquerdaEnd, Convert.ToInt32(nmDistY.Value), 0, 0, Convert.ToInt32(nmEndTam.Value), Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "40", String.Format("Exported by: {0}", endereco), true, Dpi.Dpi203, false, false, false, false);
 
                 var linha1 = new Linha(36, 19, 1, 166, 'N');
-                // Only the first 12 characters of the EAN are passed. Empty or null content throws
-                // here and is reported by the catch below.
+                // Only the first 12 characters of the EAN are passed. validaDados refuses shorter
+                // content; any that got here would throw and be reported by the catch below.
                 var codBarras = new ElementoCb(esquerdaGgn, 203, 65, Orientacao.HorarioDegrees90, TipoCodigoBarra.Ean13Plus2, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Normal);
 
                 var codeL = new Texto(esquerdaCodBarr, 22 + margem, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true, Dpi.Dpi203, false, false, false, false);
@@ -239,7 +239,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             cbProdutor.ItemsSource = _listProdutores;
 
             cbProdutor.SelectedItem = Fachada.Fachada.ObterProdutorPorId(Configuracoes.Default.ProdutorId);
-            // _ebft is computed once here and never follows later cbProdutor changes. If the
+            // _ebft starts here and cbProdutor_SelectionChanged follows later changes. If the
             // configured ProdutorId resolves to no producer or no exporter, this throws during
             // load.
             _ebft = (cbProdutor.SelectedItem as Produtor).Exportador.Sigla.Equals("EBF");
@@ -249,7 +249,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             
 
             cbEmbalagem.ItemsSource = _embalagens;
-            // This must come after the producer is selected, because setting the date raises
+            // This comes after the producer is selected, because setting the date raises
             // SelectedDateChanged, which reads cbProdutor to build the lot code.
             dtColheita.SelectedDate = DateTime.Today;
 
@@ -290,12 +290,18 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             var produtor = cbProdutor.SelectedItem as Produtor;
 
             if (produtor != null)
+            {
                 cbGgn.ItemsSource = produtor.Ggns;
+                // The exporter's address follows the producer.
+                _ebft = produtor.Exportador != null && produtor.Exportador.Sigla.Equals("EBF");
+            }
             else
             {
                 cbGgn.ItemsSource = null;
                 lblGgn.Text = "";
             }
+            // The lot code follows the producer too.
+            dtColheita_SelectedDateChanged(sender, null);
         }
 
         private void cbEmbalagem_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -319,10 +325,11 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     if (chkPreenchida.IsChecked == true)
                     {
                         // '/' becomes a space, the words are split, and the first and third are
-                        // kept. "X Y/Z" becomes "X + Z". Fewer than three words throws.
+                        // kept. "X Y/Z" becomes "X + Z". With only two words, "X/Z" becomes
+                        // "X + Z" too.
                         string[] novoNome = String.Join(" ", embalagem.Nome.Split(new[] { '/' })).Split(new[] { ' ' });
 
-                        lblEmbalagem.Text = novoNome[0] + " + " + novoNome[2];
+                        lblEmbalagem.Text = novoNome[0] + " + " + novoNome[novoNome.Length > 2 ? 2 : 1];
                     }
                     else
                     {
@@ -332,11 +339,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     }
                 }
                 
-                // The barcode text changes only for EANs of 12 or more characters. Otherwise the
-                // previous content stays.
-                if (embalagem.Ean != null)
-                    if (embalagem.Ean.Length >= 12)
-                        lblCodBarras.Content = embalagem.Ean;
+                // The barcode text takes only EANs of 12 or more characters. Otherwise it is
+                // emptied, and validaDados refuses it.
+                if (embalagem.Ean != null && embalagem.Ean.Length >= 12)
+                    lblCodBarras.Content = embalagem.Ean;
+                else
+                    lblCodBarras.Content = "";
             }
             else
             {
@@ -365,7 +373,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 lblCodeL.Text = "";
 
             // The lot code depends on the date, the exporter Sigla and the producer Codigo.
-            // Changing cbProdutor alone does not recompute it.
+            // Changing cbProdutor recomputes it too.
             if (produtor != null)
                 if (produtor.Exportador != null)
                     if (dtColheita.SelectedDate != null)
@@ -393,7 +401,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         }
 
         /// <summary>
-        /// Only one message is shown. When both fields are empty, the date message wins because it
+        /// Only one message is shown. When several checks fail, the date message wins because it
         /// is checked last.
         /// </summary>
         private bool validaDados()
@@ -401,6 +409,16 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             bool retorno = true;
             string erro = null;
 
+            if (txtQuantidade.Value == null)
+            {
+                erro = "Informe a quantidade";
+                retorno = false;
+            }
+            if (Convert.ToString(lblCodBarras.Content).Length < 12)
+            {
+                erro = "Selecione uma embalagem com código de barras";
+                retorno = false;
+            }
             if (lblEmbalagem.Text.Equals(""))
             {
                 erro = "Selecione uma embalagem";
