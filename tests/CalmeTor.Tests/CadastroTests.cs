@@ -10,8 +10,8 @@ using F = CalmeTor.Fachada.Fachada;
 namespace CalmeTor.Tests
 {
     /// <summary>
-    /// Each register as its window drives the facade: one entity object reused for every save
-    /// (id reset to 0 for an insert), the selected row from the list for change and delete.
+    /// Each register as its window drives the facade: an entity object for each save (id 0 for an
+    /// insert), the selected row from the list for change and delete.
     /// LimparSessao before a read makes it come from the database, not from the session.
     /// </summary>
     [Collection("Banco")]

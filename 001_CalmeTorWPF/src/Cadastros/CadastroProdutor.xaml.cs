@@ -191,10 +191,12 @@ namespace CalmeTor.WPF.Cadastros
 
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
-            // Area and GGN edits change the selected producer in place, so the list is read again
-            // from the facade before Browsing reselects the row. The same row may be reselected
-            // without SelectionChanged, so the selection is taken from the grid and the fields are
-            // reloaded here. After a cancelled insert no row matches and nothing is selected.
+            // Area and GGN edits change the selected producer in place, so the session that holds
+            // it is dropped and the list is read again from the database before Browsing reselects
+            // the row. The same row may be reselected without SelectionChanged, so the selection is
+            // taken from the grid and the fields are reloaded here. After a cancelled insert no row
+            // matches and nothing is selected.
+            CalmeTor.Repositories.GerenciadorBD.Instance.LimparSessao();
             ListarProdutores();
             EstadoTela(State.Browser);
             ProdutorSelecionado = dgProdutores.SelectedItem as Produtor;

@@ -150,7 +150,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             var prod = cbProdutor.SelectedItem as Produtor;
 
             // Clearing the date here or from Limpar raises this handler again with no date, and
-            // this check makes that call do nothing.
+            // that call empties the lot code.
             if (dtColheita.SelectedDate != null)
             {
                 if (prod != null)
@@ -172,6 +172,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 else
                     MessageBox.Show("Selecione um produtor!");
             }
+            else
+                lblCodeL.Text = "";
 
         }
 

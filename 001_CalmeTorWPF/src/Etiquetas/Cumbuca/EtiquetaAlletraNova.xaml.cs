@@ -67,8 +67,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private void btnLimpar_Click(object sender, RoutedEventArgs e)
         {
-            // Clearing the date also runs MontaCodeL, which returns early on a null date. The
-            // producer and margins stay as they are.
+            // Clearing the date also runs MontaCodeL, which empties the lot code on a null date.
+            // The producer and margins stay as they are.
             dtColheita.SelectedDate = null;
             cbVariedade.SelectedItem = null;
             lblCodeL.Content = "";
@@ -151,7 +151,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 if (produtor != null)
                 {
                     // When a date is rejected, clearing it fires this handler again. That second
-                    // pass sees a null date and does nothing.
+                    // pass sees a null date and empties the lot code.
                     if (Trava.DataValida(((DateTime)dtColheita.SelectedDate).Date))
                     {
                         lblCodeL.Content = "L" +
@@ -169,6 +169,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     MessageBox.Show("Selecione um produtor!");
                 }
             }
+            else
+                lblCodeL.Content = "";
 
         }
 

@@ -88,7 +88,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     {
                         MessageBox.Show("Data inválida para esta versão", "CalmeTor");
                         // Clearing the date raises this handler again; HasValue is then false, so
-                        // it stops there.
+                        // the lot code is emptied.
                         dtColheita.SelectedDate = null;
                     }
                 }
@@ -96,6 +96,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 {
                     MessageBox.Show("Selecione um produtor!");
                 }
+            }
+            else
+            {
+                this.lblCodeL.Text = "";
             }
         }
 

@@ -176,7 +176,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             if (dtColheita.SelectedDate != null)
             {
                 // On rejection the date is reset to null. That fires this handler again, and the
-                // null check above ignores it.
+                // null check above empties the L code.
                 if (Trava.DataValida(dtColheita.SelectedDate.Value.Date))
                 {
                     // The L code depends on the harvest date, the exporter's abbreviation and the
@@ -192,12 +192,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     dtColheita.SelectedDate = null;
                 }
             }
+            else
+                lblCodeL.Text = "";
         }
 
         private void btnLimpar_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            // Clearing the date does not clear the L code through the handler, so it is cleared
-            // explicitly below. Clearing the GGN selection empties lblGgn via its handler.
+            // Clearing the date also clears the L code through its handler, and clearing the GGN
+            // selection empties lblGgn via its handler.
             dtColheita.SelectedDate = null;
             cbGgn.SelectedItem = null;
             lblCodeL.Text = "";

@@ -95,7 +95,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             if (dtColheita.SelectedDate != null)
             {
                 // Dates refused by Trava are cleared. The null assignment re-enters this handler,
-                // and the outer null check makes that second call do nothing.
+                // and the outer null check makes that second call empty the lot code.
                 if (Trava.DataValida(dtColheita.SelectedDate.Value.Date))
                 {
                     var produtor = cbProdutor.SelectedItem as Produtor;
@@ -116,6 +116,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     dtColheita.SelectedDate = null;
                 }
             }
+            else
+                lblCodeL.Text = "";
         }
 
         private void btnLimpar_Click(object sender, RoutedEventArgs e)
