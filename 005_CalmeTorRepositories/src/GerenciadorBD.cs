@@ -26,7 +26,7 @@ namespace CalmeTor.Repositories
 
         #endregion
 
-        #region Propridades
+        #region Propriedades
 
         private ITransaction ContextTransaction
         {
@@ -42,7 +42,7 @@ namespace CalmeTor.Repositories
         }
         #endregion
 
-        #region
+        #region Instância
 
         public static GerenciadorBD Instance
         {
