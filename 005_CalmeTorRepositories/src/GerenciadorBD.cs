@@ -65,13 +65,13 @@ namespace CalmeTor.Repositories
             {
                 // Mappings are loaded from the data assembly beside the executable, not from the
                 // assemblies referenced at build time.
-                var currentAssembly =
+                var assemblyDados =
                     Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CalmeTor.Data.dll"));
                 _sessionFactory =
                     Fluently.Configure().Database(
                         SQLiteConfiguration.Standard.UsingFile(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
                             "CalmeTor.db")))
-                        .Mappings(m => m.FluentMappings.AddFromAssembly(currentAssembly))
+                        .Mappings(m => m.FluentMappings.AddFromAssembly(assemblyDados))
                         .BuildSessionFactory();
             }
             catch (Exception exc)
