@@ -107,8 +107,7 @@ namespace CalmeTor.Repositories
 
         public ISession SessaoAtual()
         {
-            var session = ObterSessao(null);
-            return session;
+            return ObterSessao(null);
         }
 
         #region SESSAO
