@@ -47,7 +47,7 @@ namespace CalmeTor.Impressora.Argox
                     Ppla.A_EnumUSB(pbuf);
                     Ppla.A_GetUSBDeviceInfo(1, usb, out usbBuf, prn, out prnBuf);
 
-                    ret = Ppla.A_CreatePrn(12, encAscII.GetString(prn, 0, prnBuf));
+                    ret = Ppla.A_CreatePrn((int)ImpressoraPorta.USB, encAscII.GetString(prn, 0, prnBuf));
                     if (ret != 0)
                     {
                         throw new Exception("Falha ao abrir porta USB");

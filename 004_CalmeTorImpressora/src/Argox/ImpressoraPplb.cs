@@ -61,7 +61,7 @@ namespace CalmeTor.Impressora.Argox
                     // prn become the name passed to B_CreatePrn.
                     Pplb.B_GetUSBDeviceInfo(1, usb, out usbBuf, prn, out prnBuf);
 
-                    ret = Pplb.B_CreatePrn(12, encAscII.GetString(prn, 0, prnBuf));
+                    ret = Pplb.B_CreatePrn((int)ImpressoraPorta.USB, encAscII.GetString(prn, 0, prnBuf));
                     if (ret != 0)
                     {
                         throw new Exception("Falha ao abrir porta USB");
