@@ -93,9 +93,9 @@ namespace CalmeTor.Impressora.Argox
             Ppla.A_Set_Vertical_Center(altura);
         }
 
-        public void Syssetting(int a = 2, int b = 0, int c = 0, int d = 0, int e = 0)
+        public void Syssetting(int transferencia = 2, int corteOuDescolar = 0, int comprimento = 0, int zeroCortado = 0, int pausa = 0)
         {
-            Ppla.A_Set_Syssetting(a, b, c, d, e);
+            Ppla.A_Set_Syssetting(transferencia, corteOuDescolar, comprimento, zeroCortado, pausa);
         }
 
         /// <summary>
