@@ -29,45 +29,45 @@ namespace CalmeTor.Impressora.Elementos
         }
 
         /// <summary>
-        /// Moves only this element so that one edge or centre lines up with t; t is never changed
+        /// Moves only this element so that one edge or centre lines up with referencia (never changed)
         /// and only one axis moves per call.
         /// </summary>
-        public void Alinhar(Elemento t, CalmeTor.Impressora.Enumeradores.Alinhamento alinhamento)
+        public void Alinhar(Elemento referencia, CalmeTor.Impressora.Enumeradores.Alinhamento alinhamento)
         {
             switch (alinhamento)
             {
                 case Enumeradores.Alinhamento.Baixo:
-                    Y = t.Y;
+                    Y = referencia.Y;
                     break;
 
                 case Enumeradores.Alinhamento.Cima:
-                    // Puts this element's far Y edge on t's far Y edge, e.g. t.Y 10, t.Altura 40,
+                    // Puts this element's far Y edge on referencia's, e.g. referencia.Y 10 and .Altura 40,
                     // Altura 15 gives Y 35.
-                    int r1 = t.Y + t.Altura;
-                    Y = r1 - this.Altura;
+                    int bordaY = referencia.Y + referencia.Altura;
+                    Y = bordaY - this.Altura;
                     break;
 
                 case Enumeradores.Alinhamento.Direita:
-                    int r2 = t.X + t.Largura;
-                    X = r2 - this.Largura;
+                    int bordaX = referencia.X + referencia.Largura;
+                    X = bordaX - this.Largura;
                     break;
 
                 case Enumeradores.Alinhamento.Esquerda:
-                    X = t.X;
+                    X = referencia.X;
                     break;
 
                 case Enumeradores.Alinhamento.CentroV:
-                    // Integer halves round down, e.g. t.X 0, t.Largura 101, Largura 50 gives 50 -
+                    // Integer halves round down, e.g. referencia.X 0 and .Largura 101, Largura 50 gives 50 -
                     // 25 = 25.
-                    int r3 = t.X + (t.Largura / 2);
-                    int r4 = (this.Largura / 2);
-                    X = r3 - r4;
+                    int centroX = referencia.X + (referencia.Largura / 2);
+                    int metadeLargura = (this.Largura / 2);
+                    X = centroX - metadeLargura;
                     break;
 
                 case Enumeradores.Alinhamento.CentroH:
-                    int r5 = t.Y + (t.Altura / 2);
-                    int r6 = (this.Altura / 2);
-                    Y = r5 - r6;
+                    int centroY = referencia.Y + (referencia.Altura / 2);
+                    int metadeAltura = (this.Altura / 2);
+                    Y = centroY - metadeAltura;
                     break;
             }
         }
