@@ -42,9 +42,9 @@ namespace CalmeTor.Impressora.Elementos
             CriarTexto(texto, fonte, width, height);
         }
 
-        public Imagem(string texto, Font fonte, string stexto, Font sfonte, int width = 1, int height = 1)
+        public Imagem(string texto, Font fonte, string segundoTexto, Font segundaFonte, int width = 1, int height = 1)
         {
-            CriarTextoDois(texto, fonte, stexto, sfonte, width, height);
+            CriarTextoDois(texto, fonte, segundoTexto, segundaFonte, width, height);
         }
 
         ~Imagem()
@@ -66,13 +66,12 @@ namespace CalmeTor.Impressora.Elementos
             // The width and height arguments only size the scratch bitmap used for measuring; the
             // final size comes from the text.
             Bitmap imagem = new Bitmap(width, height);
-            Font _fonte = fonte;
             Graphics drawing = Graphics.FromImage(imagem);
 
             //measure the string to see how big the image needs to be
-            SizeF stringSize = drawing.MeasureString(texto, _fonte);
+            SizeF stringSize = drawing.MeasureString(texto, fonte);
             var newWidth = (int)stringSize.Width;
-            var newHeight = (int)drawing.MeasureString(texto, _fonte).Height;
+            var newHeight = (int)drawing.MeasureString(texto, fonte).Height;
 
             Largura = newWidth;
             Altura = newHeight;
@@ -97,7 +96,7 @@ namespace CalmeTor.Impressora.Elementos
 
 
             // Drawn at 0,0 so the top-left of the text lines up with the element origin.
-            drawing.DrawString(texto, _fonte, textBrush, 0, 0);
+            drawing.DrawString(texto, fonte, textBrush, 0, 0);
 
             drawing.Flush();
             textBrush.Dispose();
@@ -108,19 +107,18 @@ namespace CalmeTor.Impressora.Elementos
         public void CriarTextoDois(string texto, Font fonte, string segundoTexto, Font segundaFonte, int width = 1, int height = 1)
         {
             Bitmap imagem = new Bitmap(width, height);
-            Font _fonte = fonte;
             Graphics drawing = Graphics.FromImage(imagem);
 
             //measure the string to see how big the image needs to be
-            var totalWidth = drawing.MeasureString(texto, _fonte);
+            var tamanho1 = drawing.MeasureString(texto, fonte);
             // Width and height are truncated toward zero by the int cast.
-            int width1 = (int)totalWidth.Width;
+            int width1 = (int)tamanho1.Width;
 
-            SizeF stringSize = drawing.MeasureString(texto, _fonte);
+            SizeF stringSize = drawing.MeasureString(texto, fonte);
             var height1 = (int)stringSize.Height;
 
-            var totalWidth2 = drawing.MeasureString(segundoTexto, segundaFonte);
-            int width2 = (int)totalWidth2.Width;
+            var tamanho2 = drawing.MeasureString(segundoTexto, segundaFonte);
+            int width2 = (int)tamanho2.Width;
 
             var height2 = (int)drawing.MeasureString(segundoTexto, segundaFonte).Height;
 
@@ -146,7 +144,7 @@ namespace CalmeTor.Impressora.Elementos
             drawing.TextRenderingHint = TextRenderingHint.AntiAlias;
 
 
-            drawing.DrawString(texto, _fonte, textBrush, 0, 0);
+            drawing.DrawString(texto, fonte, textBrush, 0, 0);
             drawing.DrawString(segundoTexto, segundaFonte, textBrush, width1 + 1, 0);
             drawing.Flush();
             textBrush.Dispose();
