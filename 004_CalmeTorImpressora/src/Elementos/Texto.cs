@@ -63,10 +63,10 @@ namespace CalmeTor.Impressora.Elementos
                 {
                     g.PageUnit = GraphicsUnit.Point;
                     g.TextRenderingHint = TextRenderingHint.AntiAlias;
-                    var myresult = g.MeasureString(texto.LTexto, f);
+                    var tamanho = g.MeasureString(texto.LTexto, f);
                     // Convert.ToInt32 rounds to the nearest integer, e.g. a width of 52.5 becomes
                     // 52.
-                    return Convert.ToInt32(myresult.Width);
+                    return Convert.ToInt32(tamanho.Width);
                 }
             }
         }
