@@ -28,7 +28,7 @@ namespace CalmeTor.Impressora
             double vEntrada;
 
 
-            vEntrada = vSaida = (double)valor;
+            vEntrada = vSaida = valor;
             // Equal units return the input unchanged, with no scaling by ten or a hundred.
             if (unidadeSaida.Equals(_unidade))
             {
