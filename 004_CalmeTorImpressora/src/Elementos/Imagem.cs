@@ -160,14 +160,14 @@ namespace CalmeTor.Impressora.Elementos
             List<Bitmap> imagens = new List<Bitmap>();
             // Both source bitmaps are disposed in the finally block, including imagem.Bitmap, so
             // the other Imagem cannot be drawn again after this call.
-            Bitmap[] bs = { Bitmap, imagem.Bitmap };
+            Bitmap[] origens = { Bitmap, imagem.Bitmap };
 
-            Bitmap mybm = null;
+            Bitmap combinada = null;
             try
             {
                 int width = 0;
                 int height = 0;
-                foreach (Bitmap bitmap in bs)
+                foreach (Bitmap bitmap in origens)
                 {
                     if (bitmap.Width > width)
                     {
@@ -182,8 +182,8 @@ namespace CalmeTor.Impressora.Elementos
                 // heights 20 and 30 with margem 5 give Altura 55.
                 Altura = height + margem;
 
-                mybm = new Bitmap(width, Altura);
-                using (Graphics g = Graphics.FromImage(mybm))
+                combinada = new Bitmap(width, Altura);
+                using (Graphics g = Graphics.FromImage(combinada))
                 {
                     g.Clear(System.Drawing.Color.White);
                     int localHeight = 0;
@@ -194,15 +194,15 @@ namespace CalmeTor.Impressora.Elementos
                         localHeight += bitmap.Height + margem;
                     }
                 }
-                Bitmap = mybm;
+                Bitmap = combinada;
             }
             catch (Exception)
             {
                 // Only the new bitmap is freed on failure; Bitmap keeps its old reference, but the
                 // sources are still disposed in finally.
-                if (mybm != null)
+                if (combinada != null)
                 {
-                    mybm.Dispose();
+                    combinada.Dispose();
                 }
 
                 throw;
