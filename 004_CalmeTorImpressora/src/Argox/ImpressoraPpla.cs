@@ -47,7 +47,7 @@ namespace CalmeTor.Impressora.Argox
                     Ppla.A_EnumUSB(pbuf);
                     Ppla.A_GetUSBDeviceInfo(1, usb, out usbBuf, prn, out prnBuf);
 
-                    ret = Ppla.A_CreatePrn(12, encAscII.GetString(prn, 0, prnBuf));
+                    ret = Ppla.A_CreatePrn((int)ImpressoraPorta.USB, encAscII.GetString(prn, 0, prnBuf));
                     if (ret != 0)
                     {
                         throw new Exception("Falha ao abrir porta USB");
@@ -93,9 +93,9 @@ namespace CalmeTor.Impressora.Argox
             Ppla.A_Set_Vertical_Center(altura);
         }
 
-        public void Syssetting(int a = 2, int b = 0, int c = 0, int d = 0, int e = 0)
+        public void Syssetting(int transferencia = 2, int corteOuDescolar = 0, int comprimento = 0, int zeroCortado = 0, int pausa = 0)
         {
-            Ppla.A_Set_Syssetting(a, b, c, d, e);
+            Ppla.A_Set_Syssetting(transferencia, corteOuDescolar, comprimento, zeroCortado, pausa);
         }
 
         /// <summary>

@@ -42,9 +42,9 @@ namespace CalmeTor.Impressora.Elementos
             CriarTexto(texto, fonte, width, height);
         }
 
-        public Imagem(string texto, Font fonte, string stexto, Font sfonte, int width = 1, int height = 1)
+        public Imagem(string texto, Font fonte, string segundoTexto, Font segundaFonte, int width = 1, int height = 1)
         {
-            CriarTextoDois(texto, fonte, stexto, sfonte, width, height);
+            CriarTextoDois(texto, fonte, segundoTexto, segundaFonte, width, height);
         }
 
         ~Imagem()
@@ -66,13 +66,12 @@ namespace CalmeTor.Impressora.Elementos
             // The width and height arguments only size the scratch bitmap used for measuring; the
             // final size comes from the text.
             Bitmap imagem = new Bitmap(width, height);
-            Font _fonte = fonte;
             Graphics drawing = Graphics.FromImage(imagem);
 
             //measure the string to see how big the image needs to be
-            SizeF stringSize = drawing.MeasureString(texto, _fonte);
+            SizeF stringSize = drawing.MeasureString(texto, fonte);
             var newWidth = (int)stringSize.Width;
-            var newHeight = (int)drawing.MeasureString(texto, _fonte).Height;
+            var newHeight = (int)drawing.MeasureString(texto, fonte).Height;
 
             Largura = newWidth;
             Altura = newHeight;
@@ -97,7 +96,7 @@ namespace CalmeTor.Impressora.Elementos
 
 
             // Drawn at 0,0 so the top-left of the text lines up with the element origin.
-            drawing.DrawString(texto, _fonte, textBrush, 0, 0);
+            drawing.DrawString(texto, fonte, textBrush, 0, 0);
 
             drawing.Flush();
             textBrush.Dispose();
@@ -108,19 +107,18 @@ namespace CalmeTor.Impressora.Elementos
         public void CriarTextoDois(string texto, Font fonte, string segundoTexto, Font segundaFonte, int width = 1, int height = 1)
         {
             Bitmap imagem = new Bitmap(width, height);
-            Font _fonte = fonte;
             Graphics drawing = Graphics.FromImage(imagem);
 
             //measure the string to see how big the image needs to be
-            var totalWidth = drawing.MeasureString(texto, _fonte);
+            var tamanho1 = drawing.MeasureString(texto, fonte);
             // Width and height are truncated toward zero by the int cast.
-            int width1 = (int)totalWidth.Width;
+            int width1 = (int)tamanho1.Width;
 
-            SizeF stringSize = drawing.MeasureString(texto, _fonte);
+            SizeF stringSize = drawing.MeasureString(texto, fonte);
             var height1 = (int)stringSize.Height;
 
-            var totalWidth2 = drawing.MeasureString(segundoTexto, segundaFonte);
-            int width2 = (int)totalWidth2.Width;
+            var tamanho2 = drawing.MeasureString(segundoTexto, segundaFonte);
+            int width2 = (int)tamanho2.Width;
 
             var height2 = (int)drawing.MeasureString(segundoTexto, segundaFonte).Height;
 
@@ -146,7 +144,7 @@ namespace CalmeTor.Impressora.Elementos
             drawing.TextRenderingHint = TextRenderingHint.AntiAlias;
 
 
-            drawing.DrawString(texto, _fonte, textBrush, 0, 0);
+            drawing.DrawString(texto, fonte, textBrush, 0, 0);
             drawing.DrawString(segundoTexto, segundaFonte, textBrush, width1 + 1, 0);
             drawing.Flush();
             textBrush.Dispose();
@@ -162,14 +160,14 @@ namespace CalmeTor.Impressora.Elementos
             List<Bitmap> imagens = new List<Bitmap>();
             // Both source bitmaps are disposed in the finally block, including imagem.Bitmap, so
             // the other Imagem cannot be drawn again after this call.
-            Bitmap[] bs = { Bitmap, imagem.Bitmap };
+            Bitmap[] origens = { Bitmap, imagem.Bitmap };
 
-            Bitmap mybm = null;
+            Bitmap combinada = null;
             try
             {
                 int width = 0;
                 int height = 0;
-                foreach (Bitmap bitmap in bs)
+                foreach (Bitmap bitmap in origens)
                 {
                     if (bitmap.Width > width)
                     {
@@ -184,8 +182,8 @@ namespace CalmeTor.Impressora.Elementos
                 // heights 20 and 30 with margem 5 give Altura 55.
                 Altura = height + margem;
 
-                mybm = new Bitmap(width, Altura);
-                using (Graphics g = Graphics.FromImage(mybm))
+                combinada = new Bitmap(width, Altura);
+                using (Graphics g = Graphics.FromImage(combinada))
                 {
                     g.Clear(System.Drawing.Color.White);
                     int localHeight = 0;
@@ -196,15 +194,15 @@ namespace CalmeTor.Impressora.Elementos
                         localHeight += bitmap.Height + margem;
                     }
                 }
-                Bitmap = mybm;
+                Bitmap = combinada;
             }
             catch (Exception)
             {
                 // Only the new bitmap is freed on failure; Bitmap keeps its old reference, but the
                 // sources are still disposed in finally.
-                if (mybm != null)
+                if (combinada != null)
                 {
-                    mybm.Dispose();
+                    combinada.Dispose();
                 }
 
                 throw;
