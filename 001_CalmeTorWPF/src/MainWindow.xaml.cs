@@ -232,16 +232,16 @@ namespace CalmeTor.WPF
 
         private void cdProdutores_Click(object sender, RoutedEventArgs e)
         {
-            var cdProdutor = new CadastroProdutor();
-            cdProdutor.Owner = this;
-            cdProdutor.ShowDialog();
+            var cadastroProdutor = new CadastroProdutor();
+            cadastroProdutor.Owner = this;
+            cadastroProdutor.ShowDialog();
         }
 
         private void cdProdutos_Click(object sender, RoutedEventArgs e)
         {
-            var cdProdutor = new CadastroProduto();
-            cdProdutor.Owner = this;
-            cdProdutor.ShowDialog();
+            var cadastroProduto = new CadastroProduto();
+            cadastroProduto.Owner = this;
+            cadastroProduto.ShowDialog();
         }
 
         
@@ -473,7 +473,7 @@ namespace CalmeTor.WPF
         /// This mirrors the backup flow but writes a self-extracting executable through sfxfile
         /// instead of a zip.
         /// </summary>
-        private void MmAtualizacaoBanco_Click(object sender, RoutedEventArgs e)
+        private void MnAtualizacaoBanco_Click(object sender, RoutedEventArgs e)
         {
 
             System.Windows.Forms.FolderBrowserDialog browse = new System.Windows.Forms.FolderBrowserDialog();
