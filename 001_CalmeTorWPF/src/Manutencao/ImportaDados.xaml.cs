@@ -26,7 +26,7 @@ namespace CalmeTor.WPF.Manutencao
             tboxFilename.Text = openFile.FileName;
         }
 
-        private void button1_Click(object sender, RoutedEventArgs e)
+        private void btnImportar_Click(object sender, RoutedEventArgs e)
         {
             //idPos = 0,descPos = 1,pesoPos = 2,varPos = 3,calPos = 4,cxPos = 5,corPos = 6,sacPos = 7
 
