@@ -111,7 +111,7 @@ namespace CalmeTor.WPF
         }
 
 
-        private void txtSenha_KeyDown(object sender, KeyEventArgs e)
+        private void pboxSenha_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Return || e.Key == Key.Return)
                 btnLogar_Click(sender, e);
