@@ -64,14 +64,14 @@ namespace CalmeTor
             }
         }
 
-        private void rprinter1_Checked(object sender, RoutedEventArgs e)
+        private void rbPpla_Checked(object sender, RoutedEventArgs e)
         {
-            ImpressoraId.Content = "PPLA";
+            lblImpressoraMetodo.Content = "PPLA";
         }
 
-        private void rprinter2_Checked(object sender, RoutedEventArgs e)
+        private void rbPplb_Checked(object sender, RoutedEventArgs e)
         {
-            ImpressoraId.Content = "PPLB";
+            lblImpressoraMetodo.Content = "PPLB";
         }
         
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
@@ -91,7 +91,7 @@ namespace CalmeTor
 
         private void SalvarConfig()
         {
-            WPF.Configuracoes.Default.ImpressoraMetodo = ImpressoraId.Content.ToString();
+            WPF.Configuracoes.Default.ImpressoraMetodo = lblImpressoraMetodo.Content.ToString();
 
             WPF.Configuracoes.Default.ImpressoraPorta = cbImpressoraPorta.SelectedItem.ToString();
 
@@ -121,15 +121,15 @@ namespace CalmeTor
             lblImpressoraVelocidade.Content = WPF.Configuracoes.Default.ImpressoraVelocidade;
 
 
-            // Any method other than "PPLA" selects PPLB. The Checked handlers fill ImpressoraId,
+            // Any method other than "PPLA" selects PPLB. The Checked handlers fill lblImpressoraMetodo,
             // which is what gets saved.
             if (WPF.Configuracoes.Default.ImpressoraMetodo.Equals("PPLA"))
             {
-                rprinter1.IsChecked = true;
+                rbPpla.IsChecked = true;
             }
             else
             {
-                rprinter2.IsChecked = true;
+                rbPplb.IsChecked = true;
             }
             cbImpressoraPorta.SelectedItem = WPF.Configuracoes.Default.ImpressoraPorta.ToString();
             // The exporter must be set before the producer, because selecting it replaces the
@@ -149,7 +149,7 @@ namespace CalmeTor
             _exportador = cbExportador.SelectedItem as Exportador;
 
             return 
-                !(ImpressoraId.Content.ToString().Equals(WPF.Configuracoes.Default.ImpressoraMetodo) 
+                !(lblImpressoraMetodo.Content.ToString().Equals(WPF.Configuracoes.Default.ImpressoraMetodo) 
                   && cbImpressoraPorta.SelectedItem.ToString().Equals(WPF.Configuracoes.Default.ImpressoraPorta) 
                   && System.Enum.GetNames(typeof(ImpressoraVelocidade))[System.Convert.ToInt32(sldVelocidade.Value)][0] == WPF.Configuracoes.Default.ImpressoraVelocidade 
                   && (int)sldDensidade.Value == WPF.Configuracoes.Default.ImpressoraDensidade
