@@ -158,13 +158,13 @@ namespace CalmeTor.WPF
         /// </summary>
         private void EstadoCrud(State estado)
         {
-            bool cancel = !estado.Equals(State.Browser);
-            this.btnNovo.Visibility = cancel == true ? Visibility.Collapsed : Visibility.Visible;
-            this.btnAlterar.Visibility = cancel == true ? Visibility.Collapsed : Visibility.Visible;
-            this.btnFechar.Visibility = cancel == true ? Visibility.Collapsed : Visibility.Visible;
-            this.btnExcluir.Visibility = cancel == true ? Visibility.Collapsed : Visibility.Visible;
-            this.btnSalvar.Visibility = cancel == true ? Visibility.Visible : Visibility.Collapsed;
-            this.btnCancelar.Visibility = cancel == true ? Visibility.Visible : Visibility.Collapsed;
+            bool editmode = !estado.Equals(State.Browser);
+            this.btnNovo.Visibility = editmode == true ? Visibility.Collapsed : Visibility.Visible;
+            this.btnAlterar.Visibility = editmode == true ? Visibility.Collapsed : Visibility.Visible;
+            this.btnFechar.Visibility = editmode == true ? Visibility.Collapsed : Visibility.Visible;
+            this.btnExcluir.Visibility = editmode == true ? Visibility.Collapsed : Visibility.Visible;
+            this.btnSalvar.Visibility = editmode == true ? Visibility.Visible : Visibility.Collapsed;
+            this.btnCancelar.Visibility = editmode == true ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private void btnNovo_Click(object sender, RoutedEventArgs e)
