@@ -10,12 +10,12 @@ namespace CalmeTor.WPF.Utils
             CultureInfo ciCurr = CultureInfo.CurrentCulture;
             Calendar calendar = ciCurr.Calendar;
             CalendarWeekRule weekrule = CalendarWeekRule.FirstFourDayWeek;
-            DayOfWeek week = DayOfWeek.Monday;
+            DayOfWeek primeiroDiaSemana = DayOfWeek.Monday;
             // Counts from nine days after harvest, stepped back to that week's Monday.
             var avisoDataColheita = colheita.AddDays(9);
             int dow = -ConvertDayOfWeek((int)avisoDataColheita.DayOfWeek);
             DateTime startDate = avisoDataColheita.AddDays(dow); // '-0' adjust to start day of week
-            int semana = calendar.GetWeekOfYear(startDate, weekrule, week);
+            int semana = calendar.GetWeekOfYear(startDate, weekrule, primeiroDiaSemana);
 
 
             // Week 53 becomes 01 of the next year; the day is from the shifted date and grower 7
