@@ -307,9 +307,9 @@ namespace CalmeTor.WPF
                     zip.SaveSelfExtractor(sfxFileToCreate, sfxOptions);
 
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    MessageBox.Show("Erro na compactação: " + ex2, "Erro");
+                    MessageBox.Show("Erro na compactação: " + ex, "Erro");
                     return false;
                 }
 
@@ -338,9 +338,9 @@ namespace CalmeTor.WPF
                     //Salva o arquivo
                     zip.Save(@filename);
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    MessageBox.Show("Erro na compactação: " + ex2, "Erro");
+                    MessageBox.Show("Erro na compactação: " + ex, "Erro");
                     return false;
                 }
             }
