@@ -232,16 +232,16 @@ namespace CalmeTor.WPF
 
         private void cdProdutores_Click(object sender, RoutedEventArgs e)
         {
-            var cdProdutor = new CadastroProdutor();
-            cdProdutor.Owner = this;
-            cdProdutor.ShowDialog();
+            var cadastroProdutor = new CadastroProdutor();
+            cadastroProdutor.Owner = this;
+            cadastroProdutor.ShowDialog();
         }
 
         private void cdProdutos_Click(object sender, RoutedEventArgs e)
         {
-            var cdProdutor = new CadastroProduto();
-            cdProdutor.Owner = this;
-            cdProdutor.ShowDialog();
+            var cadastroProduto = new CadastroProduto();
+            cadastroProduto.Owner = this;
+            cadastroProduto.ShowDialog();
         }
 
         
@@ -307,9 +307,9 @@ namespace CalmeTor.WPF
                     zip.SaveSelfExtractor(sfxFileToCreate, sfxOptions);
 
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    MessageBox.Show("Erro na compactação: " + ex2, "Erro");
+                    MessageBox.Show("Erro na compactação: " + ex, "Erro");
                     return false;
                 }
 
@@ -338,9 +338,9 @@ namespace CalmeTor.WPF
                     //Salva o arquivo
                     zip.Save(@filename);
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    MessageBox.Show("Erro na compactação: " + ex2, "Erro");
+                    MessageBox.Show("Erro na compactação: " + ex, "Erro");
                     return false;
                 }
             }
@@ -473,7 +473,7 @@ namespace CalmeTor.WPF
         /// This mirrors the backup flow but writes a self-extracting executable through sfxfile
         /// instead of a zip.
         /// </summary>
-        private void MmAtualizacaoBanco_Click(object sender, RoutedEventArgs e)
+        private void MnAtualizacaoBanco_Click(object sender, RoutedEventArgs e)
         {
 
             System.Windows.Forms.FolderBrowserDialog browse = new System.Windows.Forms.FolderBrowserDialog();
