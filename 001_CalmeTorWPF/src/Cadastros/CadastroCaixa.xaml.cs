@@ -125,14 +125,14 @@ namespace CalmeTor.WPF.Cadastros
         {
             // Every state but Consulta shows only Salvar and Cancelar, so a record cannot be left
             // mid-edit by another action.
-            bool voltarEOutros = (estado != State.Browser);
+            bool emEdicao = (estado != State.Browser);
 
-            btnNovo.Visibility = (voltarEOutros) ? Visibility.Collapsed : Visibility.Visible;
-            btnAlterar.Visibility = (voltarEOutros) ? Visibility.Collapsed : Visibility.Visible;
-            btnFechar.Visibility = (voltarEOutros) ? Visibility.Collapsed : Visibility.Visible;
-            btnExcluir.Visibility = (voltarEOutros) ? Visibility.Collapsed : Visibility.Visible;
-            btnSalvar.Visibility = (!voltarEOutros) ? Visibility.Collapsed : Visibility.Visible;
-            btnCancelar.Visibility = (!voltarEOutros) ? Visibility.Collapsed : Visibility.Visible;
+            btnNovo.Visibility = (emEdicao) ? Visibility.Collapsed : Visibility.Visible;
+            btnAlterar.Visibility = (emEdicao) ? Visibility.Collapsed : Visibility.Visible;
+            btnFechar.Visibility = (emEdicao) ? Visibility.Collapsed : Visibility.Visible;
+            btnExcluir.Visibility = (emEdicao) ? Visibility.Collapsed : Visibility.Visible;
+            btnSalvar.Visibility = (!emEdicao) ? Visibility.Collapsed : Visibility.Visible;
+            btnCancelar.Visibility = (!emEdicao) ? Visibility.Collapsed : Visibility.Visible;
         }
         #endregion
 

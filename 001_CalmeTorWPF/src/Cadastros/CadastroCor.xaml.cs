@@ -111,13 +111,13 @@ namespace CalmeTor.WPF.Cadastros
         {
             // Every state other than Navegacao is an edit state that shows only Salvar and
             // Cancelar.
-            bool _isSalvando = !estado.Equals(State.Browser);
-            btnNovo.Visibility = _isSalvando ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
-            btnAlterar.Visibility = _isSalvando ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
-            btnFechar.Visibility = _isSalvando ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
-            btnExcluir.Visibility = _isSalvando ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
-            btnSalvar.Visibility = _isSalvando ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
-            btnCancelar.Visibility = _isSalvando ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+            bool emEdicao = !estado.Equals(State.Browser);
+            btnNovo.Visibility = emEdicao ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            btnAlterar.Visibility = emEdicao ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            btnFechar.Visibility = emEdicao ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            btnExcluir.Visibility = emEdicao ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
+            btnSalvar.Visibility = emEdicao ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+            btnCancelar.Visibility = emEdicao ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
         }
 
         private void btnNovo_Click(object sender, System.Windows.RoutedEventArgs e)

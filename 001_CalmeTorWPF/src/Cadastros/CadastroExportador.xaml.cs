@@ -109,13 +109,13 @@ namespace CalmeTor.WPF.Cadastros
         {
             // True for every state except Browser. Browser shows Novo, Alterar, Excluir and
             // Fechar; Insert and Update show only Salvar and Cancelar.
-            bool browser = !estado.Equals(State.Browser);
-            btnNovo.Visibility = browser == true ? Visibility.Collapsed : Visibility.Visible;
-            btnAlterar.Visibility = browser == true ? Visibility.Collapsed : Visibility.Visible;
-            btnFechar.Visibility = browser == true ? Visibility.Collapsed : Visibility.Visible;
-            btnExcluir.Visibility = browser == true ? Visibility.Collapsed : Visibility.Visible;
-            btnSalvar.Visibility = browser == true ? Visibility.Visible : Visibility.Collapsed;
-            btnCancelar.Visibility = browser == true ? Visibility.Visible : Visibility.Collapsed;
+            bool emEdicao = !estado.Equals(State.Browser);
+            btnNovo.Visibility = emEdicao == true ? Visibility.Collapsed : Visibility.Visible;
+            btnAlterar.Visibility = emEdicao == true ? Visibility.Collapsed : Visibility.Visible;
+            btnFechar.Visibility = emEdicao == true ? Visibility.Collapsed : Visibility.Visible;
+            btnExcluir.Visibility = emEdicao == true ? Visibility.Collapsed : Visibility.Visible;
+            btnSalvar.Visibility = emEdicao == true ? Visibility.Visible : Visibility.Collapsed;
+            btnCancelar.Visibility = emEdicao == true ? Visibility.Visible : Visibility.Collapsed;
         }
 
         #endregion

@@ -157,13 +157,13 @@ namespace CalmeTor.WPF.Cadastros
         /// </summary>
         private void EstadoCrud(State estado)
         {
-            bool isVisible = !estado.Equals(State.Browser);
-            btnNovo.Visibility = isVisible ? Visibility.Collapsed : Visibility.Visible;
-            btnAlterar.Visibility = isVisible ? Visibility.Collapsed : Visibility.Visible;
-            btnFechar.Visibility = isVisible ? Visibility.Collapsed : Visibility.Visible;
-            btnExcluir.Visibility = isVisible ? Visibility.Collapsed : Visibility.Visible;
-            btnSalvar.Visibility = isVisible ? Visibility.Visible : Visibility.Collapsed;
-            btnCancelar.Visibility = isVisible ? Visibility.Visible : Visibility.Collapsed;
+            bool emEdicao = !estado.Equals(State.Browser);
+            btnNovo.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnAlterar.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnFechar.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnExcluir.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnSalvar.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
+            btnCancelar.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private void btnNovo_Click(object sender, RoutedEventArgs e)

@@ -137,13 +137,13 @@ namespace CalmeTor.WPF.Cadastros
         {
             // Any state other than Normal shows only Salvar and Cancelar and collapses the other
             // buttons.
-            var acao = !estado.Equals(Data.Enumeradores.State.Browser);
-            btnNovo.Visibility = acao ? Visibility.Collapsed : Visibility.Visible;
-            btnAlterar.Visibility = acao ? Visibility.Collapsed : Visibility.Visible;
-            btnFechar.Visibility = acao ? Visibility.Collapsed : Visibility.Visible;
-            btnExcluir.Visibility = acao ? Visibility.Collapsed : Visibility.Visible;
-            btnSalvar.Visibility = acao ? Visibility.Visible : Visibility.Collapsed;
-            btnCancelar.Visibility = acao ? Visibility.Visible : Visibility.Collapsed;
+            var emEdicao = !estado.Equals(Data.Enumeradores.State.Browser);
+            btnNovo.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnAlterar.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnFechar.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnExcluir.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnSalvar.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
+            btnCancelar.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
         }
 
         #endregion

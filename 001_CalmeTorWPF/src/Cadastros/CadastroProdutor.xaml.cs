@@ -134,19 +134,19 @@ namespace CalmeTor.WPF.Cadastros
         //Método que manipula o estado dos botões da tela
         private void EstadoCrud(State estado)
         {
-            // Every state other than Browsing counts as editing. That covers Updating and
-            // Inserting despite the name. Save, Cancel and the area/GGN buttons show, and
+            // Every state other than Browser counts as editing. That covers Update and
+            // Insert. Save, Cancel and the area/GGN buttons show, and
             // navigation buttons hide.
-            bool _inserindo = !estado.Equals(State.Browser);
-            btnNovo.Visibility = _inserindo ? Visibility.Collapsed : Visibility.Visible;
-            btnAlterar.Visibility = _inserindo ? Visibility.Collapsed : Visibility.Visible;
-            btnFechar.Visibility = _inserindo ? Visibility.Collapsed : Visibility.Visible;
-            btnExcluir.Visibility = _inserindo ? Visibility.Collapsed : Visibility.Visible;
-            btnSalvar.Visibility = _inserindo ? Visibility.Visible : Visibility.Collapsed;
-            btnCancelar.Visibility = _inserindo ? Visibility.Visible : Visibility.Collapsed;
-            btnAddAreaGgn.Visibility = _inserindo ? Visibility.Visible : Visibility.Collapsed;
-            btnRemoverAreaGgn.Visibility = _inserindo ? Visibility.Visible : Visibility.Collapsed;
-            btnAlterarAreaGgn.Visibility = _inserindo ? Visibility.Visible : Visibility.Collapsed;
+            bool emEdicao = !estado.Equals(State.Browser);
+            btnNovo.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnAlterar.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnFechar.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnExcluir.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnSalvar.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
+            btnCancelar.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
+            btnAddAreaGgn.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
+            btnRemoverAreaGgn.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
+            btnAlterarAreaGgn.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
         }
 
         private void btnNovo_Click(object sender, RoutedEventArgs e)

@@ -113,13 +113,13 @@ namespace CalmeTor.WPF.Cadastros
         }
         private void EstadoCrud(State estado)
         {
-            var estadoCrud = Equals(estado, State.Browser);
-            btnNovo.Visibility = estadoCrud ? Visibility.Visible : Visibility.Collapsed;
-            btnAlterar.Visibility = estadoCrud ? Visibility.Visible : Visibility.Collapsed;
-            btnFechar.Visibility = estadoCrud ? Visibility.Visible : Visibility.Collapsed;
-            btnExcluir.Visibility = estadoCrud ? Visibility.Visible : Visibility.Collapsed;
-            btnSalvar.Visibility = estadoCrud ? Visibility.Collapsed : Visibility.Visible;
-            btnCancelar.Visibility = estadoCrud ? Visibility.Collapsed : Visibility.Visible;
+            var emNavegacao = Equals(estado, State.Browser);
+            btnNovo.Visibility = emNavegacao ? Visibility.Visible : Visibility.Collapsed;
+            btnAlterar.Visibility = emNavegacao ? Visibility.Visible : Visibility.Collapsed;
+            btnFechar.Visibility = emNavegacao ? Visibility.Visible : Visibility.Collapsed;
+            btnExcluir.Visibility = emNavegacao ? Visibility.Visible : Visibility.Collapsed;
+            btnSalvar.Visibility = emNavegacao ? Visibility.Collapsed : Visibility.Visible;
+            btnCancelar.Visibility = emNavegacao ? Visibility.Collapsed : Visibility.Visible;
         }
 
         private void btnNovo_Click(object sender, RoutedEventArgs e)

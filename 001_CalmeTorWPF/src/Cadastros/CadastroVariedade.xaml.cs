@@ -95,13 +95,13 @@ namespace CalmeTor.WPF.Cadastros
         /// </summary>
         private void EstadoCrud(State estado)
         {
-            var b = !estado.Equals(State.Browser);
-            btnNovo.Visibility = b ? Visibility.Collapsed : Visibility.Visible;
-            btnAlterar.Visibility = b ? Visibility.Collapsed : Visibility.Visible;
-            btnFechar.Visibility = b ? Visibility.Collapsed : Visibility.Visible;
-            btnExcluir.Visibility = b ? Visibility.Collapsed : Visibility.Visible;
-            btnSalvar.Visibility = b ? Visibility.Visible : Visibility.Collapsed;
-            btnCancelar.Visibility = b ? Visibility.Visible : Visibility.Collapsed;
+            var emEdicao = !estado.Equals(State.Browser);
+            btnNovo.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnAlterar.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnFechar.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnExcluir.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
+            btnSalvar.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
+            btnCancelar.Visibility = emEdicao ? Visibility.Visible : Visibility.Collapsed;
         }
         private void btnNovo_Click(object sender, RoutedEventArgs e)
         {
