@@ -123,7 +123,7 @@ namespace CalmeTor.WPF.Cadastros
         /// <param name="estado"></param>
         private void EstadoCrud(State estado)
         {
-            // Every state but Consulta shows only Salvar and Cancelar, so a record cannot be left
+            // Every state but Browser shows only Salvar and Cancelar, so a record cannot be left
             // mid-edit by another action.
             bool emEdicao = (estado != State.Browser);
 
@@ -149,7 +149,7 @@ namespace CalmeTor.WPF.Cadastros
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
         {
             // Validation stops at the first empty field and paints only that box red. The red
-            // stays until the Consulta state resets the backgrounds.
+            // stays until the Browser state resets the backgrounds.
             if (ValidarDados())
             {
                 MontarDados();
@@ -159,7 +159,7 @@ namespace CalmeTor.WPF.Cadastros
                     CaixaSelecionada = CalmeTor.Fachada.Fachada.InserirCaixa(_caixa);
                 // The list is reloaded while the grid is still disabled, so the selection change
                 // from the new ItemsSource is ignored and the box returned by the facade stays in
-                // CaixaSelecionada. Consulta then re-enables the grid and selects that box by id.
+                // CaixaSelecionada. Browser then re-enables the grid and selects that box by id.
                 ListarCaixas();
                 EstadoTela(State.Browser);
             }

@@ -15,7 +15,7 @@ namespace CalmeTor.WPF.Cadastros
     public partial class CadastroCor : Window
     {
         /// <summary>
-        /// Chooses AtualizarCor over InserirCor on save; only the Alterando state sets it.
+        /// Chooses AtualizarCor over InserirCor on save; only the Update state sets it.
         /// </summary>
         private bool _isUpdate;
         private IList<Cor> _cores;
@@ -109,7 +109,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void EstadoCrud(State estado)
         {
-            // Every state other than Navegacao is an edit state that shows only Salvar and
+            // Every state other than Browser is an edit state that shows only Salvar and
             // Cancelar.
             bool emEdicao = !estado.Equals(State.Browser);
             btnNovo.Visibility = emEdicao ? System.Windows.Visibility.Collapsed : System.Windows.Visibility.Visible;
@@ -145,7 +145,7 @@ namespace CalmeTor.WPF.Cadastros
                 {
                     this._corSelecionada = Fachada.Fachada.InserirCor(_cor);
                 }
-                // Reload before switching state, since Navegacao selects within the current
+                // Reload before switching state, since Browser selects within the current
                 // ItemsSource.
                 ListarCores();
                 EstadoTela(State.Browser);
@@ -245,7 +245,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void Window_Loaded(object sender, System.Windows.RoutedEventArgs e)
         {
-            // Load the list first so Navegacao has a row to select.
+            // Load the list first so Browser has a row to select.
             ListarCores();
             EstadoTela(State.Browser);
         }

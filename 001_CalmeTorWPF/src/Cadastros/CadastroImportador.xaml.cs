@@ -15,7 +15,7 @@ namespace CalmeTor.WPF.Cadastros
         #region Propriedades
 
         /// <summary>
-        /// True only in the Alterar state; it makes Save update rather than insert.
+        /// True only in the Update state; it makes Save update rather than insert.
         /// </summary>
         private bool _isUpdate;
 
@@ -51,8 +51,8 @@ namespace CalmeTor.WPF.Cadastros
         #region Metodos
 
         /// <summary>
-        /// Normal browses the grid with read-only fields; Incluir and Alterar disable the grid and
-        /// unlock the fields; Excluir clears the fields and then returns to Normal.
+        /// Browser enables the grid with read-only fields; Insert and Update disable the grid and
+        /// unlock the fields; Delete clears the fields and then returns to Browser.
         /// </summary>
         private void EstadoTela(State estado)
         {
@@ -143,7 +143,7 @@ namespace CalmeTor.WPF.Cadastros
                     cbxEtiquetaSelriria.IsChecked = false;
                     cbxGgnCaixa.IsChecked = false;
                     cbxGgnCumbuca.IsChecked = false;
-                    // The fields are cleared before returning to Normal, so values from the
+                    // The fields are cleared before returning to Browser, so values from the
                     // deleted importer do not stay on screen if no row ends up selected.
                     EstadoTela(State.Browser);
                     _isUpdate = false;
@@ -153,7 +153,7 @@ namespace CalmeTor.WPF.Cadastros
         }
 
         /// <summary>
-        /// Normal shows only the browse buttons; every other state shows only Save and Cancel.
+        /// Browser shows only the browse buttons; every other state shows only Save and Cancel.
         /// </summary>
         private void EstadoCrud(State estado)
         {
@@ -183,7 +183,7 @@ namespace CalmeTor.WPF.Cadastros
                 MontarDados();
                 if (_isUpdate)
                 {
-                    // The returned importer becomes the selection, so Normal reselects the saved
+                    // The returned importer becomes the selection, so Browser reselects the saved
                     // row after the list is reloaded.
                     _importadorSelecionado = Fachada.Fachada.AtualizarImportador(_importador);
                 }
@@ -303,7 +303,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            // The list is loaded first so that Normal has rows to select.
+            // The list is loaded first so that Browser has rows to select.
             ListarImportadores();
             EstadoTela(State.Browser);
         }

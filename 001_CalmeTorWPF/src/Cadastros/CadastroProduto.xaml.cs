@@ -135,7 +135,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void EstadoCrud(Data.Enumeradores.State estado)
         {
-            // Any state other than Normal shows only Salvar and Cancelar and collapses the other
+            // Any state other than Browser shows only Salvar and Cancelar and collapses the other
             // buttons.
             var emEdicao = !estado.Equals(Data.Enumeradores.State.Browser);
             btnNovo.Visibility = emEdicao ? Visibility.Collapsed : Visibility.Visible;
@@ -160,7 +160,7 @@ namespace CalmeTor.WPF.Cadastros
         }
 
         /// <summary>
-        /// The state returns to Normal before the list reloads, so the grid is enabled again when
+        /// The state returns to Browser before the list reloads, so the grid is enabled again when
         /// ListarProdutos selects the first row and fills the fields from it.
         /// </summary>
         private void btnSalvar_Click(object sender, RoutedEventArgs e)
@@ -302,7 +302,7 @@ namespace CalmeTor.WPF.Cadastros
 
         /// <summary>
         /// The grid stays empty until the window has loaded. The constructor only sets the initial
-        /// Normal state.
+        /// Browser state.
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {

@@ -12,7 +12,7 @@ namespace CalmeTor.WPF.Cadastros
     public partial class CadastroProdutor : Window
     {
         /// <summary>
-        /// True only after entering Updating. It chooses AtualizarProdutor over InserirProdutor on
+        /// True only after entering Update. It chooses AtualizarProdutor over InserirProdutor on
         /// save.
         /// </summary>
         private bool _isUpdate;
@@ -42,7 +42,7 @@ namespace CalmeTor.WPF.Cadastros
 
         /// <summary>
         /// Sets which controls are editable for each state and whether a save inserts or updates.
-        /// Canceling clears the form and then behaves as Browsing.
+        /// Delete clears the form and then behaves as Browser.
         /// </summary>
         private void EstadoTela(State estado)
         {
@@ -115,7 +115,7 @@ namespace CalmeTor.WPF.Cadastros
                     _isUpdate = true;
                     break;
 
-                // Fields are cleared before falling into Browsing. After a delete, the old
+                // Fields are cleared before falling into Browser. After a delete, the old
                 // selection no longer matches a row, so nothing reloads and the deleted producer's
                 // values stay off screen.
                 case State.Delete:
@@ -176,12 +176,12 @@ namespace CalmeTor.WPF.Cadastros
                 }
                 else
                 {
-                    // The facade's result becomes the selection, so Browsing can reselect the
+                    // The facade's result becomes the selection, so Browser can reselect the
                     // saved row by its Id.
                     _produtorSelecionado = Fachada.Fachada.InserirProdutor(_produtor);
                 }
 
-                // Reload before Browsing, so the reselect searches the fresh list that contains
+                // Reload before Browser, so the reselect searches the fresh list that contains
                 // the saved row.
                 ListarProdutores();
 
@@ -192,7 +192,7 @@ namespace CalmeTor.WPF.Cadastros
         private void btnCancelar_Click(object sender, RoutedEventArgs e)
         {
             // Area and GGN edits change the selected producer in place, so the session that holds
-            // it is dropped and the list is read again from the database before Browsing reselects
+            // it is dropped and the list is read again from the database before Browser reselects
             // the row. The same row may be reselected without SelectionChanged, so the selection is
             // taken from the grid and the fields are reloaded here. After a cancelled insert no row
             // matches and nothing is selected.
