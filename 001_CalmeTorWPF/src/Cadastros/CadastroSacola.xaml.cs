@@ -42,7 +42,7 @@ namespace CalmeTor.WPF.Cadastros
                     txtCodigo.IsReadOnly = true;
                     txtDescricao.IsReadOnly = true;
                     txtSigla.IsReadOnly = true;
-                    txtSiglaUsa.IsReadOnly = true;
+                    txtDescricaoEtiquetaUsa.IsReadOnly = true;
                     cbxAtivo.IsEnabled = false;
 
                     // Restores the saved or previous row by its id through SelectedValuePath. If
@@ -60,12 +60,12 @@ namespace CalmeTor.WPF.Cadastros
                     txtCodigo.IsReadOnly = true;
                     txtDescricao.IsReadOnly = false;
                     txtSigla.IsReadOnly = false;
-                    txtSiglaUsa.IsReadOnly = false;
+                    txtDescricaoEtiquetaUsa.IsReadOnly = false;
                     cbxAtivo.IsEnabled = true;
                     txtCodigo.Text = "";
                     txtDescricao.Text = "";
                     txtSigla.Text = "";
-                    txtSiglaUsa.Text = "";
+                    txtDescricaoEtiquetaUsa.Text = "";
                     txtDescricao.Focus();
                     _isUpdate = false;
                     break;
@@ -75,7 +75,7 @@ namespace CalmeTor.WPF.Cadastros
                     txtCodigo.IsReadOnly = true;
                     txtDescricao.IsReadOnly = false;
                     txtSigla.IsReadOnly = false;
-                    txtSiglaUsa.IsReadOnly = false;
+                    txtDescricaoEtiquetaUsa.IsReadOnly = false;
                     cbxAtivo.IsEnabled = true;
                     txtDescricao.Focus();
                     _isUpdate = true;
@@ -84,7 +84,7 @@ namespace CalmeTor.WPF.Cadastros
                     txtCodigo.Text = "";
                     txtDescricao.Text = "";
                     txtSigla.Text = "";
-                    txtSiglaUsa.Text = "";
+                    txtDescricaoEtiquetaUsa.Text = "";
                     EstadoTela(State.Browser);
                     _isUpdate = false;
                     break;
@@ -169,7 +169,7 @@ namespace CalmeTor.WPF.Cadastros
                 txtCodigo.Text = SacolaSelecionada.SacolaId.ToString();
                 txtDescricao.Text = SacolaSelecionada.Nome;
                 txtSigla.Text = SacolaSelecionada.Sigla;
-                txtSiglaUsa.Text = SacolaSelecionada.DescricaoEtiquetaUsa;
+                txtDescricaoEtiquetaUsa.Text = SacolaSelecionada.DescricaoEtiquetaUsa;
                 cbxAtivo.IsChecked = SacolaSelecionada.Ativo;
             }
         }
@@ -186,7 +186,7 @@ namespace CalmeTor.WPF.Cadastros
                 _sacola.Embalagens = SacolaSelecionada.Embalagens;
             }
             _sacola.Nome = txtDescricao.Text;
-            _sacola.DescricaoEtiquetaUsa = txtSiglaUsa.Text;
+            _sacola.DescricaoEtiquetaUsa = txtDescricaoEtiquetaUsa.Text;
             _sacola.Sigla = txtSigla.Text;
             _sacola.Ativo = cbxAtivo.IsChecked.Value;
         }
