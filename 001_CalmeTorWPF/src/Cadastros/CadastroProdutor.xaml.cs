@@ -225,7 +225,7 @@ namespace CalmeTor.WPF.Cadastros
 
         private void ListarProdutores()
         {
-            _produtores = Fachada.Fachada.ObterTodosProdutores(); ;
+            _produtores = Fachada.Fachada.ObterTodosProdutores();
             dgProdutores.ItemsSource = _produtores;
         }
 
