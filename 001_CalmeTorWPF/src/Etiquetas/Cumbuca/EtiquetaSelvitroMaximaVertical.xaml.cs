@@ -39,7 +39,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void ImprimirLayout2()
         {
             // This layout uses the 210-point label height, where the Elrevik layout uses 200.
-            etiqueta = new Impressora.Elementos.Etiqueta((int)320, (int)210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
+            etiqueta = new Impressora.Elementos.Etiqueta(320, 210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
             var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
@@ -116,7 +116,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 if (Tipo.Equals("Selvitro"))
                 {
-                    Impressora.Elementos.Linha linhaVertical = new Impressora.Elementos.Linha(202, 0, 44, (int)210, 'N');
+                    Impressora.Elementos.Linha linhaVertical = new Impressora.Elementos.Linha(202, 0, 44, 210, 'N');
                     impressora.ImprimirLinha(linhaVertical);
                 }
 
@@ -164,7 +164,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private void ImprimirLayout()
         {
-            etiqueta = new Impressora.Elementos.Etiqueta((int)320, 210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
+            etiqueta = new Impressora.Elementos.Etiqueta(320, 210, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
             var porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
 
             try
@@ -244,7 +244,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 int meio;
                 if (Tipo.Equals("Selvitro"))
                 {
-                    Impressora.Elementos.Linha linhaVertical = new Impressora.Elementos.Linha(198, 0, 42, (int)210, 'N');
+                    Impressora.Elementos.Linha linhaVertical = new Impressora.Elementos.Linha(198, 0, 42, 210, 'N');
                     impressora.ImprimirLinha(linhaVertical);
                     meio = 0;
                 }
@@ -298,7 +298,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             // value, which snaps to whole numbers from 0 to 100, and validaDados has checked that
             // the quantity box holds a number. Both conversions happen before the try, so a
             // failure here does not end in the message box below.
-            etiqueta = new Impressora.Elementos.Etiqueta((int)320, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
+            etiqueta = new Impressora.Elementos.Etiqueta(320, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Dots);
             // The port setting is parsed before the try for every method, so it must name an
             // ImpressoraPorta member. Only the "PPLA" method uses it; any other method prints over
             // USB.
