@@ -404,7 +404,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     // The packaging text starts at column 46 for varieties whose VariedadeId is
                     // 18, 20 or 6, and at 57 for any other variety, including when the selected
                     // item is not an Embalagem.
-                    int margem = cbEmbalagem.SelectedItem is Embalagem ? (new List<int> { 18, 20, 6 }).Contains((cbEmbalagem.SelectedItem as Embalagem).Variedade.VariedadeId) ? 46 : 57 : 57;
+                    int margem = cbEmbalagem.SelectedItem is Embalagem ? (new List<int> { (int)Enums.VariedadeCg.HAPPYVeggie, (int)Enums.VariedadeCg.EasyIn, (int)Enums.VariedadeCg.Baby }).Contains((cbEmbalagem.SelectedItem as Embalagem).Variedade.VariedadeId) ? 46 : 57 : 57;
 
                     // Each character beyond the ninth moves the text 5 points toward zero, and it
                     // never goes below zero. A 12-character name starting from 57 takes three

@@ -88,7 +88,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                     var embalagem = cbEmbalagem.SelectedItem as CalmeTor.Data.Entidades.Embalagem;
                     // For these variety ids the single-line text starts at 46 instead of 57,
                     // before the length shift below.
-                    IList<int> variedades = new List<int>() { 18, 20, 6 };
+                    IList<int> variedades = new List<int>() { (int)Enums.VariedadeCg.HAPPYVeggie, (int)Enums.VariedadeCg.EasyIn, (int)Enums.VariedadeCg.Baby };
                     if (embalagem != null && variedades.Contains(embalagem.Variedade.VariedadeId))
                     {
                         dst = 46;
@@ -483,7 +483,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                     var embalagem = cbEmbalagem.SelectedItem as CalmeTor.Data.Entidades.Embalagem;
                     // For these variety ids the single-line text starts at 46 instead of 57,
                     // before the length shift below.
-                    IList<int> variedades = new List<int>() { 18, 20, 6 };
+                    IList<int> variedades = new List<int>() { (int)Enums.VariedadeCg.HAPPYVeggie, (int)Enums.VariedadeCg.EasyIn, (int)Enums.VariedadeCg.Baby };
                     if (embalagem != null && variedades.Contains(embalagem.Variedade.VariedadeId))
                     {
                         dst = 46;

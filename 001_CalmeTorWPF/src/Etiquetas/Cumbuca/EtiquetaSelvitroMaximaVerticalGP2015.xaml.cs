@@ -712,7 +712,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     var embalagem1 = cbEmbalagem.SelectedItem as Embalagem;
                     // For these VariedadeId values the name starts at 46 instead of 57, and the
                     // length shift below is applied after that.
-                    var variedades = new List<int>() { 18, 20, 6 };
+                    var variedades = new List<int>() { (int)Enums.VariedadeCg.HAPPYVeggie, (int)Enums.VariedadeCg.EasyIn, (int)Enums.VariedadeCg.Baby };
                     if (embalagem1 != null && variedades.Contains(embalagem1.Variedade.VariedadeId))
                     {
                         val = 46;
@@ -857,7 +857,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     var embalagem1 = cbEmbalagem.SelectedItem as Embalagem;
                     // For these VariedadeId values the start is 46 instead of 57 before the length
                     // shift.
-                    var variedades = new List<int>() { 18, 20, 6 };
+                    var variedades = new List<int>() { (int)Enums.VariedadeCg.HAPPYVeggie, (int)Enums.VariedadeCg.EasyIn, (int)Enums.VariedadeCg.Baby };
                     if (embalagem1 != null && variedades.Contains(embalagem1.Variedade.VariedadeId))
                     {
                         val = 46;

@@ -198,7 +198,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     int sizeMin = 9;
 
                     Embalagem emb = cbEmbalagem.SelectedItem as Embalagem;
-                    IList<int> _variedades = new List<int> { 18, 20, 6 };
+                    IList<int> _variedades = new List<int> { (int)Enums.VariedadeCg.HAPPYVeggie, (int)Enums.VariedadeCg.EasyIn, (int)Enums.VariedadeCg.Baby };
                     // Varieties 18, 20 and 6 start 11 units earlier than the rest.
                     int lblTextoEmbalagemYStart = emb != null && _variedades.Contains(emb.Variedade.VariedadeId) ? 46 : 57;
 

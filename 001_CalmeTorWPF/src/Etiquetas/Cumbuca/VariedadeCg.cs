@@ -2,7 +2,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca.Enums
 {
     /// <summary>
     /// Variety ids (Variedade.VariedadeId) whose single-line name starts at 46 on the vertical
-    /// labels; the other vertical windows list the same ids as { 18, 20, 6 }.
+    /// labels.
     /// </summary>
     public enum VariedadeCg
     {
