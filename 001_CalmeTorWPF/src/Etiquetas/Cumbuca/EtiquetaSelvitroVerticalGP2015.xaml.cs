@@ -138,7 +138,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 int ax = Convert.ToInt32(nmDistX.Value) - 8;
                 int dx = 28;
                 int cbx = 62;
-                int cby = 71;
+                int codLx = 71;
                 int ggnx = 86;
 
                 var ebftExport = "EXA - Rua Exemplo, S/N - Distrito Industrial, Cidade Exemplo - UF";
@@ -150,7 +150,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     //Força coordenadas para caber a linha extra
                     ax -= 2;
                     dx += 11;
-                    cby -= 3;
+                    codLx -= 3;
                     ggnx -= 2;
 
                     ebftExport = "EXB - Lote Exemplo 7, Zona Rural, Cidade Exemplo - UF";
@@ -165,7 +165,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 // catch reports.
                 ElementoCb cb = new ElementoCb(cbx, 203, 65, Orientacao.HorarioDegrees90, TipoCodigoBarra.Code128, 2, lblCodBarras.Content.ToString().Substring(0,12), CodigoBarra.Caractere);
 
-                Texto lblTextoCodL = new Texto(cby, 20 + delta, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true);
+                Texto lblTextoCodL = new Texto(codLx, 20 + delta, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true);
                 Texto lblTextoCodGgn = new Texto(ggnx, 1 + delta, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", lblGgn.Text, true);
 
                 impressora.ImprimirBarras(cb);
@@ -198,9 +198,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                     int sizeMin = 9;
 
                     Embalagem emb = cbEmbalagem.SelectedItem as Embalagem;
-                    IList<int> _variedades = new List<int> { (int)Enums.VariedadeCg.HAPPYVeggie, (int)Enums.VariedadeCg.EasyIn, (int)Enums.VariedadeCg.Baby };
+                    IList<int> variedades = new List<int> { (int)Enums.VariedadeCg.HAPPYVeggie, (int)Enums.VariedadeCg.EasyIn, (int)Enums.VariedadeCg.Baby };
                     // Varieties 18, 20 and 6 start 11 units earlier than the rest.
-                    int lblTextoEmbalagemYStart = emb != null && _variedades.Contains(emb.Variedade.VariedadeId) ? 46 : 57;
+                    int lblTextoEmbalagemYStart = emb != null && variedades.Contains(emb.Variedade.VariedadeId) ? 46 : 57;
 
                     // Each character beyond 9 moves the start back by 5, floored at 0. A
                     // 12-character name from 57 starts at 42, and a name of 21 or more characters
