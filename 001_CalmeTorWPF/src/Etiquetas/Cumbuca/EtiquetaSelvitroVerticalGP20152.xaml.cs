@@ -72,18 +72,18 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 int topoEnd = 28;
                 // Resulting X positions are barcode 68, lot code 71 (68 for EBF) and GGN 84 (82
                 // for EBF).
-                int esquerdaCodBarr = 71;
-                int esquerdaGgn = 68;
-                int esquerdaCodeL = 84;
+                int esquerdaCodeL = 71;
+                int esquerdaCodBarras = 68;
+                int esquerdaGgn = 84;
 
                 string endereco;
                 if (_ebft)
                 {
                     esquerdaEnd -= 2;
                     topoEnd += 11;
-                    esquerdaCodBarr -= 3;
-                    esquerdaGgn -= 0;
-                    esquerdaCodeL -= 2;
+                    esquerdaCodeL -= 3;
+                    esquerdaCodBarras -= 0;
+                    esquerdaGgn -= 2;
                     endereco = "Exportadora Exemplo A - Rodovia Exemplo, km 1, Zona Rural, Cidade Exemplo - PE";
                 }
                 else
@@ -96,10 +96,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 var linha1 = new Linha(36, 19, 1, 166, 'N');
                 // Only the first 12 characters of the EAN are passed. validaDados refuses shorter
                 // content; any that got here would throw and be reported by the catch below.
-                var codBarras = new ElementoCb(esquerdaGgn, 203, 65, Orientacao.HorarioDegrees90, TipoCodigoBarra.Ean13Plus2, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Normal);
+                var codBarras = new ElementoCb(esquerdaCodBarras, 203, 65, Orientacao.HorarioDegrees90, TipoCodigoBarra.Ean13Plus2, 2, lblCodBarras.Content.ToString().Substring(0, 12), CodigoBarra.Normal);
 
-                var codeL = new Texto(esquerdaCodBarr, 22 + margem, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true, Dpi.Dpi203, false, false, false, false);
-                var ggn = new Texto(esquerdaCodeL, 1 + margem, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", lblGgn.Text, true, Dpi.Dpi203, false, false, false, false);
+                var codeL = new Texto(esquerdaCodeL, 22 + margem, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblCodeL.Text, true, Dpi.Dpi203, false, false, false, false);
+                var ggn = new Texto(esquerdaGgn, 1 + margem, 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "08", lblGgn.Text, true, Dpi.Dpi203, false, false, false, false);
 
                 impressora.ImprimirTexto(oberhafen);
                 impressora.ImprimirTexto(packedFor);
