@@ -124,12 +124,12 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 // as the other layouts do, at rows 201 and 219, with no brand offset.
                 if (lblEmbalagem.Text.IndexOf('/') < 0)
                 {
-                    int meio = 9;
+                    int corte = 9;
                     int margem = 50;
 
-                    // Here the start is 50 and the cut is held in meio. Each character past the
+                    // Here the start is 50 and the cut is held in corte. Each character past the
                     // ninth takes 5 off, so 10 characters give 45 and 19 or more give 0.
-                    for (int i = lblEmbalagem.Text.Length; i > meio; i--)
+                    for (int i = lblEmbalagem.Text.Length; i > corte; i--)
                     {
                         if (margem <= 4)
                             margem = 0;
@@ -239,19 +239,19 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.ImprimirTexto(T12);
                 impressora.ImprimirTexto(T13);
 
-                // meio holds the same brand offset, 0 for Selvitro and 8 otherwise, and it is
+                // deslocamento holds the same brand offset, 0 for Selvitro and 8 otherwise, and it is
                 // subtracted from the packaging text rows.
-                int meio;
+                int deslocamento;
                 if (Tipo.Equals("Selvitro"))
                 {
                     Impressora.Elementos.Linha linhaVertical = new Impressora.Elementos.Linha(198, 0, 42, 210, 'N');
                     impressora.ImprimirLinha(linhaVertical);
-                    meio = 0;
+                    deslocamento = 0;
                 }
                 else
-                    meio = 8;
+                    deslocamento = 8;
 
-                // Same slash rule as the Elrevik layout, with the rows shifted by meio.
+                // Same slash rule as the Elrevik layout, with the rows shifted by deslocamento.
                 if (lblEmbalagem.Text.IndexOf('/') < 0)
                 {
                     int corte = 9;
@@ -267,19 +267,19 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                             margem = margem - 5;
                     }
 
-                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(203 - meio, margem, 0, 0, 20, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "17", lblEmbalagem.Text, true, Dpi.Dpi203);
+                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(203 - deslocamento, margem, 0, 0, 20, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "17", lblEmbalagem.Text, true, Dpi.Dpi203);
                     impressora.ImprimirTexto(UNIDADES);
                 }
                 else
                 {
                     string[] quantidadeUnidade = lblEmbalagem.Text.Split(new char[] { '/' });
-                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(200 - meio, 55, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "18", quantidadeUnidade[1], false, Dpi.Dpi203);
+                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(200 - deslocamento, 55, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "18", quantidadeUnidade[1], false, Dpi.Dpi203);
                     Impressora.Elementos.Texto unidade = null;
                     // A first part of exactly 17 characters starts at column 43 instead of 52.
                     if (quantidadeUnidade[0].Length == 17)
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - meio, 43, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - deslocamento, 43, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
                     else
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - meio, 52, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - deslocamento, 52, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
 
                     impressora.ImprimirTexto(peso);
                     impressora.ImprimirTexto(unidade);
@@ -379,19 +379,19 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.ImprimirTexto(T12);
                 impressora.ImprimirTexto(T13);
 
-                // quantidade holds an offset, not a count. It is 0 for Selvitro and 8 otherwise,
+                // deslocamento holds the brand offset. It is 0 for Selvitro and 8 otherwise,
                 // and it is subtracted from the row of every packaging text below.
-                int quantidade;
+                int deslocamento;
                 // Only Selvitro gets the extra vertical line element, and only Selvitro keeps
                 // the packaging text rows unshifted.
                 if (Tipo.Equals("Selvitro"))
                 {
                     Impressora.Elementos.Linha linhaVertical = new Impressora.Elementos.Linha(198, 0, 42, 205, 'N');
                     impressora.ImprimirLinha(linhaVertical);
-                    quantidade = 0;
+                    deslocamento = 0;
                 }
                 else
-                    quantidade = 8;
+                    deslocamento = 8;
 
                 // This tests the variety name held in lblEmbalagem, not the package name that the
                 // preview sizing tests. Without a '/', the name prints as one line at size 20.
@@ -418,19 +418,19 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                             margem = margem - 5;
                     }
 
-                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(203 - quantidade, margem, 0, 0, 20, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "17", lblEmbalagem.Text, true, Dpi.Dpi203);
+                    Impressora.Elementos.Texto UNIDADES = new Impressora.Elementos.Texto(203 - deslocamento, margem, 0, 0, 20, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "17", lblEmbalagem.Text, true, Dpi.Dpi203);
                     impressora.ImprimirTexto(UNIDADES);
                 }
                 else
                 {
                     string[] quantidadeUnidade = lblEmbalagem.Text.Split(new char[] { '/' });
-                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(200 - quantidade, 50, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "18", quantidadeUnidade[1], false, Dpi.Dpi203);
+                    Impressora.Elementos.Texto peso = new CalmeTor.Impressora.Elementos.Texto(200 - deslocamento, 50, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "18", quantidadeUnidade[1], false, Dpi.Dpi203);
                     Impressora.Elementos.Texto unidade = null;
                     // A first part of exactly 17 characters starts at column 38 instead of 47.
                     if (quantidadeUnidade[0].Length == 17)
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - quantidade, 38, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - deslocamento, 38, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
                     else
-                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - quantidade, 47, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
+                        unidade = new CalmeTor.Impressora.Elementos.Texto(218 - deslocamento, 47, 0, 0, 11, Orientacao.MirroredRotate270, FonteNomes.NARROW_12CPI_10x10, FonteEstilo.Normal, "19", quantidadeUnidade[0] + " /", true, Dpi.Dpi203);
 
                     impressora.ImprimirTexto(peso);
                     impressora.ImprimirTexto(unidade);
