@@ -175,7 +175,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 205, 60, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal);
                 CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 93, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
                 CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 20, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "10", this.lblCodeL.Text);
-                CalmeTor.Impressora.Elementos.Texto linhaTxt = new CalmeTor.Impressora.Elementos.Texto(76, 78, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
+                CalmeTor.Impressora.Elementos.Texto textoGgn = new CalmeTor.Impressora.Elementos.Texto(76, 78, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
                 CalmeTor.Impressora.Elementos.Texto texto7 = new CalmeTor.Impressora.Elementos.Texto(76, 5, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "08", this.lblGgn.Text);
                 CalmeTor.Impressora.Elementos.Texto texto6 = new CalmeTor.Impressora.Elementos.Texto(87, 40, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE");
                 CalmeTor.Impressora.Elementos.Texto texto5 = new CalmeTor.Impressora.Elementos.Texto(84, 29, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I");
@@ -198,7 +198,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
 
                 impressora.ImprimirTexto(texto8);
                 impressora.ImprimirTexto(texto33);
-                impressora.ImprimirTexto(linhaTxt);
+                impressora.ImprimirTexto(textoGgn);
                 impressora.ImprimirTexto(texto7);
                 impressora.ImprimirTexto(texto6);
                 impressora.ImprimirTexto(texto5);
@@ -220,9 +220,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 //Imprimir Texto Embalagem
                 if (lblEmbalagem.Text.IndexOf('/') < 0)
                 {                    
-                    int arranque = 9;
+                    int corte = 9;
                     int dst = 50;
-                    for (int i = lblEmbalagem.Text.Length; i > arranque; i--)
+                    for (int i = lblEmbalagem.Text.Length; i > corte; i--)
                     {
                         if (dst <= 4)
                             dst = 0;
@@ -293,7 +293,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                     CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 205, 65, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal);
                     CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 93, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
                     CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 20, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "10", this.lblCodeL.Text);
-                    CalmeTor.Impressora.Elementos.Texto linhaTxt = new CalmeTor.Impressora.Elementos.Texto(76, 78, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
+                    CalmeTor.Impressora.Elementos.Texto textoGgn = new CalmeTor.Impressora.Elementos.Texto(76, 78, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
                     CalmeTor.Impressora.Elementos.Texto texto7 = new CalmeTor.Impressora.Elementos.Texto(76, 5, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "08", this.lblGgn.Text);
                     CalmeTor.Impressora.Elementos.Texto texto6 = new CalmeTor.Impressora.Elementos.Texto(87, 40, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE");
                     CalmeTor.Impressora.Elementos.Texto texto5 = new CalmeTor.Impressora.Elementos.Texto(84, 29, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I");
@@ -316,7 +316,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
 
                     impressora.ImprimirTexto(texto8);
                     impressora.ImprimirTexto(texto33);
-                    impressora.ImprimirTexto(linhaTxt);
+                    impressora.ImprimirTexto(textoGgn);
                     impressora.ImprimirTexto(texto7);
                     impressora.ImprimirTexto(texto6);
                     impressora.ImprimirTexto(texto5);
@@ -427,7 +427,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
                 CalmeTor.Impressora.Elementos.ElementoCb elementoCb = new CalmeTor.Impressora.Elementos.ElementoCb(65, 200, 65, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.TipoCodigoBarra.EAN128, 2, this.lblCodBarras.Content.ToString().Substring(0, 12), CalmeTor.Impressora.Enumeradores.CodigoBarra.Normal);
                 CalmeTor.Impressora.Elementos.Texto texto8 = new CalmeTor.Impressora.Elementos.Texto(65, 88, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "09", "L");
                 CalmeTor.Impressora.Elementos.Texto texto33 = new CalmeTor.Impressora.Elementos.Texto(65, 15, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "10", this.lblCodeL.Text);
-                CalmeTor.Impressora.Elementos.Texto linhaTxt = new CalmeTor.Impressora.Elementos.Texto(76, 73, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
+                CalmeTor.Impressora.Elementos.Texto textoGgn = new CalmeTor.Impressora.Elementos.Texto(76, 73, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "07", "GGN");
                 CalmeTor.Impressora.Elementos.Texto texto7 = new CalmeTor.Impressora.Elementos.Texto(76, 1, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "08", this.lblGgn.Text);
                 CalmeTor.Impressora.Elementos.Texto texto6 = new CalmeTor.Impressora.Elementos.Texto(87, 35, 0, 0, 08, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Normal, "05", "CAT/KLASSE");
                 CalmeTor.Impressora.Elementos.Texto texto5 = new CalmeTor.Impressora.Elementos.Texto(84, 24, 0, 0, 22, CalmeTor.Impressora.Enumeradores.Orientacao.HorarioDegrees90, CalmeTor.Impressora.Enumeradores.FonteNomes.FonteDefaultArial, CalmeTor.Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I");
@@ -450,7 +450,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
 
                 impressora.ImprimirTexto(texto8);
                 impressora.ImprimirTexto(texto33);
-                impressora.ImprimirTexto(linhaTxt);
+                impressora.ImprimirTexto(textoGgn);
                 impressora.ImprimirTexto(texto7);
                 impressora.ImprimirTexto(texto6);
                 impressora.ImprimirTexto(texto5);
@@ -779,38 +779,38 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca {
 
         private bool validaDados()
         {
-            bool bEcritaSucesso = true;
+            bool valido = true;
             string mensagemRetorno = null;
             // All checks run. When several fail, only the last message is shown, so the date
             // one wins.
             if (txtQuantidade.Value == null)
             {
                 mensagemRetorno = "Informe a quantidade";
-                bEcritaSucesso = false;
+                valido = false;
             }
             if (Convert.ToString(lblCodBarras.Content).Length < 12)
             {
                 mensagemRetorno = "Selecione uma embalagem com código de barras";
-                bEcritaSucesso = false;
+                valido = false;
             }
             if (lblEmbalagem.Text.Equals(""))
             {
                 mensagemRetorno = "Selecione uma embalagem";
-                bEcritaSucesso = false;
+                valido = false;
             }
             if (lblCodeL.Text.Equals(""))
             {
                 mensagemRetorno = "Selecione uma data";
-                bEcritaSucesso = false;
+                valido = false;
             }
 
 
-            if (!bEcritaSucesso)
+            if (!valido)
             {
                 MessageBox.Show(mensagemRetorno, "Campos inválidos");
             }
 
-            return bEcritaSucesso;
+            return valido;
 
 
         }
