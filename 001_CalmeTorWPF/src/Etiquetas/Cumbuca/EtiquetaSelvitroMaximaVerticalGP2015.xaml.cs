@@ -24,7 +24,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private string Tipo;
 
         /// <summary>
-        /// EtiquetaSelvitroVertical
+        /// t is the brand, "Selvitro" or "Maxima".
         /// </summary>
         public EtiquetaSelvitroMaximaVerticalGP2015(string t)
         {
@@ -902,7 +902,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private void chkPreenchida_Checked(object sender, RoutedEventArgs e)
         {
             image1.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri("pack://application:,,,/CalmeTor;component/Images/CGGP.png"));
-            Brush branco = new SolidColorBrush(Color.FromRgb(0, 0, 0));
+            Brush preto = new SolidColorBrush(Color.FromRgb(0, 0, 0));
 
             Thickness a;
             a = lblGgn.Margin;
@@ -917,7 +917,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             a = lblCodBarras.Margin;
             a.Top = 255; a.Left = 343;
             lblCodBarras.Margin = a;
-            lblEmbalagem.Foreground = branco;
+            lblEmbalagem.Foreground = preto;
         }
 
         private void chkPreenchida_Unchecked(object sender, RoutedEventArgs e)
