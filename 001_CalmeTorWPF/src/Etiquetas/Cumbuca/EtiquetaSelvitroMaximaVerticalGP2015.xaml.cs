@@ -361,14 +361,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 var ti5 = new Texto(84, 29, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
                 var ti6 = new Texto(99, 38, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "04", "500g", true);
 
-                var ifrance1 = new Texto(147, 37, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
-                var ifrance2 = new Texto(147, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
+                var textoDinamarques = new Texto(147, 37, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
+                var textoFinlandes = new Texto(147, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
 
-                var iholanda1 = new Texto(159, 33, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
-                var iholanda2 = new Texto(159, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
+                var textoSueco = new Texto(159, 33, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
+                var textoAlemao = new Texto(159, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
 
-                var iportugal1 = new Texto(171, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
-                var iportugal2 = new Texto(171, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
+                var textoHolandes = new Texto(171, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
+                var textoIngles = new Texto(171, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
 
                 impressora.ImprimirTexto(ti1);
                 impressora.ImprimirTexto(ti2);
@@ -385,14 +385,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.ImprimirTexto(ti5);
                 impressora.ImprimirTexto(ti6);
 
-                impressora.ImprimirTexto(ifrance1);
-                impressora.ImprimirTexto(ifrance2);
+                impressora.ImprimirTexto(textoDinamarques);
+                impressora.ImprimirTexto(textoFinlandes);
 
-                impressora.ImprimirTexto(iholanda1);
-                impressora.ImprimirTexto(iholanda2);
+                impressora.ImprimirTexto(textoSueco);
+                impressora.ImprimirTexto(textoAlemao);
 
-                impressora.ImprimirTexto(iportugal1);
-                impressora.ImprimirTexto(iportugal2);
+                impressora.ImprimirTexto(textoHolandes);
+                impressora.ImprimirTexto(textoIngles);
 
                 /* imprime a embalagem corretamente */
                 if (Tipo.Equals("Selvitro"))
@@ -500,14 +500,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 var ti5 = new Texto(84, 29, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
                 var ti6 = new Texto(96, 38, 0, 0, 26, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g", true);
 
-                var ifrance1 = new Texto(151, 37, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
-                var ifrance2 = new Texto(151, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
+                var textoDinamarques = new Texto(151, 37, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
+                var textoFinlandes = new Texto(151, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
 
-                var iholanda1 = new Texto(163, 33, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
-                var iholanda2 = new Texto(163, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
+                var textoSueco = new Texto(163, 33, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
+                var textoAlemao = new Texto(163, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
 
-                var iportugal1 = new Texto(175, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
-                var iportugal2 = new Texto(175, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
+                var textoHolandes = new Texto(175, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
+                var textoIngles = new Texto(175, 105, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
 
                 impressora.ImprimirTexto(ti1);
                 impressora.ImprimirTexto(ti2);
@@ -524,14 +524,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.ImprimirTexto(ti5);
                 impressora.ImprimirTexto(ti6);
 
-                impressora.ImprimirTexto(ifrance1);
-                impressora.ImprimirTexto(ifrance2);
+                impressora.ImprimirTexto(textoDinamarques);
+                impressora.ImprimirTexto(textoFinlandes);
 
-                impressora.ImprimirTexto(iholanda1);
-                impressora.ImprimirTexto(iholanda2);
+                impressora.ImprimirTexto(textoSueco);
+                impressora.ImprimirTexto(textoAlemao);
 
-                impressora.ImprimirTexto(iportugal1);
-                impressora.ImprimirTexto(iportugal2);
+                impressora.ImprimirTexto(textoHolandes);
+                impressora.ImprimirTexto(textoIngles);
 
                 /* verifica se esta entre os relacionados e altera para ser impresso na mesma altura verticalmente 
                  * no Selvitro não muda a posição*/
@@ -656,14 +656,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 var ti5 = new Texto(84, 24, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
                 var ti6 = new Texto(96, 33, 0, 0, 26, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g", true);
 
-                var ifrance1 = new Texto(151, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
-                var ifrance2 = new Texto(151, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
+                var textoDinamarques = new Texto(151, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
+                var textoFinlandes = new Texto(151, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
 
-                var iholanda1 = new Texto(163, 28, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
-                var iholanda2 = new Texto(163, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
+                var textoSueco = new Texto(163, 28, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
+                var textoAlemao = new Texto(163, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
 
-                var iportugal1 = new Texto(175, 29, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
-                var iportugal2 = new Texto(175, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
+                var textoHolandes = new Texto(175, 29, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
+                var textoIngles = new Texto(175, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
 
                 impressora.ImprimirTexto(ti1);
                 impressora.ImprimirTexto(ti2);
@@ -680,14 +680,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.ImprimirTexto(ti5);
                 impressora.ImprimirTexto(ti6);
 
-                impressora.ImprimirTexto(ifrance1);
-                impressora.ImprimirTexto(ifrance2);
+                impressora.ImprimirTexto(textoDinamarques);
+                impressora.ImprimirTexto(textoFinlandes);
 
-                impressora.ImprimirTexto(iholanda1);
-                impressora.ImprimirTexto(iholanda2);
+                impressora.ImprimirTexto(textoSueco);
+                impressora.ImprimirTexto(textoAlemao);
 
-                impressora.ImprimirTexto(iportugal1);
-                impressora.ImprimirTexto(iportugal2);
+                impressora.ImprimirTexto(textoHolandes);
+                impressora.ImprimirTexto(textoIngles);
 
                 /* imprime a embalagem corretamente */
                 int valorMargem = 0;
@@ -818,14 +818,14 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 var ti5 = new Texto(84, 24, 0, 0, 22, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Negrito, "06", "I", true);
                 var ti6 = new Texto(96, 33, 0, 0, 26, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.NARROW_12CPI_10x10, Impressora.Enumeradores.FonteEstilo.Normal, "04", "500g", true);
 
-                var ifrance1 = new Texto(151, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
-                var ifrance2 = new Texto(151, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
+                var textoDinamarques = new Texto(151, 34, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "11", "Stenfrie Druer", true);
+                var textoFinlandes = new Texto(151, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "12", "Rypäle siemenetön", true);
 
-                var iholanda1 = new Texto(163, 28, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
-                var iholanda2 = new Texto(163, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
+                var textoSueco = new Texto(163, 28, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "13", "Kärnfria druvor", true);
+                var textoAlemao = new Texto(163, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "14", "Kernlose Trauben", true);
 
-                var iportugal1 = new Texto(175, 29, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
-                var iportugal2 = new Texto(175, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
+                var textoHolandes = new Texto(175, 29, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "15", "Pitloze druiven", true);
+                var textoIngles = new Texto(175, 100, 0, 0, 8, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "16", "Seedless grapes", true);
 
 
 
