@@ -15,7 +15,7 @@ namespace CalmeTor.Crypt
         private const int TamanhoHash = 32;
         private const int Iteracoes = 10000;
 
-        public string Encrypt(string texto)
+        public string GeraHash(string texto)
         {
             var sal = new byte[TamanhoSal];
             using (var gerador = RandomNumberGenerator.Create())

@@ -1517,7 +1517,7 @@ namespace CalmeTor.Fachada
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
                 var crypt = new Criptografia();
-                usuario.Senha = crypt.Encrypt(usuario.Senha);
+                usuario.Senha = crypt.GeraHash(usuario.Senha);
                 usuarioInserido = Crud<Usuario>.Inserir(usuario);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
@@ -1553,7 +1553,7 @@ namespace CalmeTor.Fachada
                     usuario.Senha = guardado.Senha;
                 }
                 else
-                    usuario.Senha = crypt.Encrypt(usuario.Senha);
+                    usuario.Senha = crypt.GeraHash(usuario.Senha);
                 usuarioInserido = Crud<Usuario>.Atualizar(usuario);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
