@@ -1601,8 +1601,7 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna instância de entidade Usuario com o respectivo valor do ID passado como parâmetro</returns>
         public static Usuario ObterUsuarioPorId(int id)
         {
-            Usuario usuario = Crud<Usuario>.ObterPorId(id);
-            return usuario;
+            return Crud<Usuario>.ObterPorId(id);
         }
 
         /// <summary>
@@ -1622,8 +1621,7 @@ namespace CalmeTor.Fachada
         public static IList<Usuario> ObterTodosUsuarios()
         {
             // Each password stays the hash that is stored.
-            IList<Usuario> list = Crud<Usuario>.ObterTodos();
-            return list;
+            return Crud<Usuario>.ObterTodos();
         }
 
         /// <summary>
