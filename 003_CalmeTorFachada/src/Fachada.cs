@@ -1736,7 +1736,6 @@ namespace CalmeTor.Fachada
             // Set by any line that fails to insert, so a later line's success does not hide it.
             bool falhou = false;
             System.Text.Encoding TextEncoding = System.Text.Encoding.Default;
-            string texto = string.Empty;
 
             try
             {
@@ -1754,7 +1753,6 @@ namespace CalmeTor.Fachada
                             l = System.Text.Encoding.UTF8.GetString(outputBytes);
                         }
 
-                        var i = Convert.ToInt32(l.Substring(posicoes[0], posicoes[1] - posicoes[0]));
                         p.ProdutoId = Convert.ToInt32(l.Substring(posicoes[0], posicoes[1] - posicoes[0]));
                         p.Nome = l.Substring(posicoes[2], posicoes[3] - posicoes[2]).Trim();
                         p.Peso = (int)(Convert.ToDouble(l.Substring(posicoes[4], posicoes[5] - posicoes[4]).Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) * posicoes[16]);
