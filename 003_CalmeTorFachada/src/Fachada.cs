@@ -1735,38 +1735,38 @@ namespace CalmeTor.Fachada
             Produto produto = null;
             // Set by any line that fails to insert, so a later line's success does not hide it.
             bool falhou = false;
-            System.Text.Encoding TextEncoding = System.Text.Encoding.Default;
+            System.Text.Encoding codificacao = System.Text.Encoding.Default;
 
             try
             {
                 using (StreamReader reader = new StreamReader(filename, System.Text.Encoding.Default))
                 {
-                    TextEncoding = reader.CurrentEncoding;
+                    codificacao = reader.CurrentEncoding;
                     while (reader.Peek() >= 0)
                     {
-                        var p = new Produto();
-                        var l = reader.ReadLine();
-                        if (TextEncoding != System.Text.Encoding.UTF8)
+                        var novo = new Produto();
+                        var linha = reader.ReadLine();
+                        if (codificacao != System.Text.Encoding.UTF8)
                         {
-                            byte[] inputBytes = TextEncoding.GetBytes(l);
-                            byte[] outputBytes = System.Text.Encoding.Convert(TextEncoding, System.Text.Encoding.UTF8, inputBytes);
-                            l = System.Text.Encoding.UTF8.GetString(outputBytes);
+                            byte[] inputBytes = codificacao.GetBytes(linha);
+                            byte[] outputBytes = System.Text.Encoding.Convert(codificacao, System.Text.Encoding.UTF8, inputBytes);
+                            linha = System.Text.Encoding.UTF8.GetString(outputBytes);
                         }
 
-                        p.ProdutoId = Convert.ToInt32(l.Substring(posicoes[0], posicoes[1] - posicoes[0]));
-                        p.Nome = l.Substring(posicoes[2], posicoes[3] - posicoes[2]).Trim();
-                        p.Peso = (int)(Convert.ToDouble(l.Substring(posicoes[4], posicoes[5] - posicoes[4]).Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) * posicoes[16]);
-                        p.Variedade = l.Substring(posicoes[6], posicoes[7] - posicoes[6]);
-                        p.Calibre = l.Substring(posicoes[8], posicoes[9] - posicoes[8]);
-                        p.Caixa = l.Substring(posicoes[10], posicoes[11] - posicoes[10]);
-                        p.Cor = l.Substring(posicoes[12], posicoes[13] - posicoes[12]);
-                        p.Sacola = l.Substring(posicoes[14], posicoes[15] - posicoes[14]);
+                        novo.ProdutoId = Convert.ToInt32(linha.Substring(posicoes[0], posicoes[1] - posicoes[0]));
+                        novo.Nome = linha.Substring(posicoes[2], posicoes[3] - posicoes[2]).Trim();
+                        novo.Peso = (int)(Convert.ToDouble(linha.Substring(posicoes[4], posicoes[5] - posicoes[4]).Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture) * posicoes[16]);
+                        novo.Variedade = linha.Substring(posicoes[6], posicoes[7] - posicoes[6]);
+                        novo.Calibre = linha.Substring(posicoes[8], posicoes[9] - posicoes[8]);
+                        novo.Caixa = linha.Substring(posicoes[10], posicoes[11] - posicoes[10]);
+                        novo.Cor = linha.Substring(posicoes[12], posicoes[13] - posicoes[12]);
+                        novo.Sacola = linha.Substring(posicoes[14], posicoes[15] - posicoes[14]);
 
                         try
                         {
                             GerenciadorBD.Instance.LimparSessao();
                             GerenciadorBD.Instance.IniciarTransacao();
-                            produto = CalmeTor.Repositories.Crud<Produto>.Inserir(p);
+                            produto = CalmeTor.Repositories.Crud<Produto>.Inserir(novo);
                             GerenciadorBD.Instance.ConfirmarTransacao();
                             GerenciadorBD.Instance.LimparSessao();
                         }
