@@ -50,23 +50,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Acesso atualizada</returns>
         public static Acesso AtualizarAcesso(Acesso acesso)
         {
-            Acesso acessoInserido;
+            Acesso acessoAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                acessoInserido = Crud<Acesso>.Atualizar(acesso);
+                acessoAtualizado = Crud<Acesso>.Atualizar(acesso);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                acessoInserido = null;
+                acessoAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return acessoInserido;
+            return acessoAtualizado;
         }
 
         /// <summary>
@@ -148,23 +148,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Area atualizada</returns>
         public static Area AtualizarArea(Area area)
         {
-            Area areaInserida;
+            Area areaAtualizada;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                areaInserida = Crud<Area>.Atualizar(area);
+                areaAtualizada = Crud<Area>.Atualizar(area);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                areaInserida = null;
+                areaAtualizada = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return areaInserida;
+            return areaAtualizada;
         }
 
         /// <summary>
@@ -246,23 +246,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Caixa atualizada</returns>
         public static Caixa AtualizarCaixa(Caixa caixa)
         {
-            Caixa caixaInserido;
+            Caixa caixaAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                caixaInserido = Crud<Caixa>.Atualizar(caixa);
+                caixaAtualizado = Crud<Caixa>.Atualizar(caixa);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                caixaInserido = null;
+                caixaAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return caixaInserido;
+            return caixaAtualizado;
         }
 
         /// <summary>
@@ -344,23 +344,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Calibre atualizada</returns>
         public static Calibre AtualizarCalibre(Calibre calibre)
         {
-            Calibre calibreInserido;
+            Calibre calibreAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                calibreInserido = Crud<Calibre>.Atualizar(calibre);
+                calibreAtualizado = Crud<Calibre>.Atualizar(calibre);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                calibreInserido = null;
+                calibreAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return calibreInserido;
+            return calibreAtualizado;
         }
 
         /// <summary>
@@ -442,23 +442,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Cor atualizada</returns>
         public static Cor AtualizarCor(Cor cor)
         {
-            Cor corInserida;
+            Cor corAtualizada;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                corInserida = Crud<Cor>.Atualizar(cor);
+                corAtualizada = Crud<Cor>.Atualizar(cor);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                corInserida = null;
+                corAtualizada = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return corInserida;
+            return corAtualizada;
         }
 
         /// <summary>
@@ -540,23 +540,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Embalagem atualizada</returns>
         public static Embalagem AtualizarEmbalagem(Embalagem embalagem)
         {
-            Embalagem embalagemInserida;
+            Embalagem embalagemAtualizada;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                embalagemInserida = Crud<Embalagem>.Atualizar(embalagem);
+                embalagemAtualizada = Crud<Embalagem>.Atualizar(embalagem);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                embalagemInserida = null;
+                embalagemAtualizada = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return embalagemInserida;
+            return embalagemAtualizada;
         }
 
         /// <summary>
@@ -638,23 +638,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Exportador atualizada</returns>
         public static Exportador AtualizarExportador(Exportador exportador)
         {
-            Exportador exportadorInserido;
+            Exportador exportadorAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                exportadorInserido = Crud<Exportador>.Atualizar(exportador);
+                exportadorAtualizado = Crud<Exportador>.Atualizar(exportador);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                exportadorInserido = null;
+                exportadorAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return exportadorInserido;
+            return exportadorAtualizado;
         }
 
         /// <summary>
@@ -736,23 +736,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade GGN atualizada</returns>
         public static Ggn AtualizarGgn(Ggn ggn)
         {
-            Ggn ggnInserido;
+            Ggn ggnAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                ggnInserido = Crud<Ggn>.Atualizar(ggn);
+                ggnAtualizado = Crud<Ggn>.Atualizar(ggn);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                ggnInserido = null;
+                ggnAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return ggnInserido;
+            return ggnAtualizado;
         }
 
         /// <summary>
@@ -834,23 +834,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Importador atualizada</returns>
         public static Importador AtualizarImportador(Importador importador)
         {
-            Importador importadorInserido;
+            Importador importadorAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                importadorInserido = Crud<Importador>.Atualizar(importador);
+                importadorAtualizado = Crud<Importador>.Atualizar(importador);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                importadorInserido = null;
+                importadorAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return importadorInserido;
+            return importadorAtualizado;
         }
 
         /// <summary>
@@ -932,23 +932,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Lcode atualizada</returns>
         public static Lcode AtualizarLcode(Lcode lcode)
         {
-            Lcode lcodeInserido;
+            Lcode lcodeAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                lcodeInserido = Crud<Lcode>.Atualizar(lcode);
+                lcodeAtualizado = Crud<Lcode>.Atualizar(lcode);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                lcodeInserido = null;
+                lcodeAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return lcodeInserido;
+            return lcodeAtualizado;
         }
 
         /// <summary>
@@ -1030,23 +1030,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Produto atualizada</returns>
         public static Produto AtualizarProduto(Produto produto)
         {
-            Produto produtoInserido;
+            Produto produtoAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                produtoInserido = Crud<Produto>.Atualizar(produto);
+                produtoAtualizado = Crud<Produto>.Atualizar(produto);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                produtoInserido = null;
+                produtoAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return produtoInserido;
+            return produtoAtualizado;
         }
 
         /// <summary>
@@ -1144,23 +1144,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Produtor atualizada</returns>
         public static Produtor AtualizarProdutor(Produtor produtor)
         {
-            Produtor produtorInserido;
+            Produtor produtorAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                produtorInserido = Crud<Produtor>.Atualizar(produtor);
+                produtorAtualizado = Crud<Produtor>.Atualizar(produtor);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                produtorInserido = null;
+                produtorAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return produtorInserido;
+            return produtorAtualizado;
         }
 
         /// <summary>
@@ -1242,23 +1242,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Sacola atualizada</returns>
         public static Sacola AtualizarSacola(Sacola sacola)
         {
-            Sacola sacolaInserido;
+            Sacola sacolaAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                sacolaInserido = Crud<Sacola>.Atualizar(sacola);
+                sacolaAtualizado = Crud<Sacola>.Atualizar(sacola);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                sacolaInserido = null;
+                sacolaAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return sacolaInserido;
+            return sacolaAtualizado;
         }
 
         /// <summary>
@@ -1340,23 +1340,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade TaxaFrio atualizada</returns>
         public static TaxaFrio AtualizarTaxaFrio(TaxaFrio taxaFrio)
         {
-            TaxaFrio TaxaFrioInserido;
+            TaxaFrio taxaFrioAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                TaxaFrioInserido = Crud<TaxaFrio>.Atualizar(taxaFrio);
+                taxaFrioAtualizado = Crud<TaxaFrio>.Atualizar(taxaFrio);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                TaxaFrioInserido = null;
+                taxaFrioAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return TaxaFrioInserido;
+            return taxaFrioAtualizado;
         }
 
         /// <summary>
@@ -1438,23 +1438,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade TipoEmbalagem atualizada</returns>
         public static TipoEmbalagem AtualizarTipoEmbalagem(TipoEmbalagem tipoEmbalagem)
         {
-            TipoEmbalagem tipoEmbalagemInserido;
+            TipoEmbalagem tipoEmbalagemAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                tipoEmbalagemInserido = Crud<TipoEmbalagem>.Atualizar(tipoEmbalagem);
+                tipoEmbalagemAtualizado = Crud<TipoEmbalagem>.Atualizar(tipoEmbalagem);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                tipoEmbalagemInserido = null;
+                tipoEmbalagemAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return tipoEmbalagemInserido;
+            return tipoEmbalagemAtualizado;
         }
 
         /// <summary>
@@ -1538,7 +1538,7 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade Usuario atualizada</returns>
         public static Usuario AtualizarUsuario(Usuario usuario)
         {
-            Usuario usuarioInserido;
+            Usuario usuarioAtualizado;
 
             try
             {
@@ -1554,17 +1554,17 @@ namespace CalmeTor.Fachada
                 }
                 else
                     usuario.Senha = crypt.GeraHash(usuario.Senha);
-                usuarioInserido = Crud<Usuario>.Atualizar(usuario);
+                usuarioAtualizado = Crud<Usuario>.Atualizar(usuario);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                usuarioInserido = null;
+                usuarioAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return usuarioInserido;
+            return usuarioAtualizado;
         }
 
         /// <summary>
@@ -1657,23 +1657,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade variedade atualizada</returns>
         public static Variedade AtualizarVariedade(Variedade variedade)
         {
-            Variedade variedadeInserido;
+            Variedade variedadeAtualizado;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                variedadeInserido = Crud<Variedade>.Atualizar(variedade);
+                variedadeAtualizado = Crud<Variedade>.Atualizar(variedade);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                variedadeInserido = null;
+                variedadeAtualizado = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return variedadeInserido;
+            return variedadeAtualizado;
         }
 
         /// <summary>
