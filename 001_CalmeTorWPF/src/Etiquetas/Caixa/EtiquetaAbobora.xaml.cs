@@ -13,7 +13,7 @@ using CalmeTor.Impressora.Enumeradores;
 namespace CalmeTor.WPF.Etiquetas.Caixa
 {
     /// <summary>
-    /// Interaction logic for Abobora.xaml
+    /// Interaction logic for EtiquetaAbobora.xaml
     /// </summary>
     public partial class EtiquetaAbobora : Window
     {
