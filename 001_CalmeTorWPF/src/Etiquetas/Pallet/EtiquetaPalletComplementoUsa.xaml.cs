@@ -14,7 +14,7 @@ using System.Windows.Documents;
 namespace CalmeTor.WPF.Etiquetas.Pallet
 {
     /// <summary>
-    /// Interaction logic for EtiquetaPalletComplementoEstadosUnidos.xaml
+    /// Interaction logic for EtiquetaPalletComplementoUsa.xaml
     /// </summary>
     public partial class EtiquetaPalletComplementoUsa : Window
     {
