@@ -222,7 +222,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
 
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 // The barcode data is the preview code with "B" in front.
                 var elementoCodBarra = new ElementoCb(85, 15, 72, Orientacao.ZeroGraus, TipoCodigoBarra.Code39, 3, "B" + lblCodBarra.Text, CodigoBarra.Normal);

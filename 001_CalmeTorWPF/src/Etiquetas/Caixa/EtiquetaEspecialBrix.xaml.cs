@@ -98,7 +98,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 // The three texts share one row, with x positions 133 apart (38, 38+133=171,
                 // 171+133=304).

@@ -417,7 +417,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.LimparMemoria();
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 var ElementoCodBarras = new ElementoCb(57, 14, 73, Orientacao.ZeroGraus, TipoCodigoBarra.EntrelacadoDuasCincoBasico, 2, "B" + lblCodBarra.Text, CodigoBarra.Numerico);
 

@@ -455,7 +455,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.LimparMemoria();
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 // "B" is prepended only to the data sent to the printer. The code shown on screen
                 // does not include it.
@@ -598,7 +598,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.LimparMemoria();
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 ElementoCb elementoCodigoBarras1 = new ElementoCb(80, 9, 43, Orientacao.ZeroGraus, TipoCodigoBarra.Code128, 1, "B" + lblCodBarra.Text, CodigoBarra.Numerico);
 

@@ -154,7 +154,7 @@ namespace CalmeTor.WPF.Etiquetas.Manga
 
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 #region CONSTROI ETIQUETA
 

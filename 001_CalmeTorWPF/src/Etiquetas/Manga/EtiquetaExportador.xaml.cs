@@ -63,7 +63,7 @@ namespace CalmeTor.WPF.Etiquetas.Manga
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 // These are the downward shifts in dots caused by the optional lines. Lines sit 15
                 // apart, and each optional line pushes what follows down by 20.

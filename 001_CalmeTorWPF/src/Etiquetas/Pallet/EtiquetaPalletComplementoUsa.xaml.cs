@@ -258,7 +258,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 impressora.LimparMemoria();
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
                 Texto txbExportador = new Texto(354, 130, 25, 115, 16, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", this.txbExportador.Text, true, Dpi.Dpi300);
                 Texto lblExportador = new Texto(284, 70, 62, 106, 40, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "02", this.lblExportador.Text, false, Dpi.Dpi300);
                 Texto txbProduceOfBrazil = new Texto(251, 160, 23, 147, 14, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "03", this.txbProduceOfBrazil.Text, true, Dpi.Dpi300);
@@ -371,7 +371,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                 impressora.LimparMemoria();
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
                 Texto txbExportador = new Texto(354, 130, 25, 115, 16, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", this.txbExportador.Text, true, Dpi.Dpi300);
                 Texto lblExportador = new Texto(284, 70, 62, 106, 40, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "02", this.lblExportador.Text, false, Dpi.Dpi300);
                 Texto txbProduceOfBrazil = new Texto(251, 160, 23, 147, 14, Orientacao.HorarioDegrees90, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "03", this.txbProduceOfBrazil.Text, true, Dpi.Dpi300);

@@ -271,7 +271,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     impressora.DeletarTodasImagens();
                     impressora.LimparMemoria();
 
-                    impressora.SetarLogica(2);
+                    impressora.SetarLogica(Logica.Ou);
 
                     impressora.ImprimirTexto(9, 65, 472, 90, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AA", pallet.ToString("D8"), false);
                     impressora.ImprimirTexto(100, 178, 205, 120, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
@@ -340,7 +340,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     impressora.DeletarTodasImagens();
                     impressora.LimparMemoria();
 
-                    impressora.SetarLogica(2);
+                    impressora.SetarLogica(Logica.Ou);
                     impressora.ImprimirTexto(9, 65, 472, 80, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AA", pallet.ToString("D8"), false);
                     impressora.ImprimirTexto(100, 168, 205, 110, FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
                     impressora.ImprimirBarras(Orientacao.ZeroGraus, TipoCodigoBarra.Code128, 264, 495, 6, 6, 108, "B" + lblExportadorFinal.Text + pallet.ToString("D8"), CodigoBarra.Caractere);

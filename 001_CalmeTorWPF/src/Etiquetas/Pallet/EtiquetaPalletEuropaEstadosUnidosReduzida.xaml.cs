@@ -184,7 +184,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                     impressora.DeletarTodasImagens();
                     impressora.LimparMemoria();
-                    impressora.SetarLogica(2);
+                    impressora.SetarLogica(Logica.Ou);
 
                     impressora.ImprimirTexto(Convert.ToInt32(txtCodX.Text), Convert.ToInt32(txtCodY.Text), 472, Convert.ToInt32(txtCodTamanho.Text), FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AA", numero.ToString("D8"), false);
                     impressora.ImprimirTexto(Convert.ToInt32(txtExportadorX.Text), Convert.ToInt32(txtExportadorY.Text), 205, Convert.ToInt32(txtExportadorTamanho.Text), FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
