@@ -196,10 +196,10 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
 
             if (ggn != null)
             {
-                textBlock28.Text = ggn.Numero;
+                lblGgn.Text = ggn.Numero;
             }
             else
-                textBlock28.Text = "";
+                lblGgn.Text = "";
         }
 
         private void cbArea_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -442,7 +442,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 var ElementoAdaga = new Texto(271, 199, 15, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "11", txbAdabAdagro.Text, true);
                 var ElementoVarCodAdabAdagro = new Texto(295, 199, 15, 112, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblCodAdabAdagro.Text, false);
                 var ElementoGgn = new Texto(271, 215, 15, 25, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "20", txbGgn.Text, true);
-                var ElementoNumeroGgn = new Texto(297, 215, 15, 90, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "21", textBlock28.Text, false);
+                var ElementoNumeroGgn = new Texto(297, 215, 15, 90, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "21", lblGgn.Text, false);
 
                 var ElementoFinalCodProduto = new Texto(30, 250, 36, 108, 24, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "14", lblCodProduto.Text, false);
                 var ElementoSiglaImportador = new Texto(150, 240, 56, 99, 36, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "15", lblSiglaImportador.Text, false);
@@ -481,7 +481,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.ImprimirTexto(ElementoVarCodAdabAdagro);
 
                 // The GGN caption and number are printed only when a GGN is chosen.
-                if (!string.IsNullOrEmpty(textBlock28.Text))
+                if (!string.IsNullOrEmpty(lblGgn.Text))
                 {
                     impressora.ImprimirTexto(ElementoGgn);
                     impressora.ImprimirTexto(ElementoNumeroGgn);
