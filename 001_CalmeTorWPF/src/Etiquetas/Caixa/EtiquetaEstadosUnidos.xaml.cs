@@ -439,8 +439,8 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 var ElementoCodProdutor = new Texto(275, 167, 29, 39, 18, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "09", lblCodProdutor.Text, false);
                 var ElementoCodExportador = new Texto(329, 167, 24, 85, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", lblExportador.Text, true);
 
-                var ElementoAdaga = new Texto(271, 199, 15, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "11", txbAdabAdagro.Text, true);
-                var ElementoVarCodAdabAdagro = new Texto(295, 199, 15, 112, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblCodAdabAdagro.Text, false);
+                var ElementoAdabAdagro = new Texto(271, 199, 15, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "11", txbAdabAdagro.Text, true);
+                var ElementoCodAdabAdagro = new Texto(295, 199, 15, 112, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", lblCodAdabAdagro.Text, false);
                 var ElementoGgn = new Texto(271, 215, 15, 25, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "20", txbGgn.Text, true);
                 var ElementoNumeroGgn = new Texto(297, 215, 15, 90, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "21", lblGgn.Text, false);
 
@@ -477,8 +477,8 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.ImprimirTexto(ElementoCodProdutor);
                 impressora.ImprimirTexto(ElementoCodExportador);
 
-                impressora.ImprimirTexto(ElementoAdaga);
-                impressora.ImprimirTexto(ElementoVarCodAdabAdagro);
+                impressora.ImprimirTexto(ElementoAdabAdagro);
+                impressora.ImprimirTexto(ElementoCodAdabAdagro);
 
                 // The GGN caption and number are printed only when a GGN is chosen.
                 if (!string.IsNullOrEmpty(lblGgn.Text))

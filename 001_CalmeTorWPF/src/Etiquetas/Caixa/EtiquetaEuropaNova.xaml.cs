@@ -488,8 +488,8 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 Texto elementoTextoXProdutor = new Texto(282, 154, 29, 39, 18, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "18", lblCodProdutor.Text, false);
                 Texto elementoTextoXExportador = new Texto(335, 155, 24, 85, 16, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", lblExportador.Text, true);
 
-                Texto elementoTextoADabAdaro = new Texto(271, 201, 15, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "20", txbAdabAdagro.Text, true);
-                Texto elementoTextoXADabAdaro = new Texto(295, 201, 15, 112, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "22", lblCodAdabAdagro.Text, false);
+                Texto elementoTextoAdabAdagro = new Texto(271, 201, 15, 20, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "20", txbAdabAdagro.Text, true);
+                Texto elementoTextoXAdabAdagro = new Texto(295, 201, 15, 112, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "22", lblCodAdabAdagro.Text, false);
 
                 Texto elementoTextoGgn = new Texto(263, 217, 15, 30, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "23", txbGgn.Text, true);
                 Texto elementoTextoXGgn = new Texto(294, 217, 15, 91, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "25", lblGgn.Text, false);
@@ -535,8 +535,8 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.ImprimirTexto(elementoTextoXProdutor);
                 impressora.ImprimirTexto(elementoTextoXExportador);
 
-                impressora.ImprimirTexto(elementoTextoADabAdaro);
-                impressora.ImprimirTexto(elementoTextoXADabAdaro);
+                impressora.ImprimirTexto(elementoTextoAdabAdagro);
+                impressora.ImprimirTexto(elementoTextoXAdabAdagro);
 
                 // GGN caption and number are printed only when a GGN is selected, so no bare
                 // "GGN:" caption appears.
@@ -627,8 +627,8 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 Texto elementoTextoXProdutor = new Texto(209, 92, 17, 23, 10, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "18", lblCodProdutor.Text, false);
                 Texto elementoTextoXExportador = new Texto(241, 93, 14, 51, 9, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "19", lblExportador.Text, true);
 
-                Texto elementoTextoADabAdaro = new Texto(202, 120, 9, 12, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "20", txbAdabAdagro.Text, true);
-                Texto elementoTextoXADabAdaro = new Texto(217, 120, 9, 67, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "22", lblCodAdabAdagro.Text, false);
+                Texto elementoTextoAdabAdagro = new Texto(202, 120, 9, 12, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "20", txbAdabAdagro.Text, true);
+                Texto elementoTextoXAdabAdagro = new Texto(217, 120, 9, 67, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "22", lblCodAdabAdagro.Text, false);
 
                 Texto elementoTextoGgn = new Texto(200, 130, 9, 18, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "23", txbGgn.Text, true);
                 Texto elementoTextoXGgn = new Texto(217, 130, 9, 54, 5, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "25", lblGgn.Text, false);
@@ -674,8 +674,8 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 impressora.ImprimirTexto(elementoTextoXProdutor);
                 impressora.ImprimirTexto(elementoTextoXExportador);
 
-                impressora.ImprimirTexto(elementoTextoADabAdaro);
-                impressora.ImprimirTexto(elementoTextoXADabAdaro);
+                impressora.ImprimirTexto(elementoTextoAdabAdagro);
+                impressora.ImprimirTexto(elementoTextoXAdabAdagro);
 
                 if (!string.IsNullOrEmpty(lblGgn.Text))
                 {
