@@ -21,7 +21,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
         private Produtor _produtor;
         private IList<Variedade> _variedades;
         private Variedade _variedade;
-        private Thickness tcCalibre;
+        private Thickness _margemSiglaCalibre;
 
         public EtiquetaAbobora()
         {
@@ -34,7 +34,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
             cbGgn.Visibility = Visibility.Visible;
             // Keeps the designer margin of the calibre sigla so a short sigla can return to it
             // after a long one moved it.
-            tcCalibre = lblSiglaCalibre.Margin;
+            _margemSiglaCalibre = lblSiglaCalibre.Margin;
             _listProdutores = Fachada.Fachada.ObterTodosProdutores().Where(x => x.Ativo).ToList();
             _variedades = Fachada.Fachada.ObterTodasVariedades().Where(x => x.Ativo).ToList();
             cbVariedade.ItemsSource = _variedades;
@@ -65,7 +65,7 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                     lblSiglaCalibre.Margin = new Thickness { Left = 105, Top = 115 };
                 }
                 else
-                    lblSiglaCalibre.Margin = tcCalibre;
+                    lblSiglaCalibre.Margin = _margemSiglaCalibre;
             }
             else
                 lblSiglaCalibre.Text = "";
@@ -192,11 +192,11 @@ namespace CalmeTor.WPF.Etiquetas.Caixa
                 // minus 10, so a slider at 15 gives 5. The copy count comes from txtQuantidade.
                 var etiqueta = new Etiqueta(400, 300, Convert.ToInt32(lblMargem.Text) - 10, Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Milimetros);
 
-                var impressoraA = Configuracoes.Default.ImpressoraMetodo;
+                var metodo = Configuracoes.Default.ImpressoraMetodo;
 
                 // Only "PPLA" uses the configured port. Any other method value falls back to LPT
                 // with the same driver class.
-                switch (impressoraA)
+                switch (metodo)
                 {
                     case "PPLA":
                         impressora = new ImpressoraPpla(etiqueta, porta, true, 10, Unidade.Milimetros);
