@@ -161,19 +161,19 @@ namespace CalmeTor.WPF.Etiquetas.Manga
                 // Each label holds three identical columns of upright text, with the GGN at y
                 // 45 and the lot code at y 18. The columns start at x 15 and are spaced 133 apart,
                 // giving 15, 148 and 281. Ids 01 to 06 keep every element distinct.
-                var t = new Impressora.Elementos.Texto(15, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "01", lblGgn.Text);
-                var t1 = new Impressora.Elementos.Texto(148, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "02", lblGgn.Text);
-                var t2 = new Impressora.Elementos.Texto(281, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "03", lblGgn.Text);
-                var t3 = new Impressora.Elementos.Texto(15, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "04", lblCodeL.Text);
-                var t4 = new Impressora.Elementos.Texto(148, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "05", lblCodeL.Text);
-                var t5 = new Impressora.Elementos.Texto(281, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "06", lblCodeL.Text);
+                var textoGgn1 = new Impressora.Elementos.Texto(15, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "01", lblGgn.Text);
+                var textoGgn2 = new Impressora.Elementos.Texto(148, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "02", lblGgn.Text);
+                var textoGgn3 = new Impressora.Elementos.Texto(281, 45, 20, 20, 8, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "03", lblGgn.Text);
+                var textoCodigoL1 = new Impressora.Elementos.Texto(15, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "04", lblCodeL.Text);
+                var textoCodigoL2 = new Impressora.Elementos.Texto(148, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "05", lblCodeL.Text);
+                var textoCodigoL3 = new Impressora.Elementos.Texto(281, 18, 20, 20, 9, Impressora.Enumeradores.Orientacao.ZeroGraus, FonteNomes.SansSerifBold, FonteEstilo.Negrito, "06", lblCodeL.Text);
 
-                impressora.ImprimirTexto(t);
-                impressora.ImprimirTexto(t1);
-                impressora.ImprimirTexto(t2);
-                impressora.ImprimirTexto(t3);
-                impressora.ImprimirTexto(t4);
-                impressora.ImprimirTexto(t5);
+                impressora.ImprimirTexto(textoGgn1);
+                impressora.ImprimirTexto(textoGgn2);
+                impressora.ImprimirTexto(textoGgn3);
+                impressora.ImprimirTexto(textoCodigoL1);
+                impressora.ImprimirTexto(textoCodigoL2);
+                impressora.ImprimirTexto(textoCodigoL3);
 
                 #endregion
 
