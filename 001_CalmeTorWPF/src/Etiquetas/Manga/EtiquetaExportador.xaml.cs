@@ -37,13 +37,13 @@ namespace CalmeTor.WPF.Etiquetas.Manga
             etiqueta = new CalmeTor.Impressora.Elementos.Etiqueta(300, 200, Convert.ToInt32(lblMargem.Text), Convert.ToInt32(txtQuantidade.Text), 3, Unidade.Polegadas);
             // The setting must name an ImpressoraPorta member. This runs before the try, so a
             // parse failure is not caught below.
-            ImpressoraPorta _porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
+            ImpressoraPorta porta = (ImpressoraPorta)Enum.Parse(typeof(ImpressoraPorta), Configuracoes.Default.ImpressoraPorta);
             try
             {
                 switch (Configuracoes.Default.ImpressoraMetodo)
                 {
                     case "PPLA":
-                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, _porta);
+                        impressora = new CalmeTor.Impressora.Argox.ImpressoraPpla(etiqueta, porta);
                         break;
                     // Any method other than "PPLA" still gets the PPLA builder, but on
                     // ImpressoraPorta.Nenhuma instead of the configured port.
@@ -67,29 +67,29 @@ namespace CalmeTor.WPF.Etiquetas.Manga
 
                 // These are the downward shifts in dots caused by the optional lines. Lines sit 15
                 // apart, and each optional line pushes what follows down by 20.
-                int count = 0, count2 = 0;
+                int deslocamentoNomeCont = 0, deslocamentoEnderecoCont = 0;
 
                 impressora.ImprimirTexto(10, 150, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "04", lblSigla.Content.ToString());
                 impressora.ImprimirTexto(10, 135, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "03", lblNome.Content.ToString());
 
                 if (!String.IsNullOrEmpty(txtNomeCont.Text))
                 {
-                    count = 20;
+                    deslocamentoNomeCont = 20;
                     impressora.ImprimirTexto(10, 120, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "05", lblNomeCont.Content.ToString());
                 }
 
                 // With both optional lines, the address prints at y 100, the extra address at 85,
                 // email at 65 and phone at 50. With neither, they print at 120, 105 and 90.
-                impressora.ImprimirTexto(10, 120 - count, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "02", lblEndereco.Content.ToString());
+                impressora.ImprimirTexto(10, 120 - deslocamentoNomeCont, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "02", lblEndereco.Content.ToString());
 
                 if (!String.IsNullOrEmpty(txtEnderecoCont.Text))
                 {
-                    count2 = 20;
-                    impressora.ImprimirTexto(10, 105 - count, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "06", lblEnderecoCont.Content.ToString());
+                    deslocamentoEnderecoCont = 20;
+                    impressora.ImprimirTexto(10, 105 - deslocamentoNomeCont, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "06", lblEnderecoCont.Content.ToString());
                 }
 
-                impressora.ImprimirTexto(10, 105 - count - count2, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "01", lblEmail.Content.ToString());
-                impressora.ImprimirTexto(10, 90 - count - count2, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "00", lblTelefax.Content.ToString());
+                impressora.ImprimirTexto(10, 105 - deslocamentoNomeCont - deslocamentoEnderecoCont, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "01", lblEmail.Content.ToString());
+                impressora.ImprimirTexto(10, 90 - deslocamentoNomeCont - deslocamentoEnderecoCont, 10, 12, FonteNomes.SansSerifBold, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "00", lblTelefax.Content.ToString());
                 impressora.Imprimir();
             }
             catch(Exception ex)
