@@ -51,12 +51,12 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
 
         private void cbExportador_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Exportador ex = cbExportador.SelectedItem as Exportador;
-            if (ex != null)
+            Exportador exportador = cbExportador.SelectedItem as Exportador;
+            if (exportador != null)
             {
-                _exportador = ex;
-                lblExportadorInicial.Text = ex.Sigla;
-                lblExportadorFinal.Text = ex.Sigla;
+                _exportador = exportador;
+                lblExportadorInicial.Text = exportador.Sigla;
+                lblExportadorFinal.Text = exportador.Sigla;
                 // Both previews embed the previous exporter's code, so the pallet fields are reset
                 // when the exporter changes.
                 LimparTela();
