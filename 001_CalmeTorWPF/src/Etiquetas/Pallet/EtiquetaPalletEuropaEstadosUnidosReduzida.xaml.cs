@@ -51,12 +51,12 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
 
         private void cbExportador_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Exportador ex = cbExportador.SelectedItem as Exportador;
-            if (ex != null)
+            Exportador exportador = cbExportador.SelectedItem as Exportador;
+            if (exportador != null)
             {
-                _exportador = ex;
-                lblExportadorInicial.Text = ex.Sigla;
-                lblExportadorFinal.Text = ex.Sigla;
+                _exportador = exportador;
+                lblExportadorInicial.Text = exportador.Sigla;
+                lblExportadorFinal.Text = exportador.Sigla;
                 // Both previews embed the previous exporter's code, so the pallet fields are reset
                 // when the exporter changes.
                 LimparTela();
@@ -184,7 +184,7 @@ namespace CalmeTor.WPF.Etiquetas.Pallet
                     impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                     impressora.DeletarTodasImagens();
                     impressora.LimparMemoria();
-                    impressora.SetarLogica(2);
+                    impressora.SetarLogica(Logica.Ou);
 
                     impressora.ImprimirTexto(Convert.ToInt32(txtCodX.Text), Convert.ToInt32(txtCodY.Text), 472, Convert.ToInt32(txtCodTamanho.Text), FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AA", numero.ToString("D8"), false);
                     impressora.ImprimirTexto(Convert.ToInt32(txtExportadorX.Text), Convert.ToInt32(txtExportadorY.Text), 205, Convert.ToInt32(txtExportadorTamanho.Text), FonteNomes.FonteDefaultArial, Orientacao.ZeroGraus, FonteEstilo.Normal, 0, 0, 0, "AB", lblExportadorInicial.Text, false);
