@@ -439,7 +439,7 @@ namespace CalmeTor.WPF
 
         private void EtqCbDansk_Click(object sender, RoutedEventArgs e)
         {
-            var etiq = new EtiquetaDasnk();
+            var etiq = new EtiquetaDansk();
             etiq.Owner = this;
             etiq.ShowDialog();
         }

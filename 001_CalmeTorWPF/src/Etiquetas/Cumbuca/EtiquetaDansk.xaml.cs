@@ -17,7 +17,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
     /// <summary>
     /// Interação lógica para EtiquetaDansk.xaml
     /// </summary>
-    public partial class EtiquetaDasnk : Window
+    public partial class EtiquetaDansk : Window
     {
         private ImpressoraPpla impressora;
         private Etiqueta etiqueta;
@@ -25,7 +25,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private IList<Produtor> _listProdutores;
         private IList<Variedade> _listVariedade;
 
-        public EtiquetaDasnk()
+        public EtiquetaDansk()
         {
             InitializeComponent();
         }
