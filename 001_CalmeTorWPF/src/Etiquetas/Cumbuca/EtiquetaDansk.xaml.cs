@@ -105,7 +105,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         }
 
 
-        private void button5_Click(object sender, RoutedEventArgs e)
+        private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
             if (dtColheita.SelectedDate != null)
             {
@@ -193,10 +193,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private void cbVariedade_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var varieade = cbVariedade.SelectedItem as Variedade;
+            var variedade = cbVariedade.SelectedItem as Variedade;
 
             // The variety name is shown, and therefore printed, in upper case.
-            txtVariedade.Text = varieade.Nome.ToUpper();
+            txtVariedade.Text = variedade.Nome.ToUpper();
         }
     }
 }
