@@ -59,7 +59,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.LimparMemoria();
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
                 // Only the variety's position depends on the variety. The lot code keeps the same
                 // coordinates in both branches.
                 var xVariedade = 0;

@@ -236,7 +236,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.LimparMemoria();
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 // Only this layout adds the vertical margin, a value from -100 to 100, to Y.
                 impressora.ImprimirTexto(
@@ -329,7 +329,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.LimparMemoria();
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 int varX = 0;
                 int varY = 0;

@@ -177,7 +177,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.LimparMemoria();
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 //variedade
                 Texto variedade = new Texto(2, 45, 20, 20, 8, Orientacao.ZeroGraus, FonteNomes.FonteDefaultArial, (FonteEstilo)600, "01", lblVariedade.Text, true, Dpi.Dpi203, false, false, false, false);

@@ -157,7 +157,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 #region CONSTROI ETIQUETA
 

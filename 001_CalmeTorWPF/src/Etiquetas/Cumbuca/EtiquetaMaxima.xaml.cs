@@ -62,7 +62,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
 
                 Imagem imagem = new Imagem();

@@ -63,7 +63,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 var img = new Imagem();
                 var img2 = new Imagem();

@@ -215,7 +215,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 // uploaded.
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
                 var fontes = new PrivateFontCollection();
                 var fonteBold = Properties.Resources.MYRIADPRO_BOLDCOND;
                 var fonteTimes = Properties.Resources.MYRIADPRO_REGULAR;

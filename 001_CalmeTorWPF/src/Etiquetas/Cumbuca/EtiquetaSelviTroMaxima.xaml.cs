@@ -85,7 +85,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 // saved for this label.
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(CalmeTor.Impressora.Enumeradores.Logica.Ou);
 
                 // IMAGEM 1 
                 var variedades = new Imagem();
@@ -248,7 +248,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 // layout.
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(CalmeTor.Impressora.Enumeradores.Logica.Ou);
 
                 // IMAGEM 1 
                 var variedades = new Imagem();
