@@ -84,7 +84,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 imagem.rotacionarImagem(180);
                 // Largura is half the bitmap's pixel width. It must be set before X, which depends
                 // on it.
-                imagem.Largura = (int)((Convert.ToDouble(imagem.Bitmap.Width / 200d) * 100d));
+                imagem.Largura = (int)(imagem.Bitmap.Width / 200d * 100d);
                 // Keeps the image's right edge at 290 whatever its width. A 400-pixel bitmap gives
                 // Largura 200 and X 90.
                 imagem.X = 290 - imagem.Largura;

@@ -283,7 +283,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 // Bitmap width is halved to get Largura, so a 240 px wide block gives 240 / 200 *
                 // 100 = 120, and X below becomes 290 - 120 = 170.
-                img.Largura = (int)(Convert.ToDouble(img.Bitmap.Width / 200d) * 100);
+                img.Largura = (int)(img.Bitmap.Width / 200d * 100);
 
                 // Puts the block's right edge at 290, 10 short of the 300-wide label.
                 img.X = 290 - img.Largura;

@@ -115,7 +115,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 // Largura is half the bitmap width, read after the rotation. For example, a 240 px
                 // bitmap gives 240 / 200.0 * 100 = 120. X = 290 - 120 = 170, so X + Largura stays
                 // 290 whatever the text width.
-                variedades.Largura = (int)(Convert.ToDouble(variedades.Bitmap.Width/200.0)*100);
+                variedades.Largura = (int)(variedades.Bitmap.Width/200.0*100);
                 variedades.X = 290 - variedades.Largura;
                 // Save only once text, rotation and position are final. The image is queued with
                 // ImprimirImagem after the other elements.
