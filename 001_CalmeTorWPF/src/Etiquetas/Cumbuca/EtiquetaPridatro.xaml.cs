@@ -66,7 +66,6 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarLogica(Logica.Ou);
 
                 var img = new Imagem();
-                var img2 = new Imagem();
 
                 // Lines are stacked top to bottom in call order: description, origin, weight,
                 // class, GGN, then L code. Each negative offset sets that line's spacing.

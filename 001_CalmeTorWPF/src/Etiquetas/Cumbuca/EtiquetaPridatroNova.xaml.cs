@@ -228,7 +228,6 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 fontes.AddMemoryFont(fontPtrBold, fonteBold.Length);
                 fontes.AddMemoryFont(fontPtrTimes, fonteTimes.Length);
                 var imgCompleta = new Imagem();
-                var imgObjeto = new Imagem();
                 // Product description, fill weight and class are stacked into one bitmap and then
                 // rotated 90 degrees before sending.
                 imgCompleta.CriarTexto(_embalagemSelecionada.DescricaoPridatro, new Font(fontes.Families[1], 24, System.Drawing.FontStyle.Bold), 1, 1);
