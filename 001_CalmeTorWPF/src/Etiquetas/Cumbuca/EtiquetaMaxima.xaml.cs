@@ -98,7 +98,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 Texto categoria = new Texto(66, 92, 14, 74, 9, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "08", txbCatKlasse.Text, true, Dpi.Dpi203);
                 Texto nett = new Texto(70, 79, 14, 70, 9, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "09", txbNetNetto.Text, true, Dpi.Dpi203);
 
-                Texto pesoL = new Texto(53, 98, 15, 5, 16, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", txbI.Text, true, Dpi.Dpi203);
+                Texto letraI = new Texto(53, 98, 15, 5, 16, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "10", txbI.Text, true, Dpi.Dpi203);
                 Texto pesoEmbalagem = new Texto(20, 81, 15, 29, 15, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "11", lblPesoEmbalagem.Text, false, Dpi.Dpi203);
                 Texto produtoOfBrasil = new Texto(53, 67, 12, 86, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "12", txbProductOfBrazil.Text, true, Dpi.Dpi203);
                 Texto textoBrasil = new Texto(15, 55, 12, 126, 8, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Negrito, "13", txbOprindelseslandBrazil.Text, true, Dpi.Dpi203);
@@ -117,7 +117,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.ImprimirBarras(codigoBarras);
                 impressora.ImprimirTexto(categoria);
                 impressora.ImprimirTexto(nett);
-                impressora.ImprimirTexto(pesoL);
+                impressora.ImprimirTexto(letraI);
                 impressora.ImprimirTexto(pesoEmbalagem);
                 impressora.ImprimirTexto(produtoOfBrasil);
                 impressora.ImprimirTexto(textoBrasil);

@@ -218,15 +218,15 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarLogica(Logica.Ou);
                 var fontes = new PrivateFontCollection();
                 var fonteBold = Properties.Resources.MYRIADPRO_BOLDCOND;
-                var fonteTimes = Properties.Resources.MYRIADPRO_REGULAR;
+                var fonteRegular = Properties.Resources.MYRIADPRO_REGULAR;
                 // AddMemoryFont needs an unmanaged pointer, so the embedded font bytes are copied
                 // into CoTaskMem first.
                 var fontPtrBold = Marshal.AllocCoTaskMem(fonteBold.Length);
-                var fontPtrTimes = Marshal.AllocCoTaskMem(fonteTimes.Length);
+                var fontPtrRegular = Marshal.AllocCoTaskMem(fonteRegular.Length);
                 Marshal.Copy(fonteBold, 0, fontPtrBold, fonteBold.Length);
-                Marshal.Copy(fonteTimes, 0, fontPtrTimes, fonteTimes.Length);
+                Marshal.Copy(fonteRegular, 0, fontPtrRegular, fonteRegular.Length);
                 fontes.AddMemoryFont(fontPtrBold, fonteBold.Length);
-                fontes.AddMemoryFont(fontPtrTimes, fonteTimes.Length);
+                fontes.AddMemoryFont(fontPtrRegular, fonteRegular.Length);
                 var imgCompleta = new Imagem();
                 // Product description, fill weight and class are stacked into one bitmap and then
                 // rotated 90 degrees before sending.
@@ -247,7 +247,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 imgCompleta.AdicionaVerticalmente(imgInfoOrigem, 8);
                 // The font memory is freed only here, after the last text drawn with these fonts.
                 Marshal.FreeCoTaskMem(fontPtrBold);
-                Marshal.FreeCoTaskMem(fontPtrTimes);
+                Marshal.FreeCoTaskMem(fontPtrRegular);
                 imgCompleta.rotacionarImagem(90);
                 imgCompleta.SalvarImagem();
                 impressora.ImprimirImagem(imgCompleta);

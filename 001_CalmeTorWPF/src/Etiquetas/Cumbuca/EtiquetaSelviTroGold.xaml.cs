@@ -298,8 +298,8 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 #region Informações sobre classe e peso líquido
                 // Each Texto gets its own two-digit id, running from 08 to 19 across the elements.
-                var txtKernnlos = new Texto(66, 92, 14, 74, 9, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Normal, "08", txbCatKlasse.Text);
-                var txtPitloos = new Texto(70, 79, 14, 70, 9, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Normal, "09", txbNetNetto.Text);
+                var txtCategoria = new Texto(66, 92, 14, 74, 9, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Normal, "08", txbCatKlasse.Text);
+                var txtNetto = new Texto(70, 79, 14, 70, 9, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Normal, "09", txbNetNetto.Text);
                 #endregion
 
                 #region Letra I centro do produto
@@ -307,7 +307,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 #endregion
 
                 #region Informações sobre o peso da embalagem
-                var txtSubVariedade = new Texto(20, 81, 15, 29, 15, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "11", lblPesoEmbalagem.Text, false);
+                var txtPesoEmbalagem = new Texto(20, 81, 15, 29, 15, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "11", lblPesoEmbalagem.Text, false);
                 #endregion
 
                 #region Informações sobre o país, origem etc
@@ -317,7 +317,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 #endregion
 
                 #region Informação da identificação produtor
-                var txtEtik = new Texto(130, 29, 15, 8, 10, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "15", txbL.Text);
+                var txtL = new Texto(130, 29, 15, 8, 10, Orientacao.MirroredRotate270, FonteNomes.Roman, FonteEstilo.Negrito, "15", txbL.Text);
                 #endregion
 
                 #region Código L
@@ -339,18 +339,18 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 impressora.ImprimirBarras(barCode);
 
-                impressora.ImprimirTexto(txtKernnlos);
-                impressora.ImprimirTexto(txtPitloos);
+                impressora.ImprimirTexto(txtCategoria);
+                impressora.ImprimirTexto(txtNetto);
 
                 impressora.ImprimirTexto(txtI);
 
-                impressora.ImprimirTexto(txtSubVariedade);
+                impressora.ImprimirTexto(txtPesoEmbalagem);
 
                 impressora.ImprimirTexto(txtProductBrazil);
                 impressora.ImprimirTexto(txtOprindeslandBra);
                 impressora.ImprimirTexto(txtUrsprunglandBra);
 
-                impressora.ImprimirTexto(txtEtik);
+                impressora.ImprimirTexto(txtL);
                 impressora.ImprimirTexto(txtCodeL);
                 impressora.ImprimirTexto(txtGgn);
 
