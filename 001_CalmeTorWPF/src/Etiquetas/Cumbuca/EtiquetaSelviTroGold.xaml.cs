@@ -208,7 +208,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
             sldMargem.Value++;
         }
         #endregion
-        #region Metográficos
+        #region Métodos
         private void ImprimirLayout()
         {
             // lblMargem mirrors the slider, which snaps to whole ticks, so its text is always an
