@@ -63,10 +63,9 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 var img = new Imagem();
-                var img2 = new Imagem();
 
                 // Lines are stacked top to bottom in call order: description, origin, weight,
                 // class, GGN, then L code. Each negative offset sets that line's spacing.

@@ -17,7 +17,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
     /// <summary>
     /// Interação lógica para EtiquetaDansk.xaml
     /// </summary>
-    public partial class EtiquetaDasnk : Window
+    public partial class EtiquetaDansk : Window
     {
         private ImpressoraPpla impressora;
         private Etiqueta etiqueta;
@@ -25,7 +25,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         private IList<Produtor> _listProdutores;
         private IList<Variedade> _listVariedade;
 
-        public EtiquetaDasnk()
+        public EtiquetaDansk()
         {
             InitializeComponent();
         }
@@ -105,7 +105,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
         }
 
 
-        private void button5_Click(object sender, RoutedEventArgs e)
+        private void btnImprimir_Click(object sender, RoutedEventArgs e)
         {
             if (dtColheita.SelectedDate != null)
             {
@@ -157,7 +157,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
                 impressora.SetarVelocidade(Configuracoes.Default.ImpressoraVelocidade);
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 #region CONSTROI ETIQUETA
 
@@ -193,10 +193,10 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
 
         private void cbVariedade_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var varieade = cbVariedade.SelectedItem as Variedade;
+            var variedade = cbVariedade.SelectedItem as Variedade;
 
             // The variety name is shown, and therefore printed, in upper case.
-            txtVariedade.Text = varieade.Nome.ToUpper();
+            txtVariedade.Text = variedade.Nome.ToUpper();
         }
     }
 }
