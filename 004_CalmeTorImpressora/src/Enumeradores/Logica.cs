@@ -1,7 +1,7 @@
 namespace CalmeTor.Impressora.Enumeradores
 {
     /// <summary>
-    /// The value SetarLogica sends to the printer (the windows also pass it as the number 2).
+    /// The value SetarLogica sends to the printer.
     /// </summary>
     public enum Logica
     {

@@ -66,7 +66,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 Impressora.Elementos.Texto footer1 = new Impressora.Elementos.Texto(20, 20, 0, 0, 6, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", "& Co. KG, Exemplostr 10, 12345 Beispielstadt, Germany", true, Dpi.Dpi203);
                 Impressora.Elementos.Texto footer2 = new Impressora.Elementos.Texto(27, 20, 0, 0, 6, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", "Packed for Fruta Exemplo Handels GmbH", true, Dpi.Dpi203);
@@ -191,7 +191,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 Impressora.Elementos.Texto footer1 = new Impressora.Elementos.Texto(18, 20, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", "& Co. KG, Exemplostr 10, 12345 Beispielstadt, Germany", true, Dpi.Dpi203);
                 Impressora.Elementos.Texto footer2 = new Impressora.Elementos.Texto(27, 23, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", "Packed for Fruta Exemplo Handels GmbH", true, Dpi.Dpi203);
@@ -328,7 +328,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 Impressora.Elementos.Texto footer1 = new Impressora.Elementos.Texto(18, 15, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "01", "& Co. KG, Exemplostr 10, 12345 Beispielstadt, Germany", true, Dpi.Dpi203);
                 Impressora.Elementos.Texto footer2 = new Impressora.Elementos.Texto(27, 18, 0, 0, 7, Orientacao.MirroredRotate270, FonteNomes.FonteDefaultArial, FonteEstilo.Normal, "02", "Packed for Fruta Exemplo Handels GmbH", true, Dpi.Dpi203);

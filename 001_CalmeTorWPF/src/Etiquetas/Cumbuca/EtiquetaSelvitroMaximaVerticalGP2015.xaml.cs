@@ -341,7 +341,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Impressora.Enumeradores.Logica.Ou);
 
                 var ti1 = new Texto(20, 20, 0, 0, 6, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
                 var ti2 = new Texto(27, 20, 0, 0, 6, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
@@ -481,7 +481,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Impressora.Enumeradores.Logica.Ou);
 
                 var ti1 = new Texto(18, 20, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
                 var ti2 = new Texto(27, 23, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
@@ -626,7 +626,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Impressora.Enumeradores.Logica.Ou);
 
                 var ti1 = new Texto(8, 15, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
                 var ti2 = new Texto(17, 18, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);
@@ -797,7 +797,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Impressora.Enumeradores.Logica.Ou);
 
                 var ti1 = new Texto(8, 15, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "01", "Musterweg 1, 12345 Musterstadt, Germany", true);
                 var ti2 = new Texto(17, 18, 0, 0, 7, Impressora.Enumeradores.Orientacao.HorarioDegrees90, Impressora.Enumeradores.FonteNomes.FonteDefaultArial, Impressora.Enumeradores.FonteEstilo.Normal, "02", "Packed for Beispiel Fruchthandel AG", true);

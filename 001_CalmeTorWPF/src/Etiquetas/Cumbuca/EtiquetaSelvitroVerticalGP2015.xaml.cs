@@ -118,7 +118,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 //Texto Vertical Exportação
 

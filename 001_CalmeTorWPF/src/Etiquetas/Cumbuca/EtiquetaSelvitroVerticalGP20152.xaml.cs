@@ -52,7 +52,7 @@ namespace CalmeTor.WPF.Etiquetas.Cumbuca
                 impressora.SetarTemperatura(Configuracoes.Default.ImpressoraDensidade);
                 impressora.DeletarTodasImagens();
                 impressora.LimparMemoria();
-                impressora.SetarLogica(2);
+                impressora.SetarLogica(Logica.Ou);
 
                 var oberhafen = new Texto(15, Convert.ToInt32(sldOberhafenstr.Value), 0, 0, 7, Orientacao.HorarioDegrees90, FonteNomes.Encased24, FonteEstilo.Normal, "01", "Musterstrasse 1, 00000 Beispielstadt, Germany.", true, Dpi.Dpi203, false, false, false, false);
 
