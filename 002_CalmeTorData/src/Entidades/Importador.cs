@@ -36,7 +36,7 @@ namespace CalmeTor.Data.Entidades
 
         #endregion
 
-        #region Construtores
+        #region Metodos
 
         /// <summary>
         /// Returns Nome unchanged, so an importer with no name shows as an empty entry.
