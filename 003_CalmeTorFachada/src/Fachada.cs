@@ -1314,23 +1314,23 @@ namespace CalmeTor.Fachada
         /// <returns>Retorna a instância da entidade TaxaFrio salva</returns>
         public static TaxaFrio InserirTaxaFrio(TaxaFrio taxaFrio)
         {
-            TaxaFrio TaxaFrioInserido;
+            TaxaFrio taxaFrioInserido;
 
             try
             {
                 GerenciadorBD.Instance.LimparSessao();
                 GerenciadorBD.Instance.IniciarTransacao();
-                TaxaFrioInserido = Crud<TaxaFrio>.Inserir(taxaFrio);
+                taxaFrioInserido = Crud<TaxaFrio>.Inserir(taxaFrio);
                 GerenciadorBD.Instance.ConfirmarTransacao();
                 GerenciadorBD.Instance.LimparSessao();
             }
             catch (Exception)
             {
-                TaxaFrioInserido = null;
+                taxaFrioInserido = null;
                 GerenciadorBD.Instance.CancelarTransacao();
             }
 
-            return TaxaFrioInserido;
+            return taxaFrioInserido;
         }
 
         /// <summary>
